@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Enlarges the player for qy seconds.
+/// </summary>
+public class GLSpecialSkillBig : GLSpecialSkill
+{
+	public GLSpecialSkillBig(int level, GLPlayer player) : base(level, player)
+	{
+		this.level = level;
+
+		timeToReload = 18f;
+		qy = 7;
+
+		RecalculateReloadTimeWithLvl();
+	}
+
+	protected override void FireImpactStarted()
+	{
+		base.FireImpactStarted();
+		GameController.Instance.SetBig(player, false);
+	}
+
+	protected override void FireImpactEnded()
+	{
+		base.FireImpactEnded();
+		GameController.Instance.UnsetBig(player);
+	}
+	
+	public override void Update()
+	{
+		base.Update();
+		// The effect ends qy seconds after firing, while the reload keeps running.
+		if (fired && Time.time > firedTime + qy)
+		{
+			FireImpactEnded();
+		}
+	}
+}

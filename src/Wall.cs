@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class wall : MonoBehaviour
+{
+    public wall() {
+    }
+
+    // Use this for initialization
+    void Start () {
+
+        // The SpriteRenderer is fetched but not used.
+        SpriteRenderer renderer = gameObject.GetComponent<SpriteRenderer>();
+
+        // Throws if the object has no Renderer.
+        GetComponent<Renderer>().receiveShadows = true;
+    }
+
+    // Update is called once per frame
+    void Update () {
+
+    }
+}
