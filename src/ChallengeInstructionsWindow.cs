@@ -12,7 +12,7 @@ public class ChallengeInstructionsWindow : BaseWindow {
 	public ChallengeInstructionsWindow(Rect rect, GameController controller, GLChallenge challenge) : base(rect) {
 		this.controller = controller;
 		this.challenge = challenge;
-		if(challenge.type == GLChallenge.ChallengeType.DAMAGE){
+		if(challenge.type == GLChallenge.ChallengeType.DEMAGE){
 			instructions = Menu.Instance.Lang.GetString("challenge_demage");
 			// "??" in the localized string is replaced by the target number; DAMAGE uses combo,
 			// not a damage field.

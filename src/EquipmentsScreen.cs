@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Shop screen for wearable equipment: lists items per category, previews them on a ragdoll, and

@@ -66,7 +66,7 @@ public class FighterScreen : MenuScreen
 
         // Level-up and unlocked-tournament windows are checked each time the screen is entered, so
         // progress earned on other screens is announced here.
-        AchievementsManager.CheckLevelUp(levelupWindow, unlockedTournamentWindow);
+        AchievementsManager.CheckLevelUp((LevelUpWindow)levelupWindow, (UnlockedTournamentWindow)unlockedTournamentWindow);
 
         // Stage 2 opens no window here; it is reached only in DoDrawGUI once the nickname changes.
         if (playerDef.menuTutorialStage == 1) {

@@ -153,7 +153,7 @@ public class GLPlayer
 
 
 	public GLPlayer(int playerId, int hitLvl, int defenseLvl, int speedLvl, int specialLvl, Color fill, Color outline, int specialSkillId,
-		                                            int hatId, int shortsId, int glovesId, int bootsId, string name)
+		                                            int hatId, int shortsId, int glovesId, int bootsId, string name = "")
 	{
 		this.playerId = playerId;
 		lifeFull = DEFAULT_LIFE + 5 * defenseLvl;

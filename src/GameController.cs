@@ -152,7 +152,7 @@ public class GameController : Photon.MonoBehaviour {
 	
 	protected GameObject cameraObj;
 	
-	public enum GameState { INGAME, READY, PLAYING, FINISHED, DISCONNECTED, PAUSED };
+	public enum GameState { INGAME, READY, PLAYING, FINISHED, DISCONNECTED, PAUSED, WAITING };
 	protected GameState state = GameState.INGAME;
 	
 	// other

@@ -185,7 +185,7 @@ public class GameControllerChallenges : GameController {
         // The checks below only move completed toward the outcome for their own type. Update may
         // already have set it, and these lines either confirm it or override it, e.g. KICKS is
         // forced to false here if the kick target was not reached.
-        if (challenge.type == GLChallenge.ChallengeType.SURVIVE && player.IncommingHits <= challenge.demage)
+        if (challenge.type == GLChallenge.ChallengeType.DEMAGE && player.IncommingHits <= challenge.demage)
         {
             this.completed = true;
         }
@@ -611,7 +611,7 @@ public class GameControllerChallenges : GameController {
             GameFinished(this.player.PlayerId);
         }
 
-        if (challenge.type == GLChallenge.ChallengeType.SURVIVE && this.player.IncommingHits > this.challenge.demage)
+        if (challenge.type == GLChallenge.ChallengeType.DEMAGE && this.player.IncommingHits > this.challenge.demage)
         {
             this.completed = false;
             GameFinished(this.player.PlayerId);

@@ -43,7 +43,7 @@ public static class ScreenManager {
 	/// nextScreen is not changed here, so NextScreen keeps the value from the last loading-screen
 	/// call.
 	/// </summary>
-	public static void LoadLevel( string levelName, object[] args ) {
+	public static void LoadLevel( string levelName, params object[] args ) {
 		ScreenManager.args = args;
 		Application.LoadLevel( levelName );
 	}

@@ -2,11 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameGlobals;
 using GoogleMobileAds.Api;
-using CompleteProject;
-using SharkBytes.Storm.Solver;
-using Multiplayer;
 
 
 

@@ -1,0 +1,281 @@
+// Stand-in for Unity's immediate-mode GUI (UnityEngine): GUI, GUILayout, GUIStyle, GUISkin, GUIContent, Event.
+// Nothing is drawn: each OnGUI pass records its controls as text, and a click, typed text or mouse point that
+// the host queues acts in the next pass.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine {
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum ImagePosition { ImageLeft, ImageAbove, ImageOnly, TextOnly }
+	public enum TextClipping { Overflow, Clip }
+	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8 }
+
+	[Serializable]
+	public class GUIStyleState {
+		public Texture2D background;
+		public Color textColor = Color.black;
+	}
+
+	[Serializable]
+	public class GUIStyle {
+		public string name = "";
+		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
+		public GUIStyleState onNormal = new GUIStyleState(), onHover = new GUIStyleState(), onActive = new GUIStyleState(), onFocused = new GUIStyleState();
+		public RectOffset padding = new RectOffset(), margin = new RectOffset(), border = new RectOffset(), overflow = new RectOffset();
+		public Font font;
+		public int fontSize;
+		public FontStyle fontStyle;
+		public TextAnchor alignment;
+		public bool wordWrap, richText = true, stretchWidth = true, stretchHeight;
+		public float fixedWidth, fixedHeight;
+		public ImagePosition imagePosition;
+		public TextClipping clipping;
+		public Vector2 contentOffset;
+
+		public GUIStyle() { }
+		public GUIStyle(GUIStyle other) {
+			name = other.name;
+			normal = Copy(other.normal); hover = Copy(other.hover); active = Copy(other.active); focused = Copy(other.focused);
+			onNormal = Copy(other.onNormal); onHover = Copy(other.onHover); onActive = Copy(other.onActive); onFocused = Copy(other.onFocused);
+			padding = Copy(other.padding); margin = Copy(other.margin); border = Copy(other.border); overflow = Copy(other.overflow);
+			font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
+			wordWrap = other.wordWrap; richText = other.richText; stretchWidth = other.stretchWidth; stretchHeight = other.stretchHeight;
+			fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight; imagePosition = other.imagePosition; clipping = other.clipping; contentOffset = other.contentOffset;
+		}
+		private static GUIStyleState Copy(GUIStyleState s) { return new GUIStyleState { background = s.background, textColor = s.textColor }; }
+		private static RectOffset Copy(RectOffset r) { return new RectOffset(r.left, r.right, r.top, r.bottom); }
+		public static GUIStyle none { get { return new GUIStyle(); } }
+		public static implicit operator GUIStyle(string name) { return GUI.skin.GetStyle(name); }
+	}
+
+	public class GUISkin : Object {
+		public Font font;
+		public GUIStyle box = new GUIStyle(), button = new GUIStyle(), label = new GUIStyle(), toggle = new GUIStyle(), textField = new GUIStyle(), textArea = new GUIStyle(), window = new GUIStyle();
+		public GUIStyle horizontalSlider = new GUIStyle(), verticalScrollbar = new GUIStyle(), verticalScrollbarThumb = new GUIStyle(), horizontalScrollbar = new GUIStyle(), scrollView = new GUIStyle();
+		public GUIStyle[] customStyles = new GUIStyle[0];
+		public GUIStyle GetStyle(string styleName) {
+			GUIStyle s = customStyles.FirstOrDefault(c => c.name == styleName);
+			return s ?? new GUIStyle { name = styleName };
+		}
+	}
+
+	public class GUIContent {
+		public string text = "";
+		public Texture image;
+		public string tooltip = "";
+		public GUIContent() { }
+		public GUIContent(string text) { this.text = text; }
+		public GUIContent(Texture image) { this.image = image; }
+		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
+		public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
+		public static GUIContent none { get { return new GUIContent(); } }
+	}
+
+	public sealed class GUILayoutOption {
+		internal string kind;
+		internal float value;
+	}
+
+	public class Event {
+		public EventType type = EventType.Repaint;
+		public Vector2 mousePosition;
+		public int clickCount;
+		public int button;
+		public KeyCode keyCode;
+		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag; } }
+		public static Event current { get; internal set; } = new Event();
+		public void Use() { }
+	}
+
+	public struct Matrix4x4 {
+		public static Matrix4x4 identity { get { return new Matrix4x4(); } }
+	}
+
+	public static class GUIUtility {
+		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivot) { }
+		public static void RotateAroundPivot(float angle, Vector2 pivot) { }
+	}
+
+	public static class GUI {
+		/// <summary>One recorded control of an OnGUI pass.</summary>
+		public class Control {
+			public string Kind;
+			public string Text;
+			public bool Off;
+			public string State;
+			public bool Clickable { get { return Kind != "label" && Kind != "window"; } }
+		}
+
+		public delegate void WindowFunction(int id);
+
+		public static bool enabled = true;
+		public static Color color = Color.white;
+		public static Color backgroundColor = Color.white;
+		public static Color contentColor = Color.white;
+		public static int depth;
+		public static Matrix4x4 matrix = Matrix4x4.identity;
+		private static GUISkin defaultSkin = new GUISkin { name = "default" };
+		private static GUISkin currentSkin;
+		public static GUISkin skin { get { return currentSkin ?? defaultSkin; } set { currentSkin = value; } }
+
+		private static List<Control> current = new List<Control>();
+		/// <summary>The controls of the last finished pass, in order; the index is the host's control number.</summary>
+		public static List<Control> LastPass { get; private set; } = new List<Control>();
+		private static int pendingIndex = -1;
+		private static string pendingText;
+		private static Vector2? pendingPoint;
+		internal static float pointX, pointY;
+
+		/// <summary>Queues a click on control N for the next pass.</summary>
+		public static void Click(int index) { pendingIndex = index; pendingText = null; }
+		/// <summary>Queues text typed into text field N for the next pass.</summary>
+		public static void Type(int index, string text) { pendingIndex = index; pendingText = text; }
+		/// <summary>Queues a mouse click at a screen position for the next pass.</summary>
+		public static void Point(float x, float y) { pendingPoint = new Vector2(x, y); pointX = x; pointY = y; }
+
+		internal static void Reset() {
+			LastPass = new List<Control>();
+			current = new List<Control>();
+			pendingIndex = -1;
+			pendingText = null;
+			pendingPoint = null;
+			enabled = true;
+			currentSkin = null;
+			color = Color.white;
+		}
+
+		internal static void BeginPass() {
+			current = new List<Control>();
+			enabled = true;
+			color = Color.white;
+			currentSkin = null;
+			Event.current = pendingPoint.HasValue ? new Event { type = EventType.MouseDown, mousePosition = pendingPoint.Value, clickCount = 1 } : new Event();
+		}
+
+		internal static void EndPass() {
+			LastPass = current;
+			pendingIndex = -1;
+			pendingText = null;
+			pendingPoint = null;
+			Event.current = new Event();
+		}
+
+		internal static string TextOf(GUIContent content) {
+			if (content == null) return "";
+			if (!string.IsNullOrEmpty(content.text)) return content.text;
+			return content.image == null ? "" : content.image.name;
+		}
+		internal static string TextOf(Texture image) { return ReferenceEquals(image, null) ? "" : image.name; }
+
+		/// <summary>Records a control; true when the host acted on it in this pass.</summary>
+		internal static bool Record(string kind, string text, string state) {
+			Control c = new Control { Kind = kind, Text = text, Off = !enabled, State = state };
+			current.Add(c);
+			return current.Count - 1 == pendingIndex && c.Clickable && enabled;
+		}
+		internal static string TypedText { get { return pendingText; } }
+
+		public static void Label(Rect position, string text) { Record("label", text, null); }
+		public static void Label(Rect position, string text, GUIStyle style) { Record("label", text, null); }
+		public static void Label(Rect position, Texture image) { Record("label", TextOf(image), null); }
+		public static void Label(Rect position, Texture image, GUIStyle style) { Record("label", TextOf(image), null); }
+		public static void Label(Rect position, GUIContent content) { Record("label", TextOf(content), null); }
+		public static void Label(Rect position, GUIContent content, GUIStyle style) { Record("label", TextOf(content), null); }
+		public static bool Button(Rect position, string text) { return Record("button", text, null); }
+		public static bool Button(Rect position, string text, GUIStyle style) { return Record("button", text, null); }
+		public static bool Button(Rect position, Texture image) { return Record("button", TextOf(image), null); }
+		public static bool Button(Rect position, Texture image, GUIStyle style) { return Record("button", TextOf(image), null); }
+		public static bool Button(Rect position, GUIContent content) { return Record("button", TextOf(content), null); }
+		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Record("button", TextOf(content), null); }
+		public static void DrawTexture(Rect position, Texture image) { }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
+		public static void Box(Rect position, string text) { Record("label", text, null); }
+		public static void BeginGroup(Rect position) { }
+		public static void BeginGroup(Rect position, GUIStyle style) { }
+		public static void EndGroup() { }
+		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text) { return ModalWindow(id, clientRect, func, text, skin.window); }
+		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) {
+			Record("window", text, null);
+			func(id);
+			return clientRect;
+		}
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return ModalWindow(id, clientRect, func, text); }
+	}
+
+	public static class GUILayout {
+		public static GUILayoutOption Width(float width) { return new GUILayoutOption { kind = "width", value = width }; }
+		public static GUILayoutOption Height(float height) { return new GUILayoutOption { kind = "height", value = height }; }
+		public static GUILayoutOption MinWidth(float width) { return Width(width); }
+		public static GUILayoutOption MaxWidth(float width) { return Width(width); }
+		public static GUILayoutOption MinHeight(float height) { return Height(height); }
+		public static GUILayoutOption MaxHeight(float height) { return Height(height); }
+		public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption { kind = "expandWidth" }; }
+		public static GUILayoutOption ExpandHeight(bool expand) { return new GUILayoutOption { kind = "expandHeight" }; }
+
+		public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("label", text, null); }
+		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("label", text, null); }
+		public static void Label(Texture image, params GUILayoutOption[] options) { GUI.Record("label", GUI.TextOf(image), null); }
+		public static void Label(Texture image, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("label", GUI.TextOf(image), null); }
+		public static void Label(GUIContent content, params GUILayoutOption[] options) { GUI.Record("label", GUI.TextOf(content), null); }
+		public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("label", GUI.TextOf(content), null); }
+		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Record("button", text, null); }
+		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Record("button", text, null); }
+		public static bool Button(Texture image, params GUILayoutOption[] options) { return GUI.Record("button", GUI.TextOf(image), null); }
+		public static bool Button(Texture image, GUIStyle style, params GUILayoutOption[] options) { return GUI.Record("button", GUI.TextOf(image), null); }
+		public static bool Button(GUIContent content, params GUILayoutOption[] options) { return GUI.Record("button", GUI.TextOf(content), null); }
+		public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return GUI.Record("button", GUI.TextOf(content), null); }
+
+		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return Toggle(value, new GUIContent(text), GUI.skin.toggle, options); }
+		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return Toggle(value, new GUIContent(text), style, options); }
+		public static bool Toggle(bool value, Texture image, GUIStyle style, params GUILayoutOption[] options) { return Toggle(value, new GUIContent(image), style, options); }
+		public static bool Toggle(bool value, GUIContent content, GUIStyle style, params GUILayoutOption[] options) {
+			return GUI.Record("toggle", GUI.TextOf(content), value ? "on" : "off") ? !value : value;
+		}
+
+		public static string TextField(string text, params GUILayoutOption[] options) { return TextField(text, -1, GUI.skin.textField, options); }
+		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return TextField(text, -1, style, options); }
+		public static string TextField(string text, int maxLength, params GUILayoutOption[] options) { return TextField(text, maxLength, GUI.skin.textField, options); }
+		public static string TextField(string text, int maxLength, GUIStyle style, params GUILayoutOption[] options) {
+			if (GUI.Record("text field", text, null) && GUI.TypedText != null) {
+				string typed = GUI.TypedText;
+				return maxLength >= 0 && typed.Length > maxLength ? typed.Substring(0, maxLength) : typed;
+			}
+			return text;
+		}
+
+		public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options) { return SelectionGrid(selected, texts.Select(t => new GUIContent(t)).ToArray(), xCount, GUI.skin.button, options); }
+		public static int SelectionGrid(int selected, string[] texts, int xCount, GUIStyle style, params GUILayoutOption[] options) { return SelectionGrid(selected, texts.Select(t => new GUIContent(t)).ToArray(), xCount, style, options); }
+		public static int SelectionGrid(int selected, Texture[] images, int xCount, params GUILayoutOption[] options) { return SelectionGrid(selected, images.Select(t => new GUIContent(t)).ToArray(), xCount, GUI.skin.button, options); }
+		public static int SelectionGrid(int selected, Texture[] images, int xCount, GUIStyle style, params GUILayoutOption[] options) { return SelectionGrid(selected, images.Select(t => new GUIContent(t)).ToArray(), xCount, style, options); }
+		public static int SelectionGrid(int selected, GUIContent[] contents, int xCount, GUIStyle style, params GUILayoutOption[] options) {
+			int result = selected;
+			for (int i = 0; i < contents.Length; i++) {
+				if (GUI.Record("cell", GUI.TextOf(contents[i]), i == selected ? "selected" : null)) result = i;
+			}
+			return result;
+		}
+
+		public static void Space(float pixels) { }
+		public static void FlexibleSpace() { }
+		public static void BeginHorizontal(params GUILayoutOption[] options) { }
+		public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options) { }
+		public static void EndHorizontal() { }
+		public static void BeginVertical(params GUILayoutOption[] options) { }
+		public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { }
+		public static void EndVertical() { }
+		public static void BeginArea(Rect screenRect) { }
+		public static void BeginArea(Rect screenRect, GUIStyle style) { }
+		public static void BeginArea(Rect screenRect, string text) { }
+		public static void BeginArea(Rect screenRect, string text, GUIStyle style) { }
+		public static void BeginArea(Rect screenRect, Texture image) { }
+		public static void EndArea() { }
+		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
+		public static Vector2 BeginScrollView(Vector2 scrollPosition, bool alwaysShowHorizontal, bool alwaysShowVertical, params GUILayoutOption[] options) { return scrollPosition; }
+		public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle style, params GUILayoutOption[] options) { return scrollPosition; }
+		public static void EndScrollView() { }
+	}
+}
