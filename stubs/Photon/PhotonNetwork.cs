@@ -55,6 +55,13 @@ public static class PhotonNetwork {
 			return false;
 		}
 		state = ClientState.ConnectingToMasterserver;
+		if (Application.internetReachability == NetworkReachability.NotReachable) {
+			Answer(() => {
+				state = ClientState.Disconnected;
+				Send("OnFailedToConnectToPhoton");
+			});
+			return true;
+		}
 		Answer(() => {
 			state = ClientState.JoinedLobby;
 			Send("OnJoinedLobby");
