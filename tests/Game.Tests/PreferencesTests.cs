@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -24,5 +27,21 @@ public class PreferencesTests : GameTest {
 
 		Assert.Equal(4, PreferencesManager.LoadMultiplayerTournamentProgress(2).gamesWon);
 		Assert.Equal(0, PreferencesManager.LoadMultiplayerTournamentProgress(3).gamesWon);
+	}
+}
+
+public class LangTests {
+	[Fact]
+	public void EveryKeyTheCodeAsksForHasItsString() {
+		string root = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
+		Lang lang = new Lang(Resources.Load<TextAsset>("lang"), "English");
+		var keys = Directory.GetFiles(Path.Combine(root, "src"), "*.cs", SearchOption.AllDirectories)
+			.SelectMany(f => Regex.Matches(File.ReadAllText(f), "[Ll]ang\\s*\\.\\s*GetString\\s*\\(\\s*\"([^\"]+)\"\\s*\\)").Select(m => m.Groups[1].Value))
+			.Concat(Enumerable.Range(0, 11).Select(i => "level " + i)).Distinct().ToList();
+
+		Assert.True(keys.Count > 150);
+		Assert.Empty(keys.Where(k => lang.GetString(k) == k));
+		Assert.Equal("English", new Lang(Resources.Load<TextAsset>("lang"), "Russian").Language);
 	}
 }
