@@ -29,11 +29,10 @@ public static class Scenes {
 		{ "Tutorial1", () => Engine.SceneObject("GameplayInitializer", typeof(GameplayInitializer)) },
 	};
 
-	public static bool Build(string name) {
+	public static void Build(string name) {
 		Action build;
-		if (!table.TryGetValue(name, out build)) return false;
-		build();
-		return true;
+		if (table.TryGetValue(name, out build)) build();
+		else Console.WriteLine("Scene " + name + " is not in the scene table: it loads empty");
 	}
 
 	/// <summary>A fresh start of the game on the named scene, run until its first GUI pass.</summary>

@@ -20,8 +20,8 @@ namespace UnityEngine {
 		internal static string pendingLevel;
 		private static readonly Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
 
-		/// <summary>Builds the objects of the named scene; false when the scene is unknown. Set by the host.</summary>
-		public static Func<string, bool> SceneBuilder;
+		/// <summary>Builds the objects of the named scene. Set by the host.</summary>
+		public static Action<string> SceneBuilder;
 		/// <summary>Set by Application.Quit.</summary>
 		public static bool QuitRequested;
 		public static string LoadedLevel { get { return Application.loadedLevelName; } }
@@ -60,13 +60,11 @@ namespace UnityEngine {
 			Application.loadedLevelName = name;
 			Time.timeSinceLevelLoadStart = Time.time;
 			loading = true;
-			bool known;
 			try {
-				known = SceneBuilder != null && SceneBuilder(name);
+				if (SceneBuilder != null) SceneBuilder(name);
 			} finally {
 				loading = false;
 			}
-			if (!known) Debug.LogWarning("Scene '" + name + "' is not in the scene table: it loads empty");
 			AwakeAll(components.ToArray());
 		}
 

@@ -41,7 +41,7 @@ public class LangTests {
 			.Concat(Enumerable.Range(0, 11).Select(i => "level " + i)).Distinct().ToList();
 
 		Assert.True(keys.Count > 150);
-		Assert.Empty(keys.Where(k => lang.GetString(k) == k));
+		Assert.DoesNotContain(keys, k => lang.GetString(k) == k);
 		Assert.Equal("English", new Lang(Resources.Load<TextAsset>("lang"), "Russian").Language);
 	}
 }
