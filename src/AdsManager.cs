@@ -63,6 +63,7 @@ public class AdsManager
         Advertisement.debugLevel = Advertisement.DebugLevel.Debug;
 
         chartboost = new AdsChartboost();
+        PreloadAdmobInterstitial();
 	}
 
 	public static void ShowProvider(){

@@ -14,9 +14,8 @@ public class ChallengeInstructionsWindow : BaseWindow {
 		this.challenge = challenge;
 		if(challenge.type == GLChallenge.ChallengeType.DEMAGE){
 			instructions = Menu.Instance.Lang.GetString("challenge_demage");
-			// "??" in the localized string is replaced by the target number; DAMAGE uses combo,
-			// not a damage field.
-			instructions = instructions.Replace("??",challenge.combo+"");
+			// "??" in the localized string is replaced by the target number.
+			instructions = instructions.Replace("??",challenge.demage+"");
 		}
 		if(challenge.type == GLChallenge.ChallengeType.TIMER){
 			instructions = Menu.Instance.Lang.GetString("challenge_timer");

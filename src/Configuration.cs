@@ -9,8 +9,8 @@ public class Configuration {
 	/// </summary>
 	public int AdsCount = 5;
 
-	// Interstitial slots out of 10 per provider, filled in this order. AdMob has none because its
-	// interstitial is never loaded.
+	// Interstitial slots out of 10 per provider, filled in this order. The others fill all 10, so
+	// AdMob has none: its interstitial is shown as the Chartboost fallback.
 	public int AdsUnity = 4;
 	public int AdsChartboost = 2;
 	public int AdsChartboostRewarded = 2;

@@ -751,7 +751,7 @@ public class GameController : Photon.MonoBehaviour {
 			// Each player object's tag must be its player id written as an integer, or int.Parse
 			// throws. Every other player is broadcast a hit multiplier of 3.
 			if (int.Parse(gop.tag) != player.PlayerId) {
-				gop.BroadcastMessage("SetHitMultiplier", 3);
+				gop.BroadcastMessage("SetHitMultiplier", 3f);
 			}
 		}
 	}
@@ -766,7 +766,7 @@ public class GameController : Photon.MonoBehaviour {
 		foreach (GameObject gop in playersGameObjects.Values) {
 			// This restores the multiplier of 1 on every other player, undoing SetBig.
 			if (int.Parse(gop.tag) != player.PlayerId) {
-				gop.BroadcastMessage("SetHitMultiplier", 1);
+				gop.BroadcastMessage("SetHitMultiplier", 1f);
 			}
 		}
 	}

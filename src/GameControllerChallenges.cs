@@ -253,7 +253,7 @@ public class GameControllerChallenges : GameController {
             else
             {
                 lostWindow.Showing = true;
-                InfinarioController.Instance.ReportChallengeCompleted(challenge.orderId);
+                InfinarioController.Instance.ReportChallengeFailed(challenge.orderId);
             }
     }
 

@@ -46,6 +46,7 @@ public class GameControllerMultiplayer : GameController {
 	
 	public override void Start () {
 		base.Start ();
+		state = GameState.WAITING;
 
 		readyWindow = new ReadyWindow (
 			new Rect(Screen.width / 2 - 140 * ratio, Screen.height / 2 - 172 * ratio, 280 * ratio, 345 * ratio),
@@ -254,7 +255,7 @@ public class GameControllerMultiplayer : GameController {
 
 	    	PreferencesManager.SavePlayerDefinition();
 
-			if (report.won && progress != null) {
+			if (report.won) {
 				InfinarioController.Instance.ReportWonOnlineGame(levelName,
 						player.Level, player.HitLvl, player.DefenseLvl, player.SpecialLvl, player.SpeedLvl, player.SpecialSkillId,
 						opponent.Level, opponent.HitLvl, opponent.DefenseLvl, opponent.SpecialLvl, opponent.SpeedLvl, opponent.SpecialSkillId,
@@ -666,11 +667,27 @@ public override void SetSmall(GLPlayer player, bool others)
 	}
 	
 	[PunRPC]
+	public void RPCUnsetHeavy(int playerId) {
+		if (!IsGameServer()) return;
+		GameObject playerObject = null;
+		playersGameObjects.TryGetValue(playerId, out playerObject);
+		playerObject.SendMessage("UnsetHeavy");
+	}
+	
+	[PunRPC]
 	public void RPCSetFlexible(int playerId) {
 		if (!IsGameServer()) return;
 		GameObject playerObject = null;
 		playersGameObjects.TryGetValue(playerId, out playerObject);
 		playerObject.SendMessage("SetFlexible");
+	}
+	
+	[PunRPC]
+	public void RPCUnsetFlexible(int playerId) {
+		if (!IsGameServer()) return;
+		GameObject playerObject = null;
+		playersGameObjects.TryGetValue(playerId, out playerObject);
+		playerObject.SendMessage("UnsetFlexible");
 	}
 	
 	[PunRPC]
@@ -681,7 +698,7 @@ public override void SetSmall(GLPlayer player, bool others)
 		
 		foreach (GameObject other in playersGameObjects.Values) {
 			if (int.Parse(other.tag) != playerId) {
-				other.BroadcastMessage("SetHitMultiplier", 3);
+				other.BroadcastMessage("SetHitMultiplier", 3f);
 			}
 		}
 	}
@@ -694,7 +711,7 @@ public override void SetSmall(GLPlayer player, bool others)
 	
 		foreach (GameObject other in playersGameObjects.Values) {
 			if (int.Parse(other.tag) != playerId) {
-				other.BroadcastMessage("SetHitMultiplier", 1);
+				other.BroadcastMessage("SetHitMultiplier", 1f);
 			}
 		}		
 	}
@@ -718,6 +735,13 @@ public override void SetSmall(GLPlayer player, bool others)
 		GameObject playerObject = null;
 		playersGameObjects.TryGetValue(playerId, out playerObject);
 		playerObject.SendMessage("SetSwitchedControl");
+	}
+	
+	[PunRPC]
+	public void RPCUnsetSwitchedControl(int playerId) {
+		GameObject playerObject = null;
+		playersGameObjects.TryGetValue(playerId, out playerObject);
+		playerObject.SendMessage("UnsetSwitchedControl");
 	}
 	
 	[PunRPC]

@@ -433,7 +433,7 @@ public class GameControllerSingleplayer : GameController {
     			if (int.Parse(objects.tag) != player.PlayerId) {
     				// While a player is big, everyone else gets hit multiplier 3; UnsetBig puts
     				// them back to 1.
-    				objects.BroadcastMessage("SetHitMultiplier", 3);
+    				objects.BroadcastMessage("SetHitMultiplier", 3f);
     			}
     		}
     	}
@@ -479,7 +479,7 @@ public class GameControllerSingleplayer : GameController {
 			if (int.Parse(objects.tag) != player.PlayerId) {
 				// This resets the multiplier to 1 unconditionally, so it would also cancel any
 				// other multiplier that was active.
-				objects.BroadcastMessage("SetHitMultiplier", 1);
+				objects.BroadcastMessage("SetHitMultiplier", 1f);
 			}
 		}        
     }

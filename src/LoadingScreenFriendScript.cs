@@ -263,7 +263,7 @@ public class LoadingScreenFriendScript : Photon.MonoBehaviour{
 				overallProgress.gamesWon,
 				overallProgress.gamesLost,
 				23,
-				1,
+				1f,
 				0,
 				0,
 				0});
@@ -297,7 +297,7 @@ public class LoadingScreenFriendScript : Photon.MonoBehaviour{
 				overallProgress.gamesWon,
 				overallProgress.gamesLost,
 				23,
-				1, 
+				1f, 
 				0,
 				0,
 				0});
