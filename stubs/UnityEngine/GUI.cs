@@ -106,6 +106,7 @@ namespace UnityEngine {
 			public string Text;
 			public bool Off;
 			public string State;
+			public Color Color;
 			public bool Clickable { get { return Kind != "label" && Kind != "window"; } }
 		}
 
@@ -128,6 +129,7 @@ namespace UnityEngine {
 		private static string pendingText;
 		private static Vector2? pendingPoint;
 		internal static float pointX, pointY;
+		internal static readonly Stack<Vector2> areas = new Stack<Vector2>();
 
 		/// <summary>Queues a click on control N for the next pass.</summary>
 		public static void Click(int index) { pendingIndex = index; pendingText = null; }
@@ -152,6 +154,7 @@ namespace UnityEngine {
 			enabled = true;
 			color = Color.white;
 			currentSkin = null;
+			areas.Clear();
 			Event.current = pendingPoint.HasValue ? new Event { type = EventType.MouseDown, mousePosition = pendingPoint.Value, clickCount = 1 } : new Event();
 		}
 
@@ -172,7 +175,7 @@ namespace UnityEngine {
 
 		/// <summary>Records a control; true when the host acted on it in this pass.</summary>
 		internal static bool Record(string kind, string text, string state) {
-			Control c = new Control { Kind = kind, Text = text, Off = !enabled, State = state };
+			Control c = new Control { Kind = kind, Text = text, Off = !enabled, State = state, Color = color };
 			current.Add(c);
 			return current.Count - 1 == pendingIndex && c.Clickable && enabled;
 		}
@@ -267,12 +270,13 @@ namespace UnityEngine {
 		public static void BeginVertical(params GUILayoutOption[] options) { }
 		public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { }
 		public static void EndVertical() { }
-		public static void BeginArea(Rect screenRect) { }
-		public static void BeginArea(Rect screenRect, GUIStyle style) { }
-		public static void BeginArea(Rect screenRect, string text) { }
-		public static void BeginArea(Rect screenRect, string text, GUIStyle style) { }
-		public static void BeginArea(Rect screenRect, Texture image) { }
-		public static void EndArea() { }
+		// Inside an area the mouse position is the area's own, as in Unity's GUI clips.
+		public static void BeginArea(Rect screenRect) { GUI.areas.Push(new Vector2(screenRect.x, screenRect.y)); Event.current.mousePosition -= GUI.areas.Peek(); }
+		public static void BeginArea(Rect screenRect, GUIStyle style) { BeginArea(screenRect); }
+		public static void BeginArea(Rect screenRect, string text) { BeginArea(screenRect); }
+		public static void BeginArea(Rect screenRect, string text, GUIStyle style) { BeginArea(screenRect); }
+		public static void BeginArea(Rect screenRect, Texture image) { BeginArea(screenRect); }
+		public static void EndArea() { Event.current.mousePosition += GUI.areas.Pop(); }
 		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
 		public static Vector2 BeginScrollView(Vector2 scrollPosition, bool alwaysShowHorizontal, bool alwaysShowVertical, params GUILayoutOption[] options) { return scrollPosition; }
 		public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle style, params GUILayoutOption[] options) { return scrollPosition; }
