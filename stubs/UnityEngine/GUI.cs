@@ -197,13 +197,15 @@ namespace UnityEngine {
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
 		public static void Box(Rect position, string text) { Record("label", text, null); }
-		public static void BeginGroup(Rect position) { }
-		public static void BeginGroup(Rect position, GUIStyle style) { }
-		public static void EndGroup() { }
+		public static void BeginGroup(Rect position) { GUILayout.BeginArea(position); }
+		public static void BeginGroup(Rect position, GUIStyle style) { GUILayout.BeginArea(position); }
+		public static void EndGroup() { GUILayout.EndArea(); }
 		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text) { return ModalWindow(id, clientRect, func, text, skin.window); }
 		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) {
 			Record("window", text, null);
+			GUILayout.BeginArea(clientRect);
 			func(id);
+			GUILayout.EndArea();
 			return clientRect;
 		}
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return ModalWindow(id, clientRect, func, text); }
