@@ -10,16 +10,12 @@ using System.Text.Json;
 namespace UnityEngine {
 	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum RuntimePlatform { Android = 11, IPhonePlayer = 8 }
 	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public static class Application {
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string loadedLevelName = "";
-		public static bool isMobilePlatform { get { return true; } }
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
 		public static float GetStreamProgressForLevel(string name) { return 1f; }
 		public static float GetStreamProgressForLevel(int index) { return 1f; }
@@ -36,7 +32,6 @@ namespace UnityEngine {
 		public static int width { get { return 800; } }
 		public static int height { get { return 480; } }
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-		public static float dpi { get { return 160f; } }
 	}
 
 	public static class Time {
@@ -66,11 +61,7 @@ namespace UnityEngine {
 	}
 
 	public struct Touch {
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
-		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public static class Input {
@@ -80,10 +71,7 @@ namespace UnityEngine {
 		public static int touchCount { get { return 0; } }
 		public static Vector3 mousePosition { get { return new Vector3(GUI.pointX, Screen.height - GUI.pointY, 0f); } }
 		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static Touch GetTouch(int index) { throw new IndexOutOfRangeException("no touches"); }
 		public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape && escapeThisFrame; }
-		public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
 
 		/// <summary>The host's "back": Escape is down for the next frame.</summary>
 		public static void PressEscape() { escape = true; }
@@ -121,8 +109,6 @@ namespace UnityEngine {
 			prefs[key] = value;
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(prefs));
 		}
-		public static bool HasKey(string key) { return Read().ContainsKey(key); }
-		public static void DeleteAll() { File.WriteAllText(FilePath, "{}"); }
 		public static void Save() { }
 	}
 

@@ -24,7 +24,6 @@ namespace UnityEngine {
 		public static Action<string> SceneBuilder;
 		/// <summary>Set by Application.Quit.</summary>
 		public static bool QuitRequested;
-		public static string LoadedLevel { get { return Application.loadedLevelName; } }
 
 		/// <summary>Empties the scene, the time and the queues (a new start of the player).</summary>
 		public static void Reset() {
@@ -317,9 +316,4 @@ namespace UnityEngine {
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tip) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 }

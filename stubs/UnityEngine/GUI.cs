@@ -7,10 +7,6 @@ using System.Linq;
 
 namespace UnityEngine {
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum ImagePosition { ImageLeft, ImageAbove, ImageOnly, TextOnly }
-	public enum TextClipping { Overflow, Clip }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 	public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8 }
 
 	[Serializable]
@@ -21,45 +17,20 @@ namespace UnityEngine {
 
 	[Serializable]
 	public class GUIStyle {
-		public string name = "";
-		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
-		public GUIStyleState onNormal = new GUIStyleState(), onHover = new GUIStyleState(), onActive = new GUIStyleState(), onFocused = new GUIStyleState();
+		public GUIStyleState normal = new GUIStyleState();
 		public RectOffset padding = new RectOffset(), margin = new RectOffset(), border = new RectOffset(), overflow = new RectOffset();
 		public Font font;
 		public int fontSize;
-		public FontStyle fontStyle;
 		public TextAnchor alignment;
-		public bool wordWrap, richText = true, stretchWidth = true, stretchHeight;
+		public bool wordWrap;
 		public float fixedWidth, fixedHeight;
-		public ImagePosition imagePosition;
-		public TextClipping clipping;
-		public Vector2 contentOffset;
-
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) {
-			name = other.name;
-			normal = Copy(other.normal); hover = Copy(other.hover); active = Copy(other.active); focused = Copy(other.focused);
-			onNormal = Copy(other.onNormal); onHover = Copy(other.onHover); onActive = Copy(other.onActive); onFocused = Copy(other.onFocused);
-			padding = Copy(other.padding); margin = Copy(other.margin); border = Copy(other.border); overflow = Copy(other.overflow);
-			font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
-			wordWrap = other.wordWrap; richText = other.richText; stretchWidth = other.stretchWidth; stretchHeight = other.stretchHeight;
-			fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight; imagePosition = other.imagePosition; clipping = other.clipping; contentOffset = other.contentOffset;
-		}
-		private static GUIStyleState Copy(GUIStyleState s) { return new GUIStyleState { background = s.background, textColor = s.textColor }; }
-		private static RectOffset Copy(RectOffset r) { return new RectOffset(r.left, r.right, r.top, r.bottom); }
-		public static GUIStyle none { get { return new GUIStyle(); } }
-		public static implicit operator GUIStyle(string name) { return GUI.skin.GetStyle(name); }
 	}
 
 	public class GUISkin : Object {
 		public Font font;
-		public GUIStyle box = new GUIStyle(), button = new GUIStyle(), label = new GUIStyle(), toggle = new GUIStyle(), textField = new GUIStyle(), textArea = new GUIStyle(), window = new GUIStyle();
-		public GUIStyle horizontalSlider = new GUIStyle(), verticalScrollbar = new GUIStyle(), verticalScrollbarThumb = new GUIStyle(), horizontalScrollbar = new GUIStyle(), scrollView = new GUIStyle();
+		public GUIStyle box = new GUIStyle(), button = new GUIStyle(), label = new GUIStyle(), toggle = new GUIStyle(), textField = new GUIStyle(), window = new GUIStyle();
+		public GUIStyle verticalScrollbar = new GUIStyle(), verticalScrollbarThumb = new GUIStyle();
 		public GUIStyle[] customStyles = new GUIStyle[0];
-		public GUIStyle GetStyle(string styleName) {
-			GUIStyle s = customStyles.FirstOrDefault(c => c.name == styleName);
-			return s ?? new GUIStyle { name = styleName };
-		}
 	}
 
 	public class GUIContent {
@@ -84,19 +55,13 @@ namespace UnityEngine {
 		public Vector2 mousePosition;
 		public int clickCount;
 		public int button;
-		public KeyCode keyCode;
 		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag; } }
 		public static Event current { get; internal set; } = new Event();
 		public void Use() { }
 	}
 
-	public struct Matrix4x4 {
-		public static Matrix4x4 identity { get { return new Matrix4x4(); } }
-	}
-
 	public static class GUIUtility {
 		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivot) { }
-		public static void RotateAroundPivot(float angle, Vector2 pivot) { }
 	}
 
 	public static class GUI {
@@ -115,9 +80,7 @@ namespace UnityEngine {
 		public static bool enabled = true;
 		public static Color color = Color.white;
 		public static Color backgroundColor = Color.white;
-		public static Color contentColor = Color.white;
 		public static int depth;
-		public static Matrix4x4 matrix = Matrix4x4.identity;
 		private static GUISkin defaultSkin = new GUISkin { name = "default" };
 		private static GUISkin currentSkin;
 		public static GUISkin skin { get { return currentSkin ?? defaultSkin; } set { currentSkin = value; } }
@@ -194,9 +157,6 @@ namespace UnityEngine {
 		public static bool Button(Rect position, GUIContent content) { return Record("button", TextOf(content), null); }
 		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Record("button", TextOf(content), null); }
 		public static void DrawTexture(Rect position, Texture image) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
-		public static void Box(Rect position, string text) { Record("label", text, null); }
 		public static void BeginGroup(Rect position) { GUILayout.BeginArea(position); }
 		public static void BeginGroup(Rect position, GUIStyle style) { GUILayout.BeginArea(position); }
 		public static void EndGroup() { GUILayout.EndArea(); }
@@ -208,18 +168,11 @@ namespace UnityEngine {
 			GUILayout.EndArea();
 			return clientRect;
 		}
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return ModalWindow(id, clientRect, func, text); }
 	}
 
 	public static class GUILayout {
 		public static GUILayoutOption Width(float width) { return new GUILayoutOption { kind = "width", value = width }; }
 		public static GUILayoutOption Height(float height) { return new GUILayoutOption { kind = "height", value = height }; }
-		public static GUILayoutOption MinWidth(float width) { return Width(width); }
-		public static GUILayoutOption MaxWidth(float width) { return Width(width); }
-		public static GUILayoutOption MinHeight(float height) { return Height(height); }
-		public static GUILayoutOption MaxHeight(float height) { return Height(height); }
-		public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption { kind = "expandWidth" }; }
-		public static GUILayoutOption ExpandHeight(bool expand) { return new GUILayoutOption { kind = "expandHeight" }; }
 
 		public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("label", text, null); }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("label", text, null); }

@@ -8,7 +8,6 @@ namespace UnityEngine {
 
 	public class HostData {
 		public string gameName = "";
-		public string gameType = "";
 		public int connectedPlayers;
 	}
 
