@@ -19,6 +19,7 @@ namespace UnityEngine {
 		internal static bool loading;
 		internal static string pendingLevel;
 		private static readonly Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
+		private static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
 		/// <summary>Builds the objects of the named scene. Set by the host.</summary>
 		public static Action<string> SceneBuilder;
@@ -157,11 +158,6 @@ namespace UnityEngine {
 			return false;
 		}
 
-		internal static object Invoke(Component c, string name, object[] args) {
-			MethodInfo m = Methods(c.GetType(), name).FirstOrDefault(x => x.GetParameters().Length == args.Length);
-			return m == null ? null : m.Invoke(c, args);
-		}
-
 		internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat) {
 			invokes.Add(new InvokeEntry { target = target, method = method, time = Time.time + time, repeat = repeat });
 		}
@@ -226,7 +222,7 @@ namespace UnityEngine {
 			if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original is Component ? ((Component)original).gameObject : original as GameObject;
 			if (source == null) {
-				Object copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+				Object copy = (Object)memberwiseClone.Invoke(original, null);
 				copy.name = original.name + "(Clone)";
 				return copy;
 			}
@@ -251,7 +247,7 @@ namespace UnityEngine {
 			t.localScale = source.transform.localScale;
 			t.SetParent(parent);
 			foreach (Component c in source.components.Skip(1)) {
-				Component copy = (Component)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, null);
+				Component copy = (Component)memberwiseClone.Invoke(c, null);
 				copy.owner = clone;
 				copy.awoken = false;
 				copy.started = false;

@@ -45,10 +45,7 @@ namespace UnityEngine {
 		public static GUIContent none { get { return new GUIContent(); } }
 	}
 
-	public sealed class GUILayoutOption {
-		internal string kind;
-		internal float value;
-	}
+	public sealed class GUILayoutOption { }
 
 	public class Event {
 		public EventType type = EventType.Repaint;
@@ -171,8 +168,8 @@ namespace UnityEngine {
 	}
 
 	public static class GUILayout {
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption { kind = "width", value = width }; }
-		public static GUILayoutOption Height(float height) { return new GUILayoutOption { kind = "height", value = height }; }
+		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
+		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
 
 		public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("label", text, null); }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("label", text, null); }
