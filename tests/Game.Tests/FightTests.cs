@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -44,14 +43,6 @@ public class FightTests : GameTest {
 
 	static Dictionary<int, GLPlayer> Players(params GLPlayer[] players) {
 		return players.ToDictionary(p => p.PlayerId);
-	}
-
-	static string Logged(Action action) {
-		TextWriter error = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try { action(); } finally { Console.SetError(error); }
-		return log.ToString();
 	}
 
 	// Job 1

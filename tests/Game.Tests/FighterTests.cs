@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Soomla.Store;
 using UnityEngine;
@@ -159,17 +158,12 @@ public class FighterTests : GameTest {
 	[Fact]
 	public void LeaderboardsAndAchievementsSignInAndShow() {
 		Fighter();
-		TextWriter console = Console.Out;
-		StringWriter shown = new StringWriter();
-		Console.SetOut(shown);
-		try {
+		string shown = Printed(() => {
 			Click("i_leaderboard");
 			Click("i_achievements");
-		} finally {
-			Console.SetOut(console);
-		}
-		Assert.Contains("Leaderboards:", shown.ToString());
-		Assert.Contains("Achievements:", shown.ToString());
+		});
+		Assert.Contains("Leaderboards:", shown);
+		Assert.Contains("Achievements:", shown);
 	}
 
 	[Fact]

@@ -49,4 +49,18 @@ public abstract class GameTest : IDisposable {
 	protected static void Click(string text) { Commands.Run(Find(text).ToString()); }
 
 	protected static string Text(string key) { return Menu.Instance.Lang.GetString(key); }
+
+	/// <summary>What the action logs to standard error.</summary>
+	protected static string Logged(Action action) { return Captured(action, true); }
+
+	/// <summary>What the action prints to standard output.</summary>
+	protected static string Printed(Action action) { return Captured(action, false); }
+
+	private static string Captured(Action action, bool error) {
+		StringWriter captured = new StringWriter();
+		TextWriter old = error ? Console.Error : Console.Out;
+		if (error) Console.SetError(captured); else Console.SetOut(captured);
+		try { action(); } finally { if (error) Console.SetError(old); else Console.SetOut(old); }
+		return captured.ToString();
+	}
 }

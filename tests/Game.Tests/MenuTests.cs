@@ -1,17 +1,8 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class MenuTests : GameTest {
-	private static string Output(Action run, bool error = false) {
-		StringWriter captured = new StringWriter();
-		TextWriter old = error ? Console.Error : Console.Out;
-		if (error) Console.SetError(captured); else Console.SetOut(captured);
-		try { run(); } finally { if (error) Console.SetError(old); else Console.SetOut(old); }
-		return captured.ToString();
-	}
-
 	[Fact]
 	public void NewPlayerSeesTheMainMenuAndTheFirstStepsHint() {
 		Start();
@@ -29,7 +20,7 @@ public class MenuTests : GameTest {
 
 	[Fact]
 	public void EachStartCountsAnAdPreloadAndANewDayGivesTheDailyReward() {
-		string log = Output(() => Start(), true);
+		string log = Logged(() => Start());
 		Assert.Equal(1, Player.adsCounter);
 		Assert.Equal(100, Player.remainingMatches);
 		Assert.Contains("Notification 1 at " + DateTime.Now.AddDays(1).ToString("yyyy-MM-dd"), log);
@@ -86,7 +77,7 @@ public class MenuTests : GameTest {
 	[Fact]
 	public void ExitEndsTheGameAndTheFacebookButtonOpensItsPage() {
 		Start();
-		Assert.Contains("Opening URL: https://www.facebook.com/", Output(() => Click("i_fb")));
+		Assert.Contains("Opening URL: https://www.facebook.com/", Printed(() => Click("i_fb")));
 		Assert.False(Commands.Run(Find("i_exit").ToString()));
 		Assert.True(Engine.QuitRequested);
 	}
