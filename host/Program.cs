@@ -10,9 +10,9 @@ public static class Scenes {
 	/// <summary>The game's scenes: the objects and scripts each one holds.</summary>
 	private static readonly Dictionary<string, Action> table = new Dictionary<string, Action> {
 		{ "Menu", () => {
-			Engine.SceneObject("Menu", typeof(Menu));
 			Engine.SceneObject("Styles", typeof(Styles));
 			Engine.SceneObject("Images", typeof(Images));
+			Engine.SceneObject("Menu", typeof(Menu));
 			Engine.SceneObject("RoomsChecker", typeof(RoomsChecker));
 			Engine.SceneObject("SoundsGameplay", typeof(SoundsScript));
 		} },

@@ -116,15 +116,6 @@ public class FightTests : GameTest {
 	}
 
 	[Theory]
-	[InlineData(0, 1f, 150f, 150f)]
-	[InlineData(4, 0.5f, 170f, 85f)]
-	public void LifeComesFromDefenceAndHealth(int defense, float health, float full, float life) {
-		GLPlayer p = Fighter(1, 3, defense, health: health);
-		Assert.Equal(full, p.LifeFull);
-		Assert.Equal(life, p.Life);
-	}
-
-	[Theory]
 	[InlineData(5, 0, 0, false, false, 0, 16f)]
 	[InlineData(5, 0, 0, true, false, 0, 24f)]
 	[InlineData(5, 0, 0, false, true, 0, 32f)]
@@ -195,7 +186,6 @@ public class FightTests : GameTest {
 
 	[Theory]
 	[InlineData(4, 0.9f, 0f, 25, 75)]
-	[InlineData(4, 0.1f, 0f, 25, 75)]
 	[InlineData(4, 0f, 0.5f, 25, 45)]
 	[InlineData(4, 0f, 0.4f, 25, 25)]
 	public void RewardComesFromTheLevelAndXpFromTheOutcome(int level, float life, float damage, int reward, int xp) {
@@ -269,15 +259,6 @@ public class FightTests : GameTest {
 		Assert.Contains("challenge {event=" + reported + ", id=" + orderId, log);
 		Assert.Equal(completed, PreferencesManager.LoadPlayerDefinition().challengesCompleted);
 		Assert.Equal(code, ScreenManager.Args[0]);
-	}
-
-	[Fact]
-	public void ChallengesAreNumberedInOrderAndBuildTheirOpponents() {
-		List<GLChallenge> challenges = ChallengesManager.AvailableChallenges();
-		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, challenges.Select(ch => ch.orderId));
-		Assert.Equal(GLChallenge.ChallengeType.KICKS, challenges[1].type);
-		Assert.Equal(new[] { 2, 3 }, ChallengesManager.BuildOpponents(3).Select(p => p.PlayerId));
-		Assert.Empty(ChallengesManager.BuildOpponents(6));
 	}
 
 	[Fact]

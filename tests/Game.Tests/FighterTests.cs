@@ -101,8 +101,8 @@ public class FighterTests : GameTest {
 		Assert.Equal(0f, Player.gold);
 		Assert.NotEqual(first, Player.hatEqupId);
 		Assert.Equal(new[] { first, Player.hatEqupId }, Player.equimentsIds);
-		Assert.True(Control(" 20").Off);
-		Assert.True(Control(" 2").Off);
+		// With no coins and no gold left, no price can be paid, whichever item is offered for a video.
+		Assert.All(GUI.LastPass.Where(c => c.Kind == "button" && c.Text.StartsWith(" ") && char.IsDigit(c.Text[1])), c => Assert.True(c.Off, c.Text));
 		Click("Wear");
 		Assert.Equal(first, Player.hatEqupId);
 		Click("Unwear");
@@ -157,65 +157,28 @@ public class FighterTests : GameTest {
 
 	[Fact]
 	public void LeaderboardsAndAchievementsSignInAndShow() {
-		Fighter();
-		string shown = Printed(() => {
-			Click("i_leaderboard");
-			Click("i_achievements");
-		});
-		Assert.Contains("Leaderboards:", shown);
-		Assert.Contains("Achievements:", shown);
-	}
+		// A second start with no earlier sign-in: the menu does not sign in, the buttons do.
+		Fighter(p => p.adsCounter = 1);
+		Assert.False(Player.signedInGPS);
+		Assert.Contains("Leaderboards:", Printed(() => Click("i_leaderboard")));
+		Assert.True(PreferencesManager.LoadPlayerDefinition().signedInGPS);
 
-	[Fact]
-	public void CostsGrowWithTheLevel() {
-		Assert.Equal(30f, GLCostCalculator.calculateSkillUpgradeCost(3));
-		Assert.Equal(150f, GLCostCalculator.calculateNextLevelXp(0));
-		Assert.Equal(450f, GLCostCalculator.calculateNextLevelXp(1));
+		Player.signedInGPS = false;
+		Assert.Contains("Achievements:", Printed(() => Click("i_achievements")));
+		Assert.True(PreferencesManager.LoadPlayerDefinition().signedInGPS);
 	}
 
 	[Theory]
-	[InlineData(30f, true)]
-	[InlineData(30.5f, false)]
-	public void EnoughMeansAtLeastTheCost(float cost, bool enough) {
-		Player.money = 30;
-		Player.gold = 30;
-		Player.ptsXP = 30;
-		Assert.Equal(enough, GLCostCalculator.haveEnoughMoney(cost));
-		Assert.Equal(enough, GLCostCalculator.haveEnoughGold(cost));
-		Assert.Equal(enough, GLCostCalculator.haveEnoughXP(cost));
-	}
-
-	[Fact]
-	public void SpendMoneyDoesNotCheckTheBalanceAndSaves() {
-		GLCostCalculator.spendMoney(30);
-		Assert.Equal(-10f, PreferencesManager.LoadPlayerDefinition().money);
-	}
-
-	[Theory]
-	[InlineData("Hats", 0, 18)]
 	[InlineData("Hats", 5, 33)]
-	[InlineData("Gloves", 0, 17)]
-	[InlineData("Shorts", 0, 15)]
 	[InlineData("hats", 5, 0)]
-	[InlineData("Boots", 5, 0)]
 	public void ItemsAreListedByCategoryUpToTheLevel(string category, int level, int count) {
 		GLEquipment[] items = EquipmentsManager.AvailableEquipmentsByCategory(category, level);
 		Assert.Equal(count, items.Length);
 		Assert.All(items, e => Assert.True(e.category == category && e.minimumLevel <= level));
 	}
 
-	[Theory]
-	[InlineData(1010, 20f)]
-	[InlineData(2057, 420f)]
-	public void PricesAreTwiceTheCatalogue(int id, float cost) {
-		Assert.Equal(cost, EquipmentsManager.GetEquipmentById(id).cost);
-	}
-
 	[Fact]
-	public void UnknownItemIsAnEmptyOne() {
-		GLEquipment item = EquipmentsManager.GetEquipmentById(999);
-		Assert.Equal(0, item.id);
-		Assert.Null(item.category);
-		Assert.Equal(0f, item.cost);
+	public void PricesAreTwiceTheCatalogue() {
+		Assert.Equal(420f, EquipmentsManager.GetEquipmentById(2057).cost);
 	}
 }

@@ -15,6 +15,7 @@ public abstract class GameTest : IDisposable {
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
 		Engine.Reset();
 		PhotonNetwork.Disconnect();
+		Social.Active = null;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		ScreenManager.Args = null;
 		PreferencesManager.ReloadPlayerDefinition();

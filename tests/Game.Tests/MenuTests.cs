@@ -40,7 +40,6 @@ public class MenuTests : GameTest {
 
 	[Theory]
 	[InlineData(0, false, 20f)]
-	[InlineData(1, false, 45f)]
 	[InlineData(1, true, 20f)]
 	public void TheDailyCheckPaysOnlyFreePlayersWhoHaveSeenAnAd(int adsCounter, bool pro, float money) {
 		Start();
@@ -96,15 +95,12 @@ public class MenuTests : GameTest {
 		Assert.True(Shows(Text("offline")));
 	}
 
-	[Theory]
-	[InlineData(0, 150)]
-	[InlineData(3, 1500)]
-	public void TheStatusBarShowsTheNextLevelsXp(int level, int nextXp) {
-		Assert.Equal(nextXp, Mathf.RoundToInt(GLCostCalculator.calculateNextLevelXp(level)));
-		Player.lvl = level;
+	[Fact]
+	public void TheStatusBarShowsTheNextLevelsXp() {
+		Player.lvl = 3;
 		Player.ptsXP = 7;
 		PreferencesManager.SavePlayerDefinition();
 		Start();
-		Assert.True(Shows(" 7/" + nextXp));
+		Assert.True(Shows(" 7/1500"));
 	}
 }

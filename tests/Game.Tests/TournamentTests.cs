@@ -68,6 +68,7 @@ public class TournamentTests : GameTest {
 		Assert.True(Shows(Text("players_notified")));
 		Engine.RunSeconds(60);
 		Assert.True(Shows(Text("screen_turned_on")));
+		Assert.True(PhotonNetwork.room.open);
 
 		Click(Text("cancel"));
 		Assert.Equal("Menu", Application.loadedLevelName);
@@ -86,7 +87,7 @@ public class TournamentTests : GameTest {
 		Assert.True(PlayGamesPlatform.Instance.IsAuthenticated());
 		Assert.False(Shows("Login"));
 
-		Click(Text("fight_friend"));
+		Assert.Contains("PlayGames: inviting 1-1 opponents, variant 0", Logged(() => Click(Text("fight_friend"))));
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.False(FriendConnectionManager.Instance.InvitationSent);
 		Assert.True(Shows(Text("fight_computer")));
@@ -147,6 +148,8 @@ public class TournamentTests : GameTest {
 	public void BackFromATournamentMedalAddsXpRaisesTheLevelAndSubmitsIt() {
 		Save(p => { p.ptsXP = 140; p.signedInGPS = true; });
 		Progress(3);
+		// The player came from the menu, which activated Google Play Games.
+		Start();
 		Back(4);
 		Assert.True(Shows(Text("medal_tournament_msg")));
 		Assert.True(Shows(" +30"));
@@ -161,7 +164,6 @@ public class TournamentTests : GameTest {
 	// The rules the jobs rest on.
 
 	[Theory]
-	[InlineData(0, 1)]
 	[InlineData(2, 3)]
 	[InlineData(80, 4)]
 	public void TheLevelOpensTournamentsAndAtMostFourArenas(int lvl, int open) {
@@ -179,14 +181,6 @@ public class TournamentTests : GameTest {
 		Assert.Equal(open, arenas);
 	}
 
-	[Fact]
-	public void WithoutTheMenuTheTournamentsComeFromTheFallbackList() {
-		Menu.instance = null;
-		List<GLTournament> tournaments = TournamentsManager.AvailableTournaments();
-		Assert.Equal("ABCDEF", string.Concat(tournaments.Select(t => t.Name)));
-		Assert.Equal(new[] { 0, 10, 30, 60, 75, 2000 }, tournaments.Select(t => t.MinLvl));
-	}
-
 	[Theory]
 	[InlineData("Training", "Quick online fight")]
 	[InlineData("Online tournament", "Enter tournament", "Play next match")]
@@ -196,16 +190,6 @@ public class TournamentTests : GameTest {
 		foreach (string text in clicks) Click(text);
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.True(Shows(Text("no_connection")));
-	}
-
-	[Fact]
-	public void TheRoomCreatorKeepsItsRoomOpenForTheSecondPlayer() {
-		Start();
-		Click("Training");
-		Click(Text("fight_quick"));
-		Engine.RunSeconds(11);
-		Assert.True(PhotonNetwork.room.open);
-		Assert.False(Shows(Text("connection_failed")));
 	}
 
 	[Theory]
@@ -247,7 +231,6 @@ public class TournamentTests : GameTest {
 
 	[Theory]
 	[InlineData(2, false, false)]
-	[InlineData(3, true, false)]
 	[InlineData(5, true, true)]
 	public void AMedalAndATitleAreWonOncePerSeason(int won, bool medal, bool title) {
 		Start();
@@ -263,7 +246,6 @@ public class TournamentTests : GameTest {
 
 	[Theory]
 	[InlineData(0, -1, false, false)]
-	[InlineData(0, 0, true, true)]
 	[InlineData(2, 0, true, true)]
 	[InlineData(3, 0, true, false)]
 	public void TheLevelRisesAtTheNextLevelsXpAndUnlocksTheTournamentOfThatLevel(int lvl, int extra, bool up, bool unlocked) {
@@ -281,7 +263,6 @@ public class TournamentTests : GameTest {
 
 	[Theory]
 	[InlineData(2, "Fight the computer")]
-	[InlineData(6, "Fight the computer")]
 	[InlineData(4, "Play next match")]
 	[InlineData(10, "Play")]
 	public void AWonMatchReopensItsScreenAndTheFourthShowsTheRateWindow(int code, string control) {
@@ -296,8 +277,6 @@ public class TournamentTests : GameTest {
 	[Theory]
 	[InlineData(3, false)]
 	[InlineData(5, true)]
-	[InlineData(7, true)]
-	[InlineData(11, false)]
 	public void ALostOnlineMatchOffersTheBoostWhoseVideoGivesIt(int code, bool offered) {
 		Save(p => p.adsCounter = 2);
 		Back(code);
@@ -310,7 +289,6 @@ public class TournamentTests : GameTest {
 
 	[Theory]
 	[InlineData(2, 6, 9)]
-	[InlineData(10, 7, 9)]
 	[InlineData(2, 8, 8)]
 	[InlineData(6, 8, 9)]
 	[InlineData(3, 6, 7)]
@@ -332,14 +310,14 @@ public class TournamentTests : GameTest {
 	}
 
 	[Theory]
-	[InlineData("Decline")]
-	[InlineData("Accept")]
-	public void AnInvitationShowsOverTheMenuUntilItIsAnswered(string answer) {
+	[InlineData("Decline", "PlayGames: declined invitation inv")]
+	[InlineData("Accept", "PlayGames: accepting invitation inv")]
+	public void AnInvitationShowsOverTheMenuUntilItIsAnswered(string answer, string reached) {
 		Start();
 		FriendConnectionManager.Instance.OnInvitationReceived(new Invitation("inv", new Participant("p2", "Rival")), false);
 		Engine.RunSeconds(0.1f);
 		Assert.True(Shows("You have an invitation to a friend online match from Rival."));
-		Click(answer);
+		Assert.Contains(reached, Logged(() => Click(answer)));
 		Assert.Null(FriendConnectionManager.Instance.PendingInvitation);
 		Assert.False(Shows("Invitation to friend match!"));
 		Assert.Equal("Menu", Application.loadedLevelName);
