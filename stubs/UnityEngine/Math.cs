@@ -80,7 +80,7 @@ namespace UnityEngine {
 		public Vector3 eulerAngles {
 			get {
 				// z angle of a rotation about the z axis, the only one a 2D game reads.
-				double sinz = 2 * (w * z + x * y), cosz = 1 - 2 * (y * y + z * z);
+				double sinz = 2 * (w * z + x * y), cosz = 1 - 2 * (x * x + z * z);
 				double sinx = 2 * (w * x - y * z);
 				double siny = 2 * (w * y + z * x), cosy = 1 - 2 * (x * x + y * y);
 				return new Vector3(Mathf.Repeat((float)(Math.Asin(Math.Clamp(sinx, -1, 1)) * Mathf.Rad2Deg), 360f), Mathf.Repeat((float)(Math.Atan2(siny, cosy) * Mathf.Rad2Deg), 360f), Mathf.Repeat((float)(Math.Atan2(sinz, cosz) * Mathf.Rad2Deg), 360f));
