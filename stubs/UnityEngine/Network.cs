@@ -31,7 +31,7 @@ namespace UnityEngine {
 
 	public static class MasterServer {
 		public static void RegisterHost(string gameTypeName, string gameName) { Debug.Log("MasterServer: no master server to register " + gameName); }
-		public static void RequestHostList(string gameTypeName) { Engine.SendToAll("OnMasterServerEvent", MasterServerEvent.HostListReceived); }
+		public static void RequestHostList(string gameTypeName) { Debug.Log("MasterServer: no master server to ask for " + gameTypeName + " hosts"); }
 		public static HostData[] PollHostList() { return new HostData[0]; }
 	}
 }
