@@ -121,11 +121,7 @@ public static class PhotonNetwork {
 
 	/// <summary>Instantiates the Resources prefab with a new view id and the data, which its scripts read in Awake.</summary>
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data = null) {
-		GameObject prefab = Resources.Load(prefabName) as GameObject;
-		if (prefab == null) {
-			Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". It is not in a Resources folder");
-			return null;
-		}
+		GameObject prefab = Resources.Load<GameObject>(prefabName);
 		int id = ++lastViewID;
 		PhotonView prefabView = prefab.GetComponent<PhotonView>();
 		if (prefabView != null) {
