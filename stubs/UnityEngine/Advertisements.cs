@@ -9,7 +9,7 @@ namespace UnityEngine.Advertisements {
 	}
 
 	public static class Advertisement {
-		public enum DebugLevel { None = 0, Error = 1, Warning = 2, Info = 4, Debug = 8 }
+		public enum DebugLevel { Debug = 8 }
 		public static DebugLevel debugLevel;
 		public static bool isInitialized { get; private set; }
 
@@ -20,7 +20,6 @@ namespace UnityEngine.Advertisements {
 		public static bool IsReady() { return isInitialized; }
 		public static bool IsReady(string zone) { return isInitialized; }
 		public static void Show() { Show(null, null); }
-		public static void Show(string zone) { Show(zone, null); }
 		public static void Show(string zone, ShowOptions options) {
 			Debug.Log("Unity Ads: showing " + (zone ?? "the default zone") + ", finished");
 			if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);

@@ -8,9 +8,9 @@ using System.IO;
 using System.Text.Json;
 
 namespace UnityEngine {
-	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
+	public enum SystemLanguage { English }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Application {
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
@@ -18,7 +18,6 @@ namespace UnityEngine {
 		public static string loadedLevelName = "";
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
 		public static float GetStreamProgressForLevel(string name) { return 1f; }
-		public static float GetStreamProgressForLevel(int index) { return 1f; }
 		public static void OpenURL(string url) { Console.WriteLine("Opening URL: " + url); }
 		public static void Quit() { Engine.QuitRequested = true; }
 	}
@@ -69,7 +68,6 @@ namespace UnityEngine {
 		private static bool escapeThisFrame;
 		public static Touch[] touches { get { return new Touch[0]; } }
 		public static int touchCount { get { return 0; } }
-		public static Vector3 mousePosition { get { return new Vector3(GUI.pointX, Screen.height - GUI.pointY, 0f); } }
 		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape && escapeThisFrame; }
 
@@ -84,8 +82,6 @@ namespace UnityEngine {
 		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}
 
@@ -99,7 +95,6 @@ namespace UnityEngine {
 			if (!File.Exists(path) || new FileInfo(path).Length == 0) return new Dictionary<string, string>();
 			return JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path));
 		}
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) {
 			string value;
 			return Read().TryGetValue(key, out value) ? value : defaultValue;
@@ -109,19 +104,16 @@ namespace UnityEngine {
 			prefs[key] = value;
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(prefs));
 		}
-		public static void Save() { }
 	}
 
 	public class TextAsset : Object {
 		public string text { get; internal set; }
-		public override string ToString() { return text; }
 	}
 
 	public static class Resources {
 		/// <summary>The game's Resources folder, copied beside the build.</summary>
 		private static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path, Type type) {
 			string dir = Path.GetDirectoryName(Path.Combine(Folder, path));
@@ -130,11 +122,9 @@ namespace UnityEngine {
 					return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
 				}
 			}
-			return Placeholder(type == typeof(Object) ? typeof(GameObject) : type, path.Substring(path.LastIndexOf('/') + 1));
+			return Placeholder(type, path.Substring(path.LastIndexOf('/') + 1));
 		}
-		public static Object[] LoadAll(string path) { return new Object[0]; }
 		public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
-		public static Object[] LoadAll(string path, Type type) { return (Object[])Array.CreateInstance(type, 0); }
 
 		internal static bool IsAsset(Type type) {
 			return type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null;
@@ -147,26 +137,18 @@ namespace UnityEngine {
 				o = new GameObject(name, false);
 			} else if (type == typeof(Texture2D) || type == typeof(Texture)) {
 				o = new Texture2D(1, 1);
-			} else if (!typeof(Component).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null) {
-				o = (Object)Activator.CreateInstance(type);
 			} else {
-				return null;
+				o = (Object)Activator.CreateInstance(type);
 			}
 			o.name = name;
 			return o;
 		}
 	}
 
-	public class WWW : IDisposable {
-		public string url { get; private set; }
+	public class WWW {
 		public WWW(string url) {
-			this.url = url;
 			Debug.Log("WWW " + url + ": no network is reached here");
 		}
-		public bool isDone { get { return true; } }
-		public string error { get { return "Cannot resolve destination host"; } }
 		public string text { get { return ""; } }
-		public byte[] bytes { get { return new byte[0]; } }
-		public void Dispose() { }
 	}
 }

@@ -4,22 +4,19 @@
 using System;
 
 namespace UnityEngine {
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Impulse }
 
 	public class Texture : Object {
 		public virtual int width { get; protected set; }
 		public virtual int height { get; protected set; }
-		public TextureWrapMode wrapMode;
 	}
 
 	public class Texture2D : Texture {
 		private Color[] pixels;
 		public Texture2D() : this(1, 1) { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
-		// Coordinates outside the texture repeat or clamp as its wrap mode says.
+		// Coordinates outside the texture repeat.
 		public Color GetPixel(int x, int y) { return pixels[Wrap(y, height) * width + Wrap(x, width)]; }
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight) {
 			Color[] block = new Color[blockWidth * blockHeight];
 			for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) block[j * blockWidth + i] = GetPixel(x + i, y + j);
@@ -27,15 +24,14 @@ namespace UnityEngine {
 		}
 		public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
 		public void Apply() { }
-		private int Wrap(int v, int size) { return wrapMode == TextureWrapMode.Clamp ? Mathf.Clamp(v, 0, size - 1) : ((v % size) + size) % size; }
+		private int Wrap(int v, int size) { return ((v % size) + size) % size; }
 	}
 
 	public class Sprite : Object {
 		public Texture2D texture = new Texture2D();
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		public Rect textureRect { get { return rect; } }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, name = texture.name }; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return Create(texture, rect, pivot); }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return new Sprite { texture = texture, rect = rect, name = texture.name }; }
 	}
 
 	public class Font : Object { }
@@ -43,7 +39,6 @@ namespace UnityEngine {
 		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 	public class Material : Object {
-		public Color color = Color.white;
 		public Material() { }
 		public Material(Shader shader) { }
 	}
@@ -55,12 +50,10 @@ namespace UnityEngine {
 		public float volume = 1f;
 		public void Play() { }
 		public void Stop() { }
-		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public class Renderer : Component {
-		public bool enabled = true;
 		public Material material = new Material();
 		public int sortingOrder;
 		public bool castShadows, receiveShadows;
@@ -74,8 +67,8 @@ namespace UnityEngine {
 	public class Light : Behaviour {
 		public float intensity = 1f;
 	}
-	public class LensFlare : Behaviour { public float brightness = 1f; public Color color = Color.white; }
-	public class ParticleEmitter : Component { public bool emit = true; public float minEmission, maxEmission; }
+	public class LensFlare : Behaviour { public float brightness = 1f; }
+	public class ParticleEmitter : Component { }
 	public class ParticleSystem : Component {
 		public bool enableEmission = true;
 	}
@@ -88,13 +81,11 @@ namespace UnityEngine {
 	}
 
 	public class Rigidbody2D : Component {
-		public Vector2 velocity;
 		public float angularVelocity, mass = 1f, drag, angularDrag = 0.05f, rotation;
 		public bool isKinematic;
 		public Vector2 position { get { return transform.position; } set { transform.position = value; } }
 		public void AddForce(Vector2 force) { }
 		public void AddForce(Vector2 force, ForceMode2D mode) { }
-		public void AddTorque(float torque) { }
 		public void AddTorque(float torque, ForceMode2D mode) { }
 	}
 
@@ -111,15 +102,11 @@ namespace UnityEngine {
 
 	public class Collision2D {
 		public Collider2D collider;
-		public Rigidbody2D rigidbody;
-		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 		public ContactPoint2D[] contacts = new ContactPoint2D[0];
 	}
 
-	public class Joint2D : Behaviour { }
-	public class HingeJoint2D : Joint2D { public bool useLimits; }
-	public class SpringJoint2D : Joint2D { public float distance = 1f; }
+	public class HingeJoint2D : Behaviour { public bool useLimits; }
+	public class SpringJoint2D : Behaviour { public float distance = 1f; }
 
 	public static class Physics2D {
 		public static void IgnoreCollision(Collider2D a, Collider2D b) { }

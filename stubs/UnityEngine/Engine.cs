@@ -9,13 +9,13 @@ using System.Reflection;
 namespace UnityEngine {
 	public static class Engine {
 		internal class InvokeEntry { public MonoBehaviour target; public string method; public float time; public float repeat; }
-		internal class CoroutineEntry { public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public object waiting; public float until; public Coroutine handle = new Coroutine(); }
+		internal class CoroutineEntry { public MonoBehaviour owner; public IEnumerator routine; }
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Component> components = new List<Component>();
 		internal static List<InvokeEntry> invokes = new List<InvokeEntry>();
 		internal static List<CoroutineEntry> coroutines = new List<CoroutineEntry>();
-		private static List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
+		private static List<Object> pendingDestroys = new List<Object>();
 		internal static bool loading;
 		internal static string pendingLevel;
 		private static readonly Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
@@ -68,7 +68,7 @@ namespace UnityEngine {
 			AwakeAll(components.ToArray());
 		}
 
-		/// <summary>Runs one frame: Start, FixedUpdate, Update, invokes, coroutines, LateUpdate, OnGUI, destroys and a pending level load.</summary>
+		/// <summary>Runs one frame: Start, FixedUpdate, Update, invokes, coroutines, OnGUI, destroys and a pending level load.</summary>
 		public static void Frame() {
 			Time.Advance();
 			Input.BeginFrame();
@@ -81,13 +81,10 @@ namespace UnityEngine {
 			foreach (MonoBehaviour m in Live()) { if (m.started) Call(m, "Update", null); }
 			RunInvokes();
 			RunCoroutines();
-			foreach (MonoBehaviour m in Live()) { if (m.started) Call(m, "LateUpdate", null); }
 			GUI.BeginPass();
 			foreach (MonoBehaviour m in Live()) { if (m.started) Call(m, "OnGUI", null); }
 			GUI.EndPass();
-			foreach (KeyValuePair<Object, float> d in pendingDestroys.ToArray()) {
-				if (d.Value <= Time.time) { pendingDestroys.Remove(d); DestroyNow(d.Key); }
-			}
+			foreach (Object d in pendingDestroys.ToArray()) { pendingDestroys.Remove(d); DestroyNow(d); }
 			if (pendingLevel != null) {
 				string level = pendingLevel;
 				pendingLevel = null;
@@ -113,10 +110,7 @@ namespace UnityEngine {
 			foreach (Component c in list) {
 				if (c.awoken || c.destroyed || !c.gameObject.inScene || !c.gameObject.activeInHierarchy) continue;
 				c.awoken = true;
-				if (c is MonoBehaviour) {
-					Call(c, "Awake", null);
-					if (((MonoBehaviour)c).enabled) Call(c, "OnEnable", null);
-				}
+				if (c is MonoBehaviour) Call(c, "Awake", null);
 			}
 		}
 
@@ -148,8 +142,7 @@ namespace UnityEngine {
 				else if (ps.Length == 0) use = new object[0];
 				if (use == null) continue;
 				try {
-					object result = m.Invoke(c, use);
-					if (result is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)result);
+					m.Invoke(c, use);
 				} catch (TargetInvocationException e) {
 					Debug.LogException(e.InnerException);
 				}
@@ -171,50 +164,27 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine) {
-			CoroutineEntry entry = new CoroutineEntry { owner = owner };
-			if (routine == null) { entry.handle.done = true; return entry.handle; }
-			entry.stack.Push(routine);
+		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine) {
+			CoroutineEntry entry = new CoroutineEntry { owner = owner, routine = routine };
 			coroutines.Add(entry);
 			Step(entry);
-			return entry.handle;
 		}
 
 		private static void RunCoroutines() {
 			foreach (CoroutineEntry e in coroutines.ToArray()) {
 				if (e.owner.destroyed) { coroutines.Remove(e); continue; }
-				if (!coroutines.Contains(e) || !Ready(e)) continue;
+				if (!coroutines.Contains(e)) continue;
 				Step(e);
 			}
 		}
 
-		private static bool Ready(CoroutineEntry e) {
-			if (e.waiting is WaitForSeconds) return Time.time >= e.until;
-			if (e.waiting is Coroutine) return ((Coroutine)e.waiting).done;
-			if (e.waiting is WWW) return ((WWW)e.waiting).isDone;
-			return true;
-		}
-
+		// Whatever the routine yields (null, a WWW that is done at once), it goes on in the next frame.
 		private static void Step(CoroutineEntry e) {
-			while (e.stack.Count > 0) {
-				IEnumerator top = e.stack.Peek();
-				bool more;
-				try {
-					more = top.MoveNext();
-				} catch (Exception ex) {
-					Debug.LogException(ex);
-					more = false;
-					e.stack.Clear();
-					break;
-				}
-				if (!more) { e.stack.Pop(); continue; }
-				object y = top.Current;
-				if (y is IEnumerator) { e.stack.Push((IEnumerator)y); continue; }
-				e.waiting = y;
-				if (y is WaitForSeconds) e.until = Time.time + ((WaitForSeconds)y).seconds;
-				return;
+			try {
+				if (e.routine.MoveNext()) return;
+			} catch (Exception ex) {
+				Debug.LogException(ex);
 			}
-			e.handle.done = true;
 			coroutines.Remove(e);
 		}
 
@@ -239,7 +209,6 @@ namespace UnityEngine {
 		private static GameObject CloneObject(GameObject source, Transform parent, List<Component> created) {
 			GameObject clone = new GameObject(source.name);
 			clone.tag = source.tag;
-			clone.layer = source.layer;
 			clone.active = source.active;
 			Transform t = clone.transform;
 			t.position = source.transform.position;
@@ -259,9 +228,9 @@ namespace UnityEngine {
 			return clone;
 		}
 
-		internal static void Destroy(Object o, float delay) {
+		internal static void Destroy(Object o) {
 			if (ReferenceEquals(o, null)) return;
-			pendingDestroys.Add(new KeyValuePair<Object, float>(o, Time.time + delay));
+			pendingDestroys.Add(o);
 		}
 
 		internal static void DestroyNow(Object o) {
@@ -270,7 +239,6 @@ namespace UnityEngine {
 				GameObject g = (GameObject)o;
 				foreach (Transform child in g.transform.children.ToArray()) DestroyNow(child.gameObject);
 				foreach (Component c in g.components.ToArray()) {
-					if (c.awoken && c is MonoBehaviour) Call(c, "OnDestroy", null);
 					c.destroyed = true;
 					components.Remove(c);
 				}
@@ -278,7 +246,6 @@ namespace UnityEngine {
 				objects.Remove(g);
 			} else if (o is Component) {
 				Component c = (Component)o;
-				if (c.awoken && c is MonoBehaviour) Call(c, "OnDestroy", null);
 				c.gameObject.components.Remove(c);
 				components.Remove(c);
 			}
@@ -292,10 +259,8 @@ namespace UnityEngine {
 		/// </summary>
 		internal static void FillSerializedFields(Component c, bool sceneAssets) {
 			for (Type t = c.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType) {
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
 					if (f.IsInitOnly || f.IsLiteral || f.GetValue(c) != null) continue;
-					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-					if (f.GetCustomAttribute<NonSerializedAttribute>() != null || f.GetCustomAttribute<HideInInspector>() != null) continue;
 					Type ft = f.FieldType;
 					if (ft == typeof(string)) f.SetValue(c, "");
 					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
@@ -309,7 +274,4 @@ namespace UnityEngine {
 			}
 		}
 	}
-
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 }

@@ -3,11 +3,10 @@
 // the host queues acts in the next pass.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8 }
+	public enum TextAnchor { UpperCenter, MiddleLeft, MiddleCenter }
+	public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, Repaint = 7 }
 
 	[Serializable]
 	public class GUIStyleState {
@@ -36,13 +35,9 @@ namespace UnityEngine {
 	public class GUIContent {
 		public string text = "";
 		public Texture image;
-		public string tooltip = "";
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
 		public GUIContent(Texture image) { this.image = image; }
 		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
-		public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
-		public static GUIContent none { get { return new GUIContent(); } }
 	}
 
 	public sealed class GUILayoutOption { }
@@ -51,10 +46,8 @@ namespace UnityEngine {
 		public EventType type = EventType.Repaint;
 		public Vector2 mousePosition;
 		public int clickCount;
-		public int button;
 		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag; } }
 		public static Event current { get; internal set; } = new Event();
-		public void Use() { }
 	}
 
 	public static class GUIUtility {
@@ -76,8 +69,6 @@ namespace UnityEngine {
 
 		public static bool enabled = true;
 		public static Color color = Color.white;
-		public static Color backgroundColor = Color.white;
-		public static int depth;
 		private static GUISkin defaultSkin = new GUISkin { name = "default" };
 		private static GUISkin currentSkin;
 		public static GUISkin skin { get { return currentSkin ?? defaultSkin; } set { currentSkin = value; } }
@@ -88,7 +79,6 @@ namespace UnityEngine {
 		private static int pendingIndex = -1;
 		private static string pendingText;
 		private static Vector2? pendingPoint;
-		internal static float pointX, pointY;
 		internal static readonly Stack<Vector2> areas = new Stack<Vector2>();
 
 		/// <summary>Queues a click on control N for the next pass.</summary>
@@ -96,7 +86,7 @@ namespace UnityEngine {
 		/// <summary>Queues text typed into text field N for the next pass.</summary>
 		public static void Type(int index, string text) { pendingIndex = index; pendingText = text; }
 		/// <summary>Queues a mouse click at a screen position for the next pass.</summary>
-		public static void Point(float x, float y) { pendingPoint = new Vector2(x, y); pointX = x; pointY = y; }
+		public static void Point(float x, float y) { pendingPoint = new Vector2(x, y); }
 
 		internal static void Reset() {
 			LastPass = new List<Control>();
@@ -145,20 +135,13 @@ namespace UnityEngine {
 		public static void Label(Rect position, string text, GUIStyle style) { Record("label", text, null); }
 		public static void Label(Rect position, Texture image) { Record("label", TextOf(image), null); }
 		public static void Label(Rect position, Texture image, GUIStyle style) { Record("label", TextOf(image), null); }
-		public static void Label(Rect position, GUIContent content) { Record("label", TextOf(content), null); }
 		public static void Label(Rect position, GUIContent content, GUIStyle style) { Record("label", TextOf(content), null); }
 		public static bool Button(Rect position, string text) { return Record("button", text, null); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return Record("button", text, null); }
 		public static bool Button(Rect position, Texture image) { return Record("button", TextOf(image), null); }
-		public static bool Button(Rect position, Texture image, GUIStyle style) { return Record("button", TextOf(image), null); }
-		public static bool Button(Rect position, GUIContent content) { return Record("button", TextOf(content), null); }
-		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Record("button", TextOf(content), null); }
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static void BeginGroup(Rect position) { GUILayout.BeginArea(position); }
-		public static void BeginGroup(Rect position, GUIStyle style) { GUILayout.BeginArea(position); }
 		public static void EndGroup() { GUILayout.EndArea(); }
-		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text) { return ModalWindow(id, clientRect, func, text, skin.window); }
-		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) {
+		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text) {
 			Record("window", text, null);
 			GUILayout.BeginArea(clientRect);
 			func(id);
@@ -173,7 +156,6 @@ namespace UnityEngine {
 
 		public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("label", text, null); }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("label", text, null); }
-		public static void Label(Texture image, params GUILayoutOption[] options) { GUI.Record("label", GUI.TextOf(image), null); }
 		public static void Label(Texture image, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("label", GUI.TextOf(image), null); }
 		public static void Label(GUIContent content, params GUILayoutOption[] options) { GUI.Record("label", GUI.TextOf(content), null); }
 		public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("label", GUI.TextOf(content), null); }
@@ -184,32 +166,19 @@ namespace UnityEngine {
 		public static bool Button(GUIContent content, params GUILayoutOption[] options) { return GUI.Record("button", GUI.TextOf(content), null); }
 		public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return GUI.Record("button", GUI.TextOf(content), null); }
 
-		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return Toggle(value, new GUIContent(text), GUI.skin.toggle, options); }
-		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return Toggle(value, new GUIContent(text), style, options); }
-		public static bool Toggle(bool value, Texture image, GUIStyle style, params GUILayoutOption[] options) { return Toggle(value, new GUIContent(image), style, options); }
-		public static bool Toggle(bool value, GUIContent content, GUIStyle style, params GUILayoutOption[] options) {
-			return GUI.Record("toggle", GUI.TextOf(content), value ? "on" : "off") ? !value : value;
+		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) {
+			return GUI.Record("toggle", text, value ? "on" : "off") ? !value : value;
 		}
 
-		public static string TextField(string text, params GUILayoutOption[] options) { return TextField(text, -1, GUI.skin.textField, options); }
-		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return TextField(text, -1, style, options); }
-		public static string TextField(string text, int maxLength, params GUILayoutOption[] options) { return TextField(text, maxLength, GUI.skin.textField, options); }
-		public static string TextField(string text, int maxLength, GUIStyle style, params GUILayoutOption[] options) {
-			if (GUI.Record("text field", text, null) && GUI.TypedText != null) {
-				string typed = GUI.TypedText;
-				return maxLength >= 0 && typed.Length > maxLength ? typed.Substring(0, maxLength) : typed;
-			}
+		public static string TextField(string text, params GUILayoutOption[] options) {
+			if (GUI.Record("text field", text, null) && GUI.TypedText != null) return GUI.TypedText;
 			return text;
 		}
 
-		public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options) { return SelectionGrid(selected, texts.Select(t => new GUIContent(t)).ToArray(), xCount, GUI.skin.button, options); }
-		public static int SelectionGrid(int selected, string[] texts, int xCount, GUIStyle style, params GUILayoutOption[] options) { return SelectionGrid(selected, texts.Select(t => new GUIContent(t)).ToArray(), xCount, style, options); }
-		public static int SelectionGrid(int selected, Texture[] images, int xCount, params GUILayoutOption[] options) { return SelectionGrid(selected, images.Select(t => new GUIContent(t)).ToArray(), xCount, GUI.skin.button, options); }
-		public static int SelectionGrid(int selected, Texture[] images, int xCount, GUIStyle style, params GUILayoutOption[] options) { return SelectionGrid(selected, images.Select(t => new GUIContent(t)).ToArray(), xCount, style, options); }
-		public static int SelectionGrid(int selected, GUIContent[] contents, int xCount, GUIStyle style, params GUILayoutOption[] options) {
+		public static int SelectionGrid(int selected, string[] texts, int xCount, GUIStyle style, params GUILayoutOption[] options) {
 			int result = selected;
-			for (int i = 0; i < contents.Length; i++) {
-				if (GUI.Record("cell", GUI.TextOf(contents[i]), i == selected ? "selected" : null)) result = i;
+			for (int i = 0; i < texts.Length; i++) {
+				if (GUI.Record("cell", texts[i], i == selected ? "selected" : null)) result = i;
 			}
 			return result;
 		}
@@ -217,21 +186,14 @@ namespace UnityEngine {
 		public static void Space(float pixels) { }
 		public static void FlexibleSpace() { }
 		public static void BeginHorizontal(params GUILayoutOption[] options) { }
-		public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options) { }
 		public static void EndHorizontal() { }
 		public static void BeginVertical(params GUILayoutOption[] options) { }
-		public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { }
 		public static void EndVertical() { }
 		// Inside an area the mouse position is the area's own, as in Unity's GUI clips.
 		public static void BeginArea(Rect screenRect) { GUI.areas.Push(new Vector2(screenRect.x, screenRect.y)); Event.current.mousePosition -= GUI.areas.Peek(); }
 		public static void BeginArea(Rect screenRect, GUIStyle style) { BeginArea(screenRect); }
-		public static void BeginArea(Rect screenRect, string text) { BeginArea(screenRect); }
-		public static void BeginArea(Rect screenRect, string text, GUIStyle style) { BeginArea(screenRect); }
-		public static void BeginArea(Rect screenRect, Texture image) { BeginArea(screenRect); }
 		public static void EndArea() { Event.current.mousePosition += GUI.areas.Pop(); }
-		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
 		public static Vector2 BeginScrollView(Vector2 scrollPosition, bool alwaysShowHorizontal, bool alwaysShowVertical, params GUILayoutOption[] options) { return scrollPosition; }
-		public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle style, params GUILayoutOption[] options) { return scrollPosition; }
 		public static void EndScrollView() { }
 	}
 }

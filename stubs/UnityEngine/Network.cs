@@ -3,12 +3,11 @@
 using System;
 
 namespace UnityEngine {
-	public enum MasterServerEvent { RegistrationFailedGameName, RegistrationFailedGameType, RegistrationFailedNoServer, RegistrationSucceeded, HostListReceived }
+	public enum MasterServerEvent { HostListReceived }
 	public enum NetworkConnectionError { NoError = 0, ConnectionFailed = 15 }
 
 	public class HostData {
 		public string gameName = "";
-		public int connectedPlayers;
 	}
 
 	public static class Network {

@@ -5,9 +5,6 @@ using System;
 namespace UnityEngine.SocialPlatforms {
 	public interface ILocalUser {
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
-		string userName { get; }
-		string id { get; }
 	}
 
 	public interface ISocialPlatform {
@@ -27,9 +24,6 @@ namespace UnityEngine {
 		private class NoPlatform : ISocialPlatform, ILocalUser {
 			public ILocalUser localUser { get { return this; } }
 			public void Authenticate(Action<bool> callback) { Debug.Log("Social: no platform is active"); callback(false); }
-			public bool authenticated { get { return false; } }
-			public string userName { get { return ""; } }
-			public string id { get { return ""; } }
 			public void ReportScore(long score, string board, Action<bool> callback) { callback(false); }
 			public void ReportProgress(string achievementID, double progress, Action<bool> callback) { callback(false); }
 			public void ShowAchievementsUI() { }

@@ -170,7 +170,7 @@ public class FightTests : GameTest {
 		Singleplayer c = Controller<Singleplayer>(1, me, Players(me, opp), "GamePlayLevel1", TournamentsManager.AvailableTournaments()[0]);
 		HitManager hits = Engine.SceneObject("HitManager", typeof(HitManager)).GetComponent<HitManager>();
 		Rigidbody2D mine = new GameObject("Body").AddComponent<Rigidbody2D>(), arm = new GameObject("Arm").AddComponent<Rigidbody2D>();
-		Action<bool, Rigidbody2D> hit = (kick, part) => hits.SendMessage("Hit", new object[] { mine, Vector2.up, 100f, kick, 1, 2, part });
+		Action<bool, Rigidbody2D> hit = (kick, part) => hits.SendMessage("Hit", new object[] { mine, new Vector2(0f, 1f), 100f, kick, 1, 2, part });
 		Engine.RunSeconds(0.5f);
 
 		hit(true, mine);

@@ -40,7 +40,7 @@ public class FighterTests : GameTest {
 		Click("i_back");
 
 		Start();
-		Assert.Equal(Color.clear, Player.fillClr);
+		Assert.Equal(new Color(0f, 0f, 0f, 0f), Player.fillClr);
 		Assert.Equal(new Vector2(100f, 51f), Player.fillClrPos);
 		Assert.Equal(new PlayerDefinition().outlineClrPos, Player.outlineClrPos);
 	}
@@ -52,7 +52,7 @@ public class FighterTests : GameTest {
 		Assert.False(Shows(Text("border_color_msg")));
 		Run("point 230 355");
 		Assert.Equal(new Vector2(100f, 51f), Player.outlineClrPos);
-		Assert.Equal(Color.clear, Player.outlineClr);
+		Assert.Equal(new Color(0f, 0f, 0f, 0f), Player.outlineClr);
 	}
 
 	[Fact]

@@ -12,7 +12,7 @@ public class PreferencesTests : GameTest {
 		Player.money = 345;
 		PreferencesManager.SavePlayerDefinition();
 
-		string stored = PlayerPrefs.GetString("PlayerDefinition");
+		string stored = PlayerPrefs.GetString("PlayerDefinition", "");
 		Assert.DoesNotContain("Brawler", stored);
 		PlayerDefinition loaded = PreferencesManager.LoadPlayerDefinition();
 		Assert.Equal("Brawler", loaded.nick);
