@@ -6,20 +6,15 @@ namespace GooglePlayGames.BasicApi {
 	public delegate void InvitationReceivedDelegate(Invitation invitation, bool shouldAutoAccept);
 
 	public struct PlayGamesClientConfiguration {
-		public InvitationReceivedDelegate InvitationDelegate;
 
 		public class Builder {
-			InvitationReceivedDelegate invitationDelegate;
 
 			public Builder WithInvitationDelegate(InvitationReceivedDelegate invitationDelegate) {
-				this.invitationDelegate = invitationDelegate;
 				return this;
 			}
 
 			public PlayGamesClientConfiguration Build() {
-				PlayGamesClientConfiguration config = new PlayGamesClientConfiguration();
-				config.InvitationDelegate = invitationDelegate;
-				return config;
+				return new PlayGamesClientConfiguration();
 			}
 		}
 	}

@@ -11,8 +11,6 @@ namespace GooglePlayGames {
 
 	public class PlayGamesPlatform : ISocialPlatform {
 		static PlayGamesPlatform instance;
-		// Holds the invitation delegate; no invitation ever arrives here.
-		static PlayGamesClientConfiguration configuration;
 
 		public static bool DebugLogEnabled;
 
@@ -33,8 +31,8 @@ namespace GooglePlayGames {
 			}
 		}
 
+		// No invitation ever arrives here: the configuration is not kept.
 		public static void InitializeInstance(PlayGamesClientConfiguration config) {
-			configuration = config;
 		}
 
 		// Makes this platform the one that Social talks to.
@@ -128,18 +126,6 @@ namespace GooglePlayGames {
 
 		public void Authenticate(Action<bool> callback) {
 			platform.Authenticate(callback);
-		}
-
-		public bool authenticated {
-			get { return platform.IsAuthenticated(); }
-		}
-
-		public string userName {
-			get { return authenticated ? "Local player" : ""; }
-		}
-
-		public string id {
-			get { return authenticated ? "local" : ""; }
 		}
 	}
 }
