@@ -1,16 +1,10 @@
 // Stand-in for SOOMLA Store (Unity): virtual items, categories and the market purchase type.
-using System.Collections.Generic;
-
 namespace Soomla.Store {
 
 	public abstract class VirtualItem {
-		public string Name;
-		public string Description;
 		public string ItemId;
 
 		protected VirtualItem(string name, string description, string itemId) {
-			Name = name;
-			Description = description;
 			ItemId = itemId;
 		}
 	}
@@ -30,11 +24,9 @@ namespace Soomla.Store {
 
 	public class VirtualCurrencyPack : PurchasableVirtualItem {
 		public int CurrencyAmount;
-		public string CurrencyItemId;
 
 		public VirtualCurrencyPack(string name, string description, string itemId, int currencyAmount, string currencyItemId, PurchaseType purchaseType) : base(name, description, itemId, purchaseType) {
 			CurrencyAmount = currencyAmount;
-			CurrencyItemId = currencyItemId;
 		}
 	}
 
@@ -50,13 +42,6 @@ namespace Soomla.Store {
 	}
 
 	public class VirtualCategory {
-		public string Name;
-		public List<string> GoodItemIds;
-
-		public VirtualCategory(string name, List<string> goodItemIds) {
-			Name = name;
-			GoodItemIds = goodItemIds;
-		}
 	}
 
 	public abstract class PurchaseType {
