@@ -3,12 +3,11 @@
 using System;
 
 namespace UnityEngine {
-	public enum MasterServerEvent { RegistrationFailedGameName, RegistrationFailedGameType, RegistrationFailedNoServer, RegistrationSucceeded, HostListReceived }
+	public enum MasterServerEvent { HostListReceived }
 	public enum NetworkConnectionError { NoError = 0, ConnectionFailed = 15 }
 
 	public class HostData {
 		public string gameName = "";
-		public int connectedPlayers;
 	}
 
 	public static class Network {
@@ -31,7 +30,7 @@ namespace UnityEngine {
 
 	public static class MasterServer {
 		public static void RegisterHost(string gameTypeName, string gameName) { Debug.Log("MasterServer: no master server to register " + gameName); }
-		public static void RequestHostList(string gameTypeName) { Engine.SendToAll("OnMasterServerEvent", MasterServerEvent.HostListReceived); }
+		public static void RequestHostList(string gameTypeName) { Debug.Log("MasterServer: no master server to ask for " + gameTypeName + " hosts"); }
 		public static HostData[] PollHostList() { return new HostData[0]; }
 	}
 }
