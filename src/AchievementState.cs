@@ -4,9 +4,11 @@
 public class AchievementState {
 
     public int level;
+    public int level5;
 
     public int gamesPlayed;
     public int gamesWon;
+    public int gamesWon10;
 
     public int medalsWon;
     public int beltsWon;
@@ -20,9 +22,11 @@ public class AchievementState {
 
 	public AchievementState () {
         level = 0;
+        level5 = 0;
 
         gamesPlayed = 0;
         gamesWon = 0;
+        gamesWon10 = 0;
 
         medalsWon = 0;
         beltsWon = 0;

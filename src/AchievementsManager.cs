@@ -59,16 +59,16 @@ public class AchievementsManager
             });
         }
         // WIN 10 GAMES
-        if (oldState.gamesWon < 10 && progress.gamesWon - oldState.gamesWon > 0)
+        if (oldState.gamesWon10 < 10 && progress.gamesWon - oldState.gamesWon10 > 0)
         {
             // The increment is the delta since the last saved state. For example, 7 saved wins and
             // 12 now gives an increment of 5. State is only updated on success, so a failed report
             // is retried next time with the larger delta.
-            PlayGamesPlatform.Instance.IncrementAchievement(AchWin10Games, progress.gamesWon - oldState.gamesWon, success =>
+            PlayGamesPlatform.Instance.IncrementAchievement(AchWin10Games, progress.gamesWon - oldState.gamesWon10, success =>
             {
                 if (success)
                 {
-                    newState.gamesWon = progress.gamesWon;
+                    newState.gamesWon10 = progress.gamesWon;
                     PreferencesManager.SaveLastAchievementState(newState);
                 }
             });
@@ -76,8 +76,8 @@ public class AchievementsManager
         // WIN 100 GAMES
         if (oldState.gamesWon < 100 && progress.gamesWon - oldState.gamesWon > 0)
         {
-            // This uses the same delta as the 10-win achievement and writes the same gamesWon
-            // value. Both are gated on oldState, so one success records the count for both.
+            // Each win achievement keeps its own saved count, so a failed report of one is
+            // retried with its own delta whatever the other's result.
             PlayGamesPlatform.Instance.IncrementAchievement(AchWin100Games, progress.gamesWon - oldState.gamesWon, success =>
             {
                 if (success)
@@ -113,16 +113,16 @@ public class AchievementsManager
             });
         }
         // LEVEL 5
-        if (oldState.level < 5 && playerDef.lvl - oldState.level > 0)
+        if (oldState.level5 < 5 && playerDef.lvl - oldState.level5 > 0)
         {
             // The increment is the level gain since the last saved state. For example, saved level
-            // 3 and current level 5 gives 2. Level 5 and level 10 share newState.level, just as
-            // the win counters share gamesWon.
-            PlayGamesPlatform.Instance.IncrementAchievement(AchLevel5, playerDef.lvl - oldState.level, success =>
+            // 3 and current level 5 gives 2. Level 5 and level 10 keep their own saved levels, just
+            // as the win achievements keep their own counts.
+            PlayGamesPlatform.Instance.IncrementAchievement(AchLevel5, playerDef.lvl - oldState.level5, success =>
             {
                 if (success)
                 {
-                    newState.level = playerDef.lvl;
+                    newState.level5 = playerDef.lvl;
                     PreferencesManager.SaveLastAchievementState(newState);
                 }
             });

@@ -93,7 +93,7 @@ public class ChallengesScreen2 : MenuScreen
 		// start challenge button
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
-		if(GUILayout.Button(Menu.Instance.Lang.GetString("play"), Menu.Instance.yellowButtonStyle, GUILayout.Width(260f*ratio), GUILayout.Height(57f*ratio)))
+		if(GUILayout.Button(Menu.Instance.Lang.GetString("play"), Menu.Instance.yellowButtonStyle, GUILayout.Width(260f*ratio), GUILayout.Height(57f*ratio)) && selectedChallenge < ChallengesManager.AVAILABLE_CHALLENGES)
 		{
 			ScreenManager.LoadLevelWithLoadingScreenChallenges("GamePlayLevel"+challenges[selectedChallenge].tournamentId, new object[]{ challenges[selectedChallenge] });
 		}

@@ -282,14 +282,13 @@ public class GameController : Photon.MonoBehaviour {
 		// throws.
 		foreach (KeyValuePair<int, GLPlayer> entry in players) {
 			// Every player, including the local one, is counted as alive at start, but only other
-			// ids go into opponents.
+			// ids go into opponents; the last of them is the opponent.
 			alivePlayers.Add(entry.Key, entry.Value);
 			
 			if (entry.Key != player.PlayerId) {
 				opponents.Add(entry.Key, entry.Value);
+				opponent = entry.Value;
 			}
-			
-			opponent = entry.Value;
 		}
 		
 		// With gameVersion at 23, neither branch runs.

@@ -461,13 +461,13 @@ public class GameControllerMultiplayer : GameController {
 		if (others) {
 			foreach (GameObject playerGameObject in playersGameObjects.Values) {
 				if (int.Parse(playerGameObject.tag) != player.PlayerId) {
-					photonView.RPC("RPCSetHeavy", PhotonTargets.Others, int.Parse(playerGameObject.tag));
+					photonView.RPC("RPCSetHeavy", PhotonTargets.All, int.Parse(playerGameObject.tag));
 				}
 			}
 			if (IsPlayerOfClient(player)) soundScript.PlayPowerUpGreenSound();
 			else soundScript.PlayPowerUpRedSound();
 		} else {
-			photonView.RPC("RPCSetHeavy", PhotonTargets.Others, player.PlayerId);
+			photonView.RPC("RPCSetHeavy", PhotonTargets.All, player.PlayerId);
 			if (IsPlayerOfClient(player)) soundScript.PlayPowerUpRedSound();
 		}
 	}
@@ -483,11 +483,11 @@ public class GameControllerMultiplayer : GameController {
 		if (others) {
 			foreach (GameObject playerGameObject in playersGameObjects.Values) {
 				if (int.Parse(playerGameObject.tag) != player.PlayerId) {
-					photonView.RPC("RPCSetFlexible", PhotonTargets.Others, int.Parse(playerGameObject.tag));
+					photonView.RPC("RPCSetFlexible", PhotonTargets.All, int.Parse(playerGameObject.tag));
 				}
 			}
 		} else {
-			photonView.RPC("RPCSetFlexible", PhotonTargets.Others, player.PlayerId);
+			photonView.RPC("RPCSetFlexible", PhotonTargets.All, player.PlayerId);
 		}
 	}
 	

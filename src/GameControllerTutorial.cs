@@ -79,6 +79,9 @@ public class GameControllerTutorial : GameController {
 			UnityEngine.Object.Instantiate(Resources.Load("TargetMovement", typeof(GameObject)), new Vector3(3, 0.2f, 9.2f), new Quaternion());
 		}
 
+		// Lessons 1 to 3 have no opponent, so no opponent status is shown.
+		showingOpponentStatus = tutorialId == 4;
+
 		if(tutorialId == 4)
 		{
 			ongoingInstantiationPlayerId = 2;
@@ -178,7 +181,7 @@ public class GameControllerTutorial : GameController {
 
 		// The opponent exists only in lesson 4; lastLife starts at 0, so the first change after
 		// 0.2 seconds sends the damage fraction, 1 - Life / LifeFull.
-		if(opponent.Life != lastLife && Time.timeSinceLevelLoad > 0.2f)
+		if(tutorialId == 4 && opponent.Life != lastLife && Time.timeSinceLevelLoad > 0.2f)
 		{
 			GameObject gameObject = null;
 			playersGameObjects.TryGetValue (opponent.PlayerId, out gameObject);
@@ -187,9 +190,8 @@ public class GameControllerTutorial : GameController {
 			lastLife = opponent.Life;
 		}
 
-		// This keeps matching on every frame while the condition holds, so the stage is raised
-		// again each frame until the scene changes.
-		if(opponent.Life <= 1 || player.Life <= 1)
+		// The end window stays up until the scene changes, so the stage is raised once.
+		if(tutorialId == 4 && !tutorialEndWindow.Showing && (opponent.Life <= 1 || player.Life <= 1))
 		{
 			playerDef.tutorialStage++;
 			PreferencesManager.SavePlayerDefinition();

@@ -349,10 +349,10 @@ public abstract class MenuScreen {
 	}
 	
 	/// <summary>
-	/// Requires previousScreen to be set. A screen reached without NextScreen throws here on
-	/// Escape.
+	/// Does nothing on a screen reached without NextScreen, such as the first menu screen.
 	/// </summary>
 	public void PreviousScreen() {
+		if (previousScreen == null) return;
 		nextScreen = previousScreen;
 		// Clearing the target's pending nextScreen stops it from jumping forward again when it
 		// becomes the active screen.

@@ -73,18 +73,17 @@ public class PowerUpsGeneratorMultiplayer : PowerUpsGenerator
                 powerup = PhotonNetwork.Instantiate("PowerUps/PowerUpKick",
                     new Vector3(x, y, 9), Quaternion.identity, 0);
                 break;
-            // Skulls are plain local objects, not networked, made only on the server.
             case PowerUpType.Skull1:
-                powerup = Instantiate(Resources.Load("PowerUps/PowerUpSkull1", typeof(GameObject)),
-                    new Vector3(x, y, 9), new Quaternion()) as GameObject;
+                powerup = PhotonNetwork.Instantiate("PowerUps/PowerUpSkull1",
+                    new Vector3(x, y, 9), Quaternion.identity, 0);
                 break;
             case PowerUpType.Skull2:
-                powerup = Instantiate(Resources.Load("PowerUps/PowerUpSkull2", typeof(GameObject)),
-                    new Vector3(x, y, 9), new Quaternion()) as GameObject;
+                powerup = PhotonNetwork.Instantiate("PowerUps/PowerUpSkull2",
+                    new Vector3(x, y, 9), Quaternion.identity, 0);
                 break;
             case PowerUpType.Skull3:
-                powerup = Instantiate(Resources.Load("PowerUps/PowerUpSkull3", typeof(GameObject)),
-                    new Vector3(x, y, 9), new Quaternion()) as GameObject;
+                powerup = PhotonNetwork.Instantiate("PowerUps/PowerUpSkull3",
+                    new Vector3(x, y, 9), Quaternion.identity, 0);
                 break;
         }
     }

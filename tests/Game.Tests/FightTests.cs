@@ -25,6 +25,17 @@ public class FightTests : GameTest {
 		return objects[1];
 	}
 
+	// A ragdoll stand-in that records the power-up effects it is sent.
+	class Ragdoll : MonoBehaviour {
+		public List<string> effects = new List<string>();
+		void SetHeavy() { effects.Add("heavy"); }
+		void SetFlexible() { effects.Add("flexible"); }
+	}
+
+	class PowerUps : PowerUpsGeneratorMultiplayer {
+		public void Create(PowerUpType type) { CreatePowerUpObjects(type, 0f, 0f); }
+	}
+
 	static GLPlayer Fighter(int id, int hit, int defense, int kick = 3, int hat = 0, int shorts = 0, float health = 1f) {
 		return new GLPlayer(id, hit, defense, kick, 3, Color.white, Color.black, 0, hat, shorts, 0, 0, "P" + id, 1, 0, 0, health);
 	}
@@ -86,6 +97,17 @@ public class FightTests : GameTest {
 		Dictionary<int, GLPlayer> players = (Dictionary<int, GLPlayer>)ScreenManager.Args[2];
 		Assert.Equal(new[] { 2, 10, 10 }, players.Values.Select(p => p.DefenseLvl));
 		Assert.NotNull(GameObject.Find("ScriptsChallenges(Clone)"));
+	}
+
+	[Fact]
+	public void AfterTheLastChallengePlayOnTheMoreSoonPageDoesNothing() {
+		Player.challengesCompleted = 5;
+		PreferencesManager.SavePlayerDefinition();
+		ScreenManager.Args = new object[] { 11 };
+		Start("Menu");
+		Assert.True(Shows("More challenges comming soon..."));
+		Assert.DoesNotContain("Exception", Logged(() => { Click("Play"); Engine.RunSeconds(0.5f); }));
+		Assert.Equal("Menu", Application.loadedLevelName);
 	}
 
 	// Job 3
@@ -195,12 +217,13 @@ public class FightTests : GameTest {
 	}
 
 	[Theory]
-	[InlineData(true, 2)]
-	[InlineData(false, 3)]
-	public void TrainingEndPaysTheDifficultyAndSavesTheReport(bool won, int code) {
+	[InlineData(true, 2, false)]
+	[InlineData(false, 3, false)]
+	[InlineData(true, 2, true)]
+	public void TrainingEndPaysTheDifficultyAndSavesTheReport(bool won, int code, bool playerListedLast) {
 		GLPlayer me = Fighter(1, 3, 3), opp = Fighter(2, 3, 3);
 		opp.DifficultyLvl = 3;
-		Singleplayer c = Controller<Singleplayer>(1, me, Players(me, opp), "GamePlayLevel1", TournamentsManager.AvailableTournaments()[0]);
+		Singleplayer c = Controller<Singleplayer>(1, me, playerListedLast ? Players(opp, me) : Players(me, opp), "GamePlayLevel1", TournamentsManager.AvailableTournaments()[0]);
 		(won ? opp : me).Life = 0;
 		string log = Logged(() => c.GameFinished(won ? 2 : 1));
 		c.CloseGame();
@@ -236,6 +259,23 @@ public class FightTests : GameTest {
 		Assert.Equal(won ? 1 : 0, PreferencesManager.LoadMultiplayerOverallTournamentProgress().gamesWon);
 		if (tournament) Assert.True(PreferencesManager.LoadMultiplayerTournamentProgress(t.TournamentId).gamesReports.Last().won);
 		Assert.Equal(code, ScreenManager.Args[0]);
+	}
+
+	[Fact]
+	public void OnlinePowerUpsTakeEffectOnTheHostAndSkullsReachEveryPlayer() {
+		GLPlayer me = Fighter(1, 3, 3), opp = Fighter(2, 3, 3);
+		GameControllerMultiplayer c = Controller<GameControllerMultiplayer>(2, TournamentsManager.AvailableTournaments()[1], null, me, opp, Players(me, opp), "GamePlayLevel2", 23);
+		foreach (GLPlayer p in new[] { me, opp }) {
+			c.PlayersGameObjects[p.PlayerId] = new GameObject(p.Name) { tag = p.PlayerId.ToString() };
+			c.PlayersGameObjects[p.PlayerId].AddComponent<Ragdoll>();
+		}
+		c.SetHeavy(me, false);
+		c.SetFlexible(me, true);
+		Assert.Equal(new[] { "heavy" }, c.PlayersGameObjects[1].GetComponent<Ragdoll>().effects);
+		Assert.Equal(new[] { "flexible" }, c.PlayersGameObjects[2].GetComponent<Ragdoll>().effects);
+
+		Engine.SceneObject("PowerUps", typeof(PowerUps)).GetComponent<PowerUps>().Create(PowerUpsGenerator.PowerUpType.Skull1);
+		Assert.NotEqual(0, GameObject.Find("PowerUpSkull1(Clone)").GetComponent<PhotonView>()?.viewID ?? 0);
 	}
 
 	[Theory]

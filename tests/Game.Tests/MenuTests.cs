@@ -16,6 +16,9 @@ public class MenuTests : GameTest {
 
 		Click(Text("continue"));
 		Assert.False(Shows(Text("menu_tutorial0_msg")));
+		// Escape on the first screen has nowhere to go back to.
+		Assert.DoesNotContain("Exception", Logged(() => Commands.Run("back")));
+		Find(Text("my_fighter"));
 	}
 
 	[Fact]
