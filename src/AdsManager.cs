@@ -19,9 +19,9 @@ public class AdsManager
 
 
     /// <summary>
-    /// This is never reset after a video. A rewarded video started through ShowRewardedAd or
-    /// ShowUnityRewardedVideo grants the kind set last, or COINS (value 0) if nothing has been set
-    /// yet.
+    /// This is never reset after a video. ShowRewardedAd sets COINS; a video started through
+    /// ShowUnityRewardedVideo alone grants the kind set last, or COINS (value 0) if nothing has
+    /// been set yet.
     /// </summary>
     private static REWARDED_TYPE rewardedType;
     private static GLEquipment rewardEquipment;
@@ -150,6 +150,7 @@ public class AdsManager
 	/// ends up playing.
 	/// </summary>
 	public static void ShowRewardedAd(){
+        rewardedType = REWARDED_TYPE.COINS;
         InfinarioController.Instance.ReportRewardVideoClicked();
 
         // 0 selects Unity and 1 selects AdBuddiz with a Unity fallback. -1 (an unfilled slot) also

@@ -53,12 +53,15 @@ public class ComputerScript : MonoBehaviour {
         levelWidth = boundaryScript.levelSize.x;
         levelHeight = boundaryScript.levelSize.y;
 
-        // Requires opponentGameObject to be set and to carry PlayerScript before Start runs;
-        // otherwise this throws.
+        // Requires opponentGameObject to be set before Start runs. Its setter has read the parts
+        // already; they are read again here only from a PlayerScript that no OpponentScript
+        // overrides, as the setter does.
         PlayerScript opponentPlayerScript = opponentGameObject.GetComponent<PlayerScript>();
-        opponentControllablePart = opponentPlayerScript.controllablePart;
-        opponentHead = opponentPlayerScript.head;
-        opponentBody = opponentPlayerScript.body;
+        if (opponentPlayerScript != null && opponentGameObject.GetComponent<OpponentScript>() == null) {
+            opponentControllablePart = opponentPlayerScript.controllablePart;
+            opponentHead = opponentPlayerScript.head;
+            opponentBody = opponentPlayerScript.body;
+        }
 
         opponentBodyRigidBody = opponentBody.GetComponent<Rigidbody2D>();
 
@@ -139,12 +142,11 @@ public class ComputerScript : MonoBehaviour {
                     actions.Enqueue(new ComputerPlayerAction(ComputerPlayerAction.ActionType.CHASING, 
                                                              new Vector2(playerDirection.x, playerDirection.y), 
                                                              0));
-                }
 
-                // A special can be queued on every chasing frame while it is enabled, behind
-                // whatever is already queued.
-                if (!GameController.Instance.SpecialsDisabled && specialSkill != null && specialSkill.Enabled)
-                    actions.Enqueue(new ComputerPlayerAction(ComputerPlayerAction.ActionType.SPECIAL, new Vector2(), 0));
+                    // While it is enabled, one special is queued behind each chasing action.
+                    if (!GameController.Instance.SpecialsDisabled && specialSkill != null && specialSkill.Enabled)
+                        actions.Enqueue(new ComputerPlayerAction(ComputerPlayerAction.ActionType.SPECIAL, new Vector2(), 0));
+                }
             }
             else {
                 //is too near border -> go away from border
@@ -266,9 +268,9 @@ public class ComputerScript : MonoBehaviour {
 
         speed = speed * player.SpeedScale;
 
-        // A push is also skipped when either axis is exactly 0, so straight horizontal or vertical
-        // moves, such as the border dodges, add no force.
-        if (speed.x != 0 && speed.y != 0 &&
+        // A push is skipped only when both axes are 0; straight horizontal or vertical moves, such
+        // as the border dodges, still push.
+        if ((speed.x != 0 || speed.y != 0) &&
             !float.IsNaN(speed.x) && !float.IsNaN(speed.y)) {
 
             controllablePart.GetComponent<Rigidbody2D>().AddForce(

@@ -15,9 +15,10 @@ public class FPSScript : MonoBehaviour
 	
 	void Update()
 	{
+		// At timeScale 0 deltaTime is 0: the frame is not counted, as timeScale/deltaTime is 0/0.
+		if (Time.deltaTime == 0) return;
 		timeleft -= Time.deltaTime;
-		// deltaTime is already scaled, so this gives real frames per second. At timeScale 0 it is
-		// 0/0 and timeleft stops falling.
+		// deltaTime is already scaled, so this gives real frames per second.
 		accum += Time.timeScale/Time.deltaTime;
 		++frames;
 		

@@ -198,10 +198,8 @@ public class FighterScreen : MenuScreen
 	{
 		base.DoDrawGUI ();
 
-        // Leaving stage 1 needs a nickname that differs from the literal "Nickname"; the default
-        // comes from the language file, so in other languages it can differ from this literal and
-        // pass at once.
-        if (playerDef.menuTutorialStage == 1 && nick != "Nickname" && nick != null) {
+        // Leaving stage 1 needs a nickname that differs from the default from the language file.
+        if (playerDef.menuTutorialStage == 1 && nick != Menu.Instance.Lang.GetString("nickname") && nick != null) {
             playerDef.menuTutorialStage = 2;
             tutorial2Window.Showing = true;
         }

@@ -70,6 +70,7 @@ public class FriendConnectionManager : RealTimeMultiplayerListener  {
 	public void AcceptFromInbox(){
 
 		Social.localUser.Authenticate((bool success) =>  { 
+			if (!success) return;
 			PreferencesManager.PlayerDefinition.signedInGPS = true;
 			PreferencesManager.SavePlayerDefinition();
 			PlayGamesPlatform.Instance.RealTime.AcceptFromInbox(instance);

@@ -196,7 +196,7 @@ public class GLTournament
 			ret = "no specials";
 			break;
 		case TournamentRule.NO_PUWER_UPS:
-			ret = "power-ups";
+			ret = "no power-ups";
 			break;
 		}
 

@@ -584,7 +584,7 @@ public class GameController : Photon.MonoBehaviour {
 			cameraObj.SendMessage ("MakeCameraShake", 20.0f);
 		}
 		
-		if (UnityEngine.Random.Range(0, 3) < 3) {
+		if (UnityEngine.Random.Range(0, 4) < 3) {
 			soundScript.PlayPainSound();
 		}
 		
@@ -926,6 +926,7 @@ public class GameController : Photon.MonoBehaviour {
 		pgo.SendMessage("SetTeleport");
 		
 		GameObject effect = CFX_SpawnSystem.GetNextObject(invisibilityEffect, true);
+		effect.transform.position = new Vector3(player.Position.x, player.Position.y, -5);
 	}
 	
 	public virtual void UnsetTeleport(GLPlayer player) {

@@ -286,7 +286,7 @@ public class GameControllerMultiplayer : GameController {
 
 	private void UpdateTournamentProgress(MultiplayerTournamentProgress progress, GameReport report, GLTournament tournament) {
 		List<GameReport> gReportsList = new List<GameReport>();
-		if (progress.gamesReports == null) progress.gamesReports = new GameReport[1];
+		if (progress.gamesReports == null) progress.gamesReports = new GameReport[0];
 		gReportsList.AddRange(progress.gamesReports);
 		gReportsList.Add(report);
 		progress.gamesReports = gReportsList.ToArray();
@@ -296,7 +296,7 @@ public class GameControllerMultiplayer : GameController {
 			if (progress.lastGameWon) progress.gamesWonInRow++;
 			else progress.gamesWonInRow = 1;
 			progress.lastGameWon = true;
-			soundScript.PlayWonSound();
+			if (progress == overallProgress) soundScript.PlayWonSound();
 		}
 		else
 		{
@@ -304,7 +304,7 @@ public class GameControllerMultiplayer : GameController {
 			if (!progress.lastGameWon) progress.gamesLostInRow++;
 			else progress.gamesLostInRow = 1;
 			progress.lastGameWon = false;
-			soundScript.PlayLostSound();
+			if (progress == overallProgress) soundScript.PlayLostSound();
 		}
 		progress.gamesPlayed++;
 		progress.gamesPlayedFinished++;

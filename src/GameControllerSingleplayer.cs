@@ -143,9 +143,8 @@ public class GameControllerSingleplayer : GameController {
     	
     	//add object to array
     	if (progress.gamesReports == null) {
-    		// A null history becomes a one-element array whose only slot is null, so the stored
-    		// reports then start with a null entry.
-    		progress.gamesReports = new GameReport[1];
+    		// A null history becomes an empty array, so the stored reports start with this one.
+    		progress.gamesReports = new GameReport[0];
     	}
     	array.AddRange(progress.gamesReports);
     	array.Add(report);

@@ -113,15 +113,15 @@ public class HitsManager : Photon.MonoBehaviour {
             gameController.photonView.RPC("UpdatePlayerLife", PhotonTargets.Others, gameController.Player.Life);
             gameController.Report.incommingHits++;
             gameController.Player.Combo = 0;
+            lastHitWasOutgoing = false;
 
         } 
 
         if(part2 == 0) {
             
             gameController.Report.outgoingHits++;
-            // A combo is counted only when the previous outgoing hit was also outgoing. Nothing
-            // here resets the flag, so after the first outgoing hit every later one adds to the
-            // combo.
+            // A combo is counted only when the previous hit was also outgoing; an incoming hit on
+            // part 0 resets the flag.
             if(lastHitWasOutgoing) {
                 gameController.Report.combos++;
                 gameController.Player.Combo++;

@@ -81,7 +81,8 @@ public class NetworkManager : RealTimeMultiplayerListener {
     }
 
     public void OnRoomConnected (bool success) {
-
+        if (!success)
+            return;
 
         Participant selfId = PlayGamesPlatform.Instance.RealTime.GetSelf ();
 

@@ -94,7 +94,8 @@ public class OpponentScript : Photon.MonoBehaviour {
 			touchStartInside = false;
 		}
 		// Inverted control lasts 10 seconds after SetSwitchedControl, measured by switchedDelta.
-		if(switched) {
+		// Only the client inverts what it computes; the host steers by what it was sent.
+		if(switched && IsPlayerOfClient() && !GameController.Instance.IsGameServer()) {
 			control = -control;
 		}
 		switchedDelta += Time.deltaTime;
@@ -105,9 +106,8 @@ public class OpponentScript : Photon.MonoBehaviour {
 
 	void FixedUpdate() {
 		if(GameController.Instance.IsGameServer() && !IsPlayerOfClient()) {
-			// Both components must be non-zero, so a target exactly on either axis applies no
-			// force.
-			if(control.x != 0 && control.y != 0) {
+			// A target at the origin applies no force.
+			if(control.x != 0 || control.y != 0) {
 				float x = control.x;
 				float y = control.y;
 			
@@ -194,7 +194,7 @@ public class OpponentScript : Photon.MonoBehaviour {
 	}
 
 	public void OnGUI() {
-		if(IsPlayerOfClient() && control.x != 0 && control.y != 0) {
+		if(IsPlayerOfClient() && (control.x != 0 || control.y != 0)) {
 			// The touch marker fades after release: alpha 0.75 at touch, 0 after 0.375 seconds.
 			float delta = Mathf.Max(0.75f - touchDeltaTime * 2, 0);
 			
@@ -264,6 +264,7 @@ public class OpponentScript : Photon.MonoBehaviour {
 	public void ShowPowerUpInfo(string info) {
 		showingPowerUpInfo = true;
 		powerUpInfoText = info;
+		CancelInvoke("HidePowerUpInfo");
 		Invoke("HidePowerUpInfo", 3f);
 	}
 

@@ -269,7 +269,8 @@ public class PlayerScript : Photon.MonoBehaviour
     public void ShowPowerUpInfo(string info) {
         showingPowerUpInfo = true;
         powerUpInfoText = info;
-        // The label hides 3 seconds after each call.
+        // The label hides 3 seconds after the last call.
+        CancelInvoke("HidePowerUpInfo");
         Invoke("HidePowerUpInfo", 3);
     }
 

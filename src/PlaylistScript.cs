@@ -69,15 +69,14 @@ public class PlaylistScript : MonoBehaviour
 
 	void PlayCurrentClip ()
 	{
-		// While music is off no new clip is assigned and the timer is not reset, so Update keeps
-		// advancing the iterator every frame.
-		if (!PreferencesManager.PlayerDefinition.music) {
-			return;
-		}
 		controlledAudioSource.Stop ();
 		controlledAudioSource.clip = audioClips [iterator];
 		currentAudioClipLength = audioClips [iterator].length;
 		timer = 0;
+		// While music is off the clip is timed but not played.
+		if (!PreferencesManager.PlayerDefinition.music) {
+			return;
+		}
 		controlledAudioSource.Play ();
 	}
 

@@ -241,7 +241,7 @@ public static class PreferencesManager {
 		if (CLEAR) return new Configuration();
 		string serializedConfiguration = PlayerPrefs.GetString ("Configuration", string.Empty);
 		if (serializedConfiguration == string.Empty) {
-			return new Configuration();
+			return PreferencesManager.conf = new Configuration();
 		}
 		serializedConfiguration = Decrypt(serializedConfiguration);
 		XmlSerializer xml = new XmlSerializer (typeof(Configuration));

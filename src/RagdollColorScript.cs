@@ -231,8 +231,8 @@ public class RagdollColorScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Part scale 0.5 is normal; here it becomes 0.75, and offsets from the body are set to 0.75
-	/// times their current value. Example: offset 2 becomes 1.5.
+	/// Part scale 0.5 is normal; here it becomes 0.75, and offsets from the body grow 1.5 times
+	/// with it. Example: offset 2 becomes 3.
 	/// </summary>
 	public void SetBig() {
 		big = true;
@@ -244,7 +244,7 @@ public class RagdollColorScript : MonoBehaviour {
 			Vector3 partPosition = rb.transform.position;
 			Vector3 bodyPos = bodyRigidBody.transform.position;
 			Vector3 res = partPosition - bodyPos;
-			rb.transform.position = res * 0.5f * resizeCoef + bodyPos;
+			rb.transform.position = res * resizeCoef + bodyPos;
 		}
 		foreach (SpringJoint2D joint in partsDistanceJoints)
 		{
@@ -262,7 +262,8 @@ public class RagdollColorScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Scale drops to 0.5/1.5 ≈ 0.33; joints become original / 1.5 / smallLvl and mass 0.9.
+	/// Scale drops to 0.5/1.5 ≈ 0.33 and offsets from the body shrink with it; joints become
+	/// original / 1.5 / smallLvl and mass 0.9.
 	/// </summary>
 	public void SetSmall() {
 		small = true;
@@ -273,7 +274,7 @@ public class RagdollColorScript : MonoBehaviour {
 			Vector3 partPosition = rb.transform.position;
 			Vector3 bodyPos = bodyRigidBody.transform.position;
 			Vector3 res = partPosition - bodyPos;
-			rb.transform.position = res * 0.5f / resizeCoef + bodyPos;
+			rb.transform.position = res / resizeCoef + bodyPos;
 		}
 		foreach (SpringJoint2D joint in partsDistanceJoints)
 		{
@@ -290,6 +291,7 @@ public class RagdollColorScript : MonoBehaviour {
 	public void SetNormal() {
 		// Does nothing unless a resize flag is set.
 		if (!small && !big) return;
+		// Offsets undo the resize that is set; SetBig clears small, so small means it was last.
 		int i = 0;
 		foreach (Rigidbody2D rb in partsRigidbodies)
 		{
@@ -297,7 +299,7 @@ public class RagdollColorScript : MonoBehaviour {
 			Vector3 partPosition = rb.transform.position;
 			Vector3 bodyPos = bodyRigidBody.transform.position;
 			Vector3 res = partPosition - bodyPos;
-			rb.transform.position = res * 0.5f / resizeCoef + bodyPos;
+			rb.transform.position = res * (small ? resizeCoef : 1 / resizeCoef) + bodyPos;
 		}
 		foreach (SpringJoint2D joint in partsDistanceJoints)
 		{

@@ -331,7 +331,7 @@ public class RagdollScript : Photon.MonoBehaviour {
 	public void UnsetTeleport () {
 		foreach (SpriteRenderer r in partsRenderers) {
 			Color color = r.color;
-			color.a = (IsPlayerOfClient() ? 0.5f : 0.0f);
+			color.a = 1.0f;
 			r.color = color;
 		}
 	}
@@ -474,8 +474,8 @@ public class RagdollScript : Photon.MonoBehaviour {
 					max = 0.85f;
 				}
 				if (r.sortingOrder == 42) {
-					min = 0.41f;
-					max = 0.95f;
+					min = 0.85f;
+					max = 0.89f;
 				}
 				if (r.sortingOrder == 41) {
 					min = 0.89f;
@@ -511,13 +511,13 @@ public class RagdollScript : Photon.MonoBehaviour {
 		float natCoef = 0.5f;
 		int i = 0;
 		foreach (Rigidbody2D r in partsRigidbodies) {
-			// Scale is set to an absolute 0.5 times 1.5, and each part is moved relative to the
-			// body's position at that moment.
+			// Scale is set to an absolute 0.5 times 1.5, and each part's offset from the body's
+			// position at that moment grows 1.5 times with it.
 			r.transform.localScale = new Vector3 (natCoef * resizeCoef, natCoef * resizeCoef, 1f);
 			Vector3 v1 = r.transform.position;
 			Vector3 v2 = bodyRigidBody.transform.position;
 			Vector3 dif = v1 - v2;
-			r.transform.position = dif * natCoef * resizeCoef + v2;
+			r.transform.position = dif * resizeCoef + v2;
 		}
 		foreach (SpringJoint2D sj in partsDistanceJoints) {
 			// The spring distance becomes the original times 1.5 times bigLvl.
@@ -536,7 +536,7 @@ public class RagdollScript : Photon.MonoBehaviour {
 			Vector3 v1 = r.transform.position;
 			Vector3 v2 = bodyRigidBody.transform.position;
 			Vector3 dif = v1 - v2;
-			r.transform.position = dif * natCoef / resizeCoef + v2;
+			r.transform.position = dif / resizeCoef + v2;
 		}
 		foreach (SpringJoint2D sj in partsDistanceJoints) {
 			sj.distance = (float) distancesDistanceJoints [i];
@@ -554,7 +554,7 @@ public class RagdollScript : Photon.MonoBehaviour {
 			Vector3 v1 = r.transform.position;
 			Vector3 v2 = bodyRigidBody.transform.position;
 			Vector3 dif = v1 - v2;
-			r.transform.position = dif * 0.5f / resizeCoef + v2;
+			r.transform.position = dif / resizeCoef + v2;
 		}
 		foreach (SpringJoint2D sj in partsDistanceJoints) {
 			sj.distance = (float) distancesDistanceJoints [i] / resizeCoef / smallLvl;
@@ -578,7 +578,7 @@ public class RagdollScript : Photon.MonoBehaviour {
 			Vector3 v1 = r.transform.position;
 			Vector3 v2 = bodyRigidBody.transform.position;
 			Vector3 dif = v1 - v2;
-			r.transform.position = dif * natCoef * resizeCoef + v2;
+			r.transform.position = dif * resizeCoef + v2;
 		}
 		foreach (SpringJoint2D sj in partsDistanceJoints) {
 			sj.distance = (float) distancesDistanceJoints [i];

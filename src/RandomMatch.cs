@@ -89,10 +89,9 @@ public class RandomMatch {
 		
 		ArrayList reportsList = new ArrayList();
 		
-		// A null array is replaced by one null slot, which AddRange copies in, so the first report
-		// saved sits after a null entry.
+		// A null array is replaced by an empty one, so the first report saved is the first entry.
 		if( progress.gamesReports == null )
-			progress.gamesReports = new GameReport[ 1 ];
+			progress.gamesReports = new GameReport[ 0 ];
 		
 		// add the new report to the report list
 		reportsList.AddRange( progress.gamesReports );

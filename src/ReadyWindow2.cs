@@ -49,9 +49,8 @@ public class ReadyWindow2 : BaseWindow {
 		// player column at x=0.
 		GUILayout.BeginArea(new Rect(270, 77, 260, 412));
 		
-		// This column has no 10-pixel space after the name, unlike the player column, so its rows
-		// sit 10 pixels higher.
 		GUILayout.Label(opponent.Name, labelStyle, GUILayout.Width (260), GUILayout.Height (57));
+		GUILayout.Space(10);
 		GUILayout.BeginHorizontal();
 		GUILayout.Label(new GUIContent(" " + opponent.Level, controller.i_level), GameController.Instance.frameLabelStyle, GUILayout.Width (100), GUILayout.Height (57));
 		GUILayout.Space(10);

@@ -19,8 +19,9 @@ public class ScreenHelper {
         GUIUtility.ScaleAroundPivot(scale, pivotPoint);
     }
     public static void RescaleScreen() {
-        // A scale of 1 around the centre is applied through ScaleAroundPivot like any other scale.
-        scale = new Vector2(1, 1);
+        // ScaleAroundPivot multiplies the GUI matrix, so the inverse scale around the same centre
+        // undoes ScaleScreen.
+        scale = new Vector2(1 / screenRatio, 1 / screenRatio);
         pivotPoint = new Vector2((float)(Screen.width / 2), (float)(Screen.height / 2));
         GUIUtility.ScaleAroundPivot(scale, pivotPoint);
     }

@@ -17,7 +17,7 @@ public class SpecialSkillScript : MonoBehaviour {
 	private void Awake() {
 		//get the specialSkillId
 		int playerId = System.Convert.ToInt32(this.gameObject.tag);		
-		GLPlayer player = null;
+		player = null;
 		// The GameObject tag must already be the numeric player id at Awake. Ready sets the tag
 		// after Instantiate, which runs Awake first, so the lookup can miss and leave the
 		// activator null.
@@ -48,7 +48,6 @@ public class SpecialSkillScript : MonoBehaviour {
 	
 	//fire
 	public void FireSpecialSkill() {
-		// This player field is never assigned; Awake fills only a local of the same name.
 		if (player != null) {
 		Debug.Log("special fired " + player.PlayerId);
 		} else {

@@ -15,9 +15,9 @@ public class ThunderScript : MonoBehaviour {
     void Update () {
     
         float rnd = Random.Range(0f, 5f);
-        // Only schedules a flash while the light is dark. The roll succeeds when rnd is below 0.05
-        // out of 5, about one frame in a hundred.
-        if(light.intensity == 0 && rnd < 0.05f) {
+        // Only schedules a flash while the light is dark and none is pending. The roll succeeds
+        // when rnd is below 0.05 out of 5, about one frame in a hundred.
+        if(light.intensity == 0 && rnd < 0.05f && !IsInvoking("LightOn")) {
 
             Invoke("LightOn", Random.Range(0.3f, 20f));
         }

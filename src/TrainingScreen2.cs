@@ -113,8 +113,8 @@ public class TrainingScreen2 : MenuScreen {
 		// space for it.
 		GUI.DrawTexture(new Rect(134*ratio,0*ratio,260*ratio, 124*ratio),  levelThumbnail);
 		
-		// The right arrow is disabled on the last arena the player level allows.
-		if(selectedTournament == maxAvailableLevel-1){
+		// The right arrow is disabled from the last arena the player level allows.
+		if(selectedTournament >= maxAvailableLevel-1){
 			GUI.enabled = false;	
 		}
 
