@@ -61,8 +61,7 @@ public class TrainingScreen2 : MenuScreen {
 			}
 			if(counter == AVAILABLE_LEVELS) break;
 		}
-		// maxAvailableLevel runs from 0 to AVAILABLE_LEVELS; with 0 the right arrow's disable
-		// check never matches.
+		// maxAvailableLevel runs from 0 to AVAILABLE_LEVELS; with 0 the right arrow stays disabled.
 		maxAvailableLevel = counter;
 		
 		loginWindow = new LoginWindow(new Rect(Screen.width / 2 - 140 * ratio, Screen.height / 2 - 172 * ratio, 280 * ratio, 345 * ratio));
