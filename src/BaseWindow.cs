@@ -58,9 +58,9 @@ public abstract class BaseWindow {
 	/// three digits.
 	/// </summary>
 	protected string FormattedDuration(float time) {
-		int t1 = Mathf.FloorToInt(time / 60f);
-		int t2 = Mathf.FloorToInt(time % 60f);
+		int minutes = Mathf.FloorToInt(time / 60f);
+		int seconds = Mathf.FloorToInt(time % 60f);
 		
-		return t1.ToString("00") + ":" + t2.ToString("00");
+		return minutes.ToString("00") + ":" + seconds.ToString("00");
 	}
 }

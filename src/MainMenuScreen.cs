@@ -17,19 +17,19 @@ public class MainMenuScreen : MenuScreen
 
 	protected Texture2D i_fb;
 	
-	Texture2D i1;
+	Texture2D tournamentIcon;
 	
-	Texture2D i2;
+	Texture2D trainingIcon;
 	
-	Texture2D i3;
+	Texture2D fighterIcon;
 
 	BaseWindow tutorial1Window;
 	
 	public MainMenuScreen()
 	{
-		i1 = (Texture2D)Resources.Load("Icons/i_tournament", typeof(Texture2D));
-		i2 = (Texture2D)Resources.Load("Icons/i_training", typeof(Texture2D));
-		i3 = (Texture2D)Resources.Load("Icons/i_friend", typeof(Texture2D));
+		tournamentIcon = (Texture2D)Resources.Load("Icons/i_tournament", typeof(Texture2D));
+		trainingIcon = (Texture2D)Resources.Load("Icons/i_training", typeof(Texture2D));
+		fighterIcon = (Texture2D)Resources.Load("Icons/i_friend", typeof(Texture2D));
 		
 		i_fb = (Texture2D)Resources.Load("Icons/i_fb", typeof(Texture2D));
 
@@ -91,7 +91,7 @@ public class MainMenuScreen : MenuScreen
 		GUILayout.Label("", Menu.Instance.emptyStyle, GUILayout.Height(57 * ratio));
 		GUILayout.Space(40 * ratio);
 
-		GUIContent tournamentContent = new GUIContent(Menu.Instance.Lang.GetString("online_tournament"), i1);
+		GUIContent tournamentContent = new GUIContent(Menu.Instance.Lang.GetString("online_tournament"), tournamentIcon);
 
 		GUIStyle tournamentStyle = Menu.Instance.tournamentButtonStyle;
 		
@@ -126,7 +126,7 @@ public class MainMenuScreen : MenuScreen
 		
 		GUILayout.Space(40 * ratio);
 		
-		GUIContent trainingContent = new GUIContent(Menu.Instance.Lang.GetString("training"), i2);
+		GUIContent trainingContent = new GUIContent(Menu.Instance.Lang.GetString("training"), trainingIcon);
 		
 		GUIContent fighterContent = new GUIContent(Menu.Instance.Lang.GetString("my_fighter"), Images.Instance.i_fighter_black);
 		
@@ -307,7 +307,7 @@ public class MainMenuScreen : MenuScreen
 		
 		GUILayout.BeginVertical();
 		
-		GUIContent trainingContent = new GUIContent(Menu.Instance.Lang.GetString("training"), i2);
+		GUIContent trainingContent = new GUIContent(Menu.Instance.Lang.GetString("training"), trainingIcon);
 		
 		GUIContent fighterContent = new GUIContent(Menu.Instance.Lang.GetString("my_fighter"), Images.Instance.i_fighter_black);
 		
@@ -345,7 +345,7 @@ public class MainMenuScreen : MenuScreen
 		
 		GUILayout.Space(11 * ratio);
 
-		GUIContent tournamentContent = new GUIContent(Menu.Instance.Lang.GetString("online_tournament"), i1);
+		GUIContent tournamentContent = new GUIContent(Menu.Instance.Lang.GetString("online_tournament"), tournamentIcon);
 
 		if (playerDef.menuTutorialStage == 9)
 		{
@@ -425,7 +425,7 @@ public class MainMenuScreen : MenuScreen
 		GUILayout.BeginVertical();
 
 		
-		GUIContent trainingContent = new GUIContent(Menu.Instance.Lang.GetString("training"), i2);
+		GUIContent trainingContent = new GUIContent(Menu.Instance.Lang.GetString("training"), trainingIcon);
 		
 		GUIContent fighterContent = new GUIContent(Menu.Instance.Lang.GetString("my_fighter"), Images.Instance.i_fighter_black);
 
@@ -459,7 +459,7 @@ public class MainMenuScreen : MenuScreen
 		
 		GUILayout.Space(11 * ratio);
 		
-		GUIContent tournamentContent = new GUIContent(Menu.Instance.Lang.GetString("online_tournament"), i1);
+		GUIContent tournamentContent = new GUIContent(Menu.Instance.Lang.GetString("online_tournament"), tournamentIcon);
 
 		if (playerDef.menuTutorialStage == 9)
 		{

@@ -19,17 +19,17 @@ public class MainMenuScreen2 : MenuScreen
 
 	BaseWindow tutorial1Window;
 	
-	Texture2D i1;
+	Texture2D tournamentIcon;
 	
-	Texture2D i2;
+	Texture2D trainingIcon;
 	
-	Texture2D i3;
+	Texture2D fighterIcon;
 	
 	public MainMenuScreen2()
 	{
-		i1 = (Texture2D)Resources.Load("Icons/i_tournament", typeof(Texture2D));
-		i2 = (Texture2D)Resources.Load("Icons/i_training", typeof(Texture2D));
-		i3 = (Texture2D)Resources.Load("Icons/i_friend", typeof(Texture2D));
+		tournamentIcon = (Texture2D)Resources.Load("Icons/i_tournament", typeof(Texture2D));
+		trainingIcon = (Texture2D)Resources.Load("Icons/i_training", typeof(Texture2D));
+		fighterIcon = (Texture2D)Resources.Load("Icons/i_friend", typeof(Texture2D));
 		
 		i_fb = (Texture2D)Resources.Load("Icons/i_fb", typeof(Texture2D));
 
@@ -84,7 +84,7 @@ public class MainMenuScreen2 : MenuScreen
 		GUILayout.Label("", Menu.Instance.emptyStyle, GUILayout.Height(57 * ratio));
 		GUILayout.Space(40 * ratio);
 		
-		GUIContent tournamentContent = new GUIContent(Menu.Instance.Lang.GetString("online_tournament"), i1);
+		GUIContent tournamentContent = new GUIContent(Menu.Instance.Lang.GetString("online_tournament"), tournamentIcon);
 		
 		GUIStyle tournamentStyle = Menu.Instance.tournamentButtonStyle;
 		
@@ -117,10 +117,10 @@ public class MainMenuScreen2 : MenuScreen
 		
 		GUILayout.Space(40 * ratio);
 		
-		GUIContent trainingContent = new GUIContent(Menu.Instance.Lang.GetString("training"), i2);
+		GUIContent trainingContent = new GUIContent(Menu.Instance.Lang.GetString("training"), trainingIcon);
 		
 		// The fighter button uses the friend icon and style in this layout.
-		GUIContent fighterContent = new GUIContent(Menu.Instance.Lang.GetString("my_fighter"), i3);
+		GUIContent fighterContent = new GUIContent(Menu.Instance.Lang.GetString("my_fighter"), fighterIcon);
 		
 		GUIStyle trainingStyle = Menu.Instance.trainingButtonStyle;
 		

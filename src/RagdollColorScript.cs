@@ -149,10 +149,10 @@ public class RagdollColorScript : MonoBehaviour {
 			}
 		
 			//blow effect
-			GameObject bff = (GameObject)Instantiate(Resources.Load("PowerBall", typeof(GameObject)), position, new Quaternion());
+			GameObject powerBall = (GameObject)Instantiate(Resources.Load("PowerBall", typeof(GameObject)), position, new Quaternion());
 			foreach (Collider2D c in partsColliders) {
 				// The ball ignores this ragdoll's own parts so it only pushes other players.
-				Physics2D.IgnoreCollision(c, bff.GetComponent<Collider2D>(), true);
+				Physics2D.IgnoreCollision(c, powerBall.GetComponent<Collider2D>(), true);
 			}
 			soundScript.PlayPowerBallSound();
 
@@ -183,9 +183,9 @@ public class RagdollColorScript : MonoBehaviour {
 				oldColor.a = 0.0f;
 				r.color = oldColor;
 			}
-			GameObject invs = (GameObject) CFX_SpawnSystem.GetNextObject(invisibilityEffect, true);
+			GameObject effect = CFX_SpawnSystem.GetNextObject(invisibilityEffect, true);
 			// z of -5 places the effect in front of the ragdoll.
-			invs.transform.position = new Vector3(position.x, position.y, -5);
+			effect.transform.position = new Vector3(position.x, position.y, -5);
 			soundScript.PlayInvisibleInSound();
 		} else if (specialId == 3) // fire
 		{

@@ -46,17 +46,17 @@ public class ReadyWindow : BaseWindow
 		GUILayout.Space(10f * ratio);
 		// Seconds left of a 15-second window from the controller's StartTime, rounded. For
 		// example, 4.6 s elapsed gives 10.
-		int num = Mathf.RoundToInt(15f - (Time.time - controller.StartTime));
+		int secondsLeft = Mathf.RoundToInt(15f - (Time.time - controller.StartTime));
 		// At zero or below the player is readied automatically. Ready() can run again on later
 		// frames while the window stays registered.
-		if (num <= 0)
+		if (secondsLeft <= 0)
 		{
 			controller.Ready();
 			Showing = false;
 		}
 		// The manual Ready button appears only in the last 10 seconds. Before that the player must
 		// wait.
-		if (num <= 10 && GUILayout.Button("Ready (" + num + ")", GUILayout.Width(260f * ratio), GUILayout.Height(57f * ratio)))
+		if (secondsLeft <= 10 && GUILayout.Button("Ready (" + secondsLeft + ")", GUILayout.Width(260f * ratio), GUILayout.Height(57f * ratio)))
 		{
 			controller.Ready();
 			Showing = false;
