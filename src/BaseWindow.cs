@@ -38,7 +38,7 @@ public abstract class BaseWindow {
         if(!this.showing) return;
         // Stretches the frame 24 px past each screen edge so its 24 px borders are hidden and the
         // screen under it is dimmed.
-        GUI.Label(new Rect(-(24),-(24), (float)(Screen.width + 48), (float)(Screen.height + 48)), string.Empty, this.windowBgStyle);
+        GUI.Label(new Rect(-24, -24, Screen.width + 48, Screen.height + 48), string.Empty, this.windowBgStyle);
         // The window id is always 0, so only one of these popups should be drawn in the same
         // frame.
         GUI.ModalWindow(0, rect, this.drawContent, this.caption);

@@ -24,7 +24,7 @@ public class CameraScript : MonoBehaviour {
     void Start () {
         cam = GetComponent<Camera>();
         height = cam.orthographicSize;
-        ratio = (float)Screen.width / (float)Screen.height;
+        ratio = (float)Screen.width / Screen.height;
         width = height * ratio;
 
         BoundaryScript bs = GameObject.Find("Boundaries").GetComponent<BoundaryScript>();

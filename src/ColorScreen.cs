@@ -81,12 +81,12 @@ public class ColorScreen : MenuScreen
 		if(clrSpaceInRect1.Contains(e.mousePosition) && e.isMouse)
 		{
 			// picks coordinates relative to left upper corner of texture
-			float xRatio = ((Texture)clrSpaceTexture).width/(260f*ratio);
-			float yRatio = ((Texture)clrSpaceTexture).height/(124f*ratio);
+			float xRatio = clrSpaceTexture.width/(260f*ratio);
+			float yRatio = clrSpaceTexture.height/(124f*ratio);
 			Vector2 picked = eventPos - clrSpacePos1;
 						
 			Color playerFillClr = clrSpaceTexture.GetPixel((int)(xRatio*picked.x), 
-																			((Texture)clrSpaceTexture).height-(int)(yRatio*picked.y)-1);
+																			clrSpaceTexture.height-(int)(yRatio*picked.y)-1);
 			playerDef.fillClr = playerFillClr;
 			playerDef.fillClrPos = picked;
 						
@@ -120,12 +120,12 @@ public class ColorScreen : MenuScreen
 			if(clrSpaceInRect2.Contains(e.mousePosition) && e.isMouse)
 			{
 				// picks coordinates relative to left upper corner of texture
-				float xRatio = ((Texture)clrSpaceTexture).width/(260f*ratio);
-				float yRatio = ((Texture)clrSpaceTexture).height/(124f*ratio);
+				float xRatio = clrSpaceTexture.width/(260f*ratio);
+				float yRatio = clrSpaceTexture.height/(124f*ratio);
 				Vector2 picked = eventPos - clrSpacePos2;
 				
 				Color playerOutlineClr = clrSpaceTexture.GetPixel((int)(xRatio*picked.x), 
-				                                                  ((Texture)clrSpaceTexture).height-(int)(yRatio*picked.y)-1);
+				                                                  clrSpaceTexture.height-(int)(yRatio*picked.y)-1);
 				playerDef.outlineClr = playerOutlineClr;
 				playerDef.outlineClrPos = picked;
 				

@@ -25,10 +25,10 @@ public class DailyRewardWindow : BaseWindow
 		for (int i = 0; i < 20; i++)
 		{
 			GUI.color = new Color(0f, 0f, 0f, 1f);
-			GUI.DrawTexture(new Rect((float)(53 + i * 6) * ratio, 0f * ratio, 39f * ratio, 39f * ratio), Images.Instance.i_money);
+			GUI.DrawTexture(new Rect((53 + i * 6) * ratio, 0f * ratio, 39f * ratio, 39f * ratio), Images.Instance.i_money);
 			// Reset the tint so later GUI drawing is not blackened.
 			GUI.color = new Color(1f, 1f, 1f, 1f);
-			GUI.DrawTexture(new Rect((float)(55 + i * 6) * ratio, 2f * ratio, 35f * ratio, 35f * ratio), Images.Instance.i_money);
+			GUI.DrawTexture(new Rect((55 + i * 6) * ratio, 2f * ratio, 35f * ratio, 35f * ratio), Images.Instance.i_money);
 		}
 		GUILayout.Space(40f * ratio);
 		GUILayout.Space(30f * ratio);

@@ -25,9 +25,9 @@ public class EarnWindow : BaseWindow
 		for (int i = 0; i < 20; i++)
 		{
 			GUI.color = new Color(0f, 0f, 0f, 1f);
-			GUI.DrawTexture(new Rect((float)(53 + i * 6) * ratio, 0f * ratio, 39f * ratio, 39f * ratio), Images.Instance.i_money);
+			GUI.DrawTexture(new Rect((53 + i * 6) * ratio, 0f * ratio, 39f * ratio, 39f * ratio), Images.Instance.i_money);
 			GUI.color = new Color(1f, 1f, 1f, 1f);
-			GUI.DrawTexture(new Rect((float)(55 + i * 6) * ratio, 2f * ratio, 35f * ratio, 35f * ratio), Images.Instance.i_money);
+			GUI.DrawTexture(new Rect((55 + i * 6) * ratio, 2f * ratio, 35f * ratio, 35f * ratio), Images.Instance.i_money);
 		}
 		GUILayout.Space(40f * ratio);
 		// Tells the player that the coins may arrive later.

@@ -567,7 +567,7 @@ public class GameControllerChallenges : GameController {
             // it shows 0.
             if (state == GameState.PLAYING)
             {
-                seconds = Mathf.RoundToInt((float)this.challenge.seconds - (Time.time - this.playingStartTime));
+                seconds = Mathf.RoundToInt(this.challenge.seconds - (Time.time - this.playingStartTime));
             }
 
             if (state == GameState.FINISHED) seconds = 0;

@@ -35,7 +35,7 @@ public class LostWindow : BaseWindow
 		GUILayout.Label(controller.Lang.GetString("damage"), labelStyle, GUILayout.Width(160f * ratio), GUILayout.Height(57f * ratio));
 		GUILayout.FlexibleSpace();
 		// Damage is a fraction, shown as a percentage, e.g. 0.456 displays as 46%.
-		GUILayout.Label(Mathf.RoundToInt((float)controller.Damage * 100f) + "%", controller.frameLabelStyle, GUILayout.Width(70f * ratio), GUILayout.Height(57f * ratio));
+		GUILayout.Label(Mathf.RoundToInt(controller.Damage * 100f) + "%", controller.frameLabelStyle, GUILayout.Width(70f * ratio), GUILayout.Height(57f * ratio));
 		GUILayout.EndHorizontal();
 		GUILayout.Space(10f * ratio);
 		GUILayout.BeginHorizontal();

@@ -48,9 +48,9 @@ public abstract class MenuScreen {
 	
 	protected Rect tutorialRect;
 	
-	private Vector2 scale = default(Vector2);
+	private Vector2 scale;
 	
-	private Vector2 pivotPoint = default(Vector2);
+	private Vector2 pivotPoint;
 
 	private MultiplayerTournamentProgress overallProgress;
 	

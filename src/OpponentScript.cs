@@ -62,7 +62,7 @@ public class OpponentScript : Photon.MonoBehaviour {
 		levelHeight = boardScript.levelSize.y;
 
 		cam = GameObject.Find("Main Camera").GetComponent<Camera>();
-		ortographicWidth = ((float)cam.pixelWidth / (float) cam.pixelHeight) * cam.orthographicSize * 2;
+		ortographicWidth = ((float)cam.pixelWidth / cam.pixelHeight) * cam.orthographicSize * 2;
 		ortographicHeight = cam.orthographicSize * 2;
 
 		touchTexture = (Texture2D) Resources.Load ("touch", typeof(Texture2D));
@@ -151,7 +151,7 @@ public class OpponentScript : Photon.MonoBehaviour {
 	public void UpdateControl(int playerId, float x, float y) {
 		if(GameController.Instance.IsGameServer()) {
 			// Rounding to one decimal quantises the received target.
-			control = new Vector2((float)System.Math.Round((double)x, 1), (float)System.Math.Round((double)y, 1));
+			control = new Vector2((float)System.Math.Round(x, 1), (float)System.Math.Round(y, 1));
 		}
 	}
 

@@ -93,7 +93,7 @@ public class RagdollColorScript : MonoBehaviour {
 		// Original joint lengths are recorded once so any resize can be computed from them and
 		// restored without drift.
 		foreach (SpringJoint2D joint in partsDistanceJoints) {
-			float dist = (float)joint.distance;
+			float dist = joint.distance;
 			distancesDistanceJoints.Add(dist);
 		}
 	}

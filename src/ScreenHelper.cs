@@ -5,7 +5,7 @@ public class ScreenHelper {
     /// Set once when the class is first used, so a later change in screen height is not picked up;
     /// a 960 px tall screen gives 2.
     /// </summary>
-    protected static float screenRatio = ((float)Screen.height) / 480f;
+    protected static float screenRatio = Screen.height / 480f;
 
     private static Vector2 scale;
     private static Vector2 pivotPoint;
@@ -15,14 +15,14 @@ public class ScreenHelper {
     /// </summary>
     public static void ScaleScreen() {
         scale = new Vector2(screenRatio, screenRatio);
-        pivotPoint = new Vector2((float)(Screen.width / 2), (float)(Screen.height / 2));
+        pivotPoint = new Vector2(Screen.width / 2, Screen.height / 2);
         GUIUtility.ScaleAroundPivot(scale, pivotPoint);
     }
     public static void RescaleScreen() {
         // ScaleAroundPivot multiplies the GUI matrix, so the inverse scale around the same centre
         // undoes ScaleScreen.
         scale = new Vector2(1 / screenRatio, 1 / screenRatio);
-        pivotPoint = new Vector2((float)(Screen.width / 2), (float)(Screen.height / 2));
+        pivotPoint = new Vector2(Screen.width / 2, Screen.height / 2);
         GUIUtility.ScaleAroundPivot(scale, pivotPoint);
     }
     public static float GetScreenRatio() {
