@@ -9,7 +9,6 @@ public class DailyRewardWindow : BaseWindow
 	public DailyRewardWindow(Rect rect, MenuScreen menuScreen)
 		: base(rect)
 	{
-		controller = controller;
 	}
 
 	public override void drawContent(int windowID)

@@ -12,7 +12,6 @@ public class EarnWindow : BaseWindow
 	public EarnWindow(Rect rect, MenuScreen menuScreen)
 		: base(rect)
 	{
-		controller = controller;
 	}
 
 	public override void drawContent(int windowID)

@@ -12,23 +12,23 @@ public class GameplayInitializer : MonoBehaviour {
 		// Args[0] must hold a Mode. Modes not listed here load no scripts.
 		if ((Mode)ScreenManager.Args[0] == Mode.TUTORIAL)
 		{
-			GameObject prefab = (GameObject)(GameObject.Instantiate(Resources.Load<GameObject>("ScriptsTutorial"), new Vector3(), new Quaternion()));
+			GameObject.Instantiate(Resources.Load<GameObject>("ScriptsTutorial"), new Vector3(), new Quaternion());
 		}
 		else if ((Mode)ScreenManager.Args[0] == Mode.SINGLEPLAYER)
 		{
-			GameObject prefab = (GameObject)(GameObject.Instantiate(Resources.Load<GameObject>("ScriptsSingleplayer"), new Vector3(), new Quaternion()));
+			GameObject.Instantiate(Resources.Load<GameObject>("ScriptsSingleplayer"), new Vector3(), new Quaternion());
 		}
 		else if ((Mode)ScreenManager.Args[0] == Mode.MULTIPLAYER)
 		{
-			GameObject prefab = (GameObject)(GameObject.Instantiate(Resources.Load<GameObject>("ScriptsMultiplayer"), new Vector3(), new Quaternion()));
+			GameObject.Instantiate(Resources.Load<GameObject>("ScriptsMultiplayer"), new Vector3(), new Quaternion());
 		}
 		else if ((Mode)ScreenManager.Args[0] == Mode.FRIEND)
 		{
-			GameObject prefab = (GameObject)(GameObject.Instantiate(Resources.Load<GameObject>("ScriptsFriend"), new Vector3(), new Quaternion()));
+			GameObject.Instantiate(Resources.Load<GameObject>("ScriptsFriend"), new Vector3(), new Quaternion());
 		}
 		else if ((Mode)ScreenManager.Args[0] == Mode.CHALLENGE)
 		{
-			GameObject prefab = (GameObject)(GameObject.Instantiate(Resources.Load<GameObject>("ScriptsChallenges"), new Vector3(), new Quaternion()));
+			GameObject.Instantiate(Resources.Load<GameObject>("ScriptsChallenges"), new Vector3(), new Quaternion());
 		}
 	}
 	

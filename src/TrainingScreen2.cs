@@ -49,7 +49,6 @@ public class TrainingScreen2 : MenuScreen {
 		CheckPopups();
 		OnScreenChanged();
 		tournaments = TournamentsManager.AvailableTournaments();
-		MultiplayerTournamentProgress prev = null;
 		int counter = 0;
 		// Counting stops at the first arena whose MinLvl is above the player level, so a later,
 		// lower arena is never reached.

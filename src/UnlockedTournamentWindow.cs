@@ -9,7 +9,6 @@ public class UnlockedTournamentWindow : BaseWindow {
 
 	public UnlockedTournamentWindow(Rect rect, MenuScreen menuScreen) : base(rect){
 		this.menuScreen = menuScreen;
-		this.levelIcon = levelIcon;
 	}
 
 	public override void drawContent (int windowID) {

@@ -8,9 +8,6 @@ public class wall : MonoBehaviour
     // Use this for initialization
     void Start () {
 
-        // The SpriteRenderer is fetched but not used.
-        SpriteRenderer renderer = gameObject.GetComponent<SpriteRenderer>();
-
         // Throws if the object has no Renderer.
         GetComponent<Renderer>().receiveShadows = true;
     }
