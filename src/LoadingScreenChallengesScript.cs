@@ -85,9 +85,9 @@ public class LoadingScreenChallengesScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (Application.GetStreamProgressForLevel (nextScreen) == 1) {
-			// The first element, 4, selects the mode for the next screen; the player, the
+			// The first element selects the mode for the next screen; the player, the
 			// dictionary of all fighters and the challenge follow in this order.
-			ScreenManager.LoadLevel (nextScreen, new object[]{4, this.player, this.players, nextScreen, null, challenge});
+			ScreenManager.LoadLevel (nextScreen, new object[]{Mode.CHALLENGE, this.player, this.players, nextScreen, null, challenge});
 		}
 	
 	}

@@ -114,7 +114,7 @@ public class LoadingScreenFriendScript : Photon.MonoBehaviour{
 		// streamed in.
 		if (state == LoadingState.LOADING) {
 			if (Application.GetStreamProgressForLevel (nextScreen) == 1) {
-				ScreenManager.LoadLevel (nextScreen, new object[]{3, this.arcadeModeEnabled, this.specialSkillsEnabled, this.player, this.opponent, this.players, nextScreen, this.tournament, gameVersion});
+				ScreenManager.LoadLevel (nextScreen, new object[]{Mode.FRIEND, this.arcadeModeEnabled, this.specialSkillsEnabled, this.player, this.opponent, this.players, nextScreen, this.tournament, gameVersion});
 			}
 		}
 

@@ -117,7 +117,7 @@ public class LoadingScreenMultiplayerScript : Photon.MonoBehaviour {
             // The fight scene opens only once it is fully streamed (progress exactly 1), and
             // LoadLevel is retried every frame until then.
             if (Application.GetStreamProgressForLevel(nextScreen) == 1) {
-                ScreenManager.LoadLevel(nextScreen, 2, tournament, progress, player, opponent, players, nextScreen, gameVersion);
+                ScreenManager.LoadLevel(nextScreen, Mode.MULTIPLAYER, tournament, progress, player, opponent, players, nextScreen, gameVersion);
             }
         }
         // After 3 minutes on this screen (180 seconds since the scene loaded) the search counts as

@@ -234,7 +234,7 @@ public class LoadingScreenSingleplayerScript : MonoBehaviour {
     void Update() {
         // The scene opens once fully streamed, with the player, every fighter and the tournament.
         if (Application.GetStreamProgressForLevel(nextScreen) == 1) {
-            ScreenManager.LoadLevel(nextScreen, 1, player, players, nextScreen, tournament);
+            ScreenManager.LoadLevel(nextScreen, Mode.SINGLEPLAYER, player, players, nextScreen, tournament);
         }
     }
 

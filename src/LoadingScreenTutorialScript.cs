@@ -67,7 +67,7 @@ public class LoadingScreenTutorialScript : MonoBehaviour {
         if (Application.GetStreamProgressForLevel(nextScreen) == 1) {
             // The flags that follow depend on the tutorial stage: the first is false at stage 3,
             // the second is false at stage 4, and the last is true only at stages 0 and 1.
-            ScreenManager.LoadLevel(nextScreen, 0, player, players, playerDef.tutorialStage != 3, playerDef.tutorialStage != 4, playerDef.tutorialStage, playerDef.tutorialStage < 2);
+            ScreenManager.LoadLevel(nextScreen, Mode.TUTORIAL, player, players, playerDef.tutorialStage != 3, playerDef.tutorialStage != 4, playerDef.tutorialStage, playerDef.tutorialStage < 2);
         }
     }
 
