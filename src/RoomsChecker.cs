@@ -158,11 +158,10 @@ public class RoomsChecker : MonoBehaviour
 
     public void OnGUI()
     {
-        bool notSomeone = someoneWaiting;
         // The group widens by 100*ratio for each listed tournament. At ratio 1 with two, x =
         // Screen.width - 500. With no match it sits 130*ratio from the right edge.
         float xGroup = Screen.width - 300*ratio - (levelsWaitingCount*100)*ratio;
-        if (notSomeone == false)
+        if (someoneWaiting == false)
         {
             xGroup = Screen.width - 130*ratio;
         }
@@ -171,7 +170,7 @@ public class RoomsChecker : MonoBehaviour
         GUI.Label(new Rect(0, 0, 320*ratio + (levelsWaitingCount*100)*ratio, 48*ratio), string.Empty, onlineGroupStyle);
         GUILayout.BeginHorizontal();
         GUILayout.Label(string.Empty, GUILayout.Width(25*ratio));
-        if (notSomeone)
+        if (someoneWaiting)
         {
             // Alpha pulses between 0.3 and 1.0.
             GUI.color = new Color(1, 1, 1, (Mathf.Abs(Mathf.Sin(Time.realtimeSinceStartup*2))*0.7f) + 0.3f);
