@@ -16,9 +16,9 @@ public class GLSpecialSkill
 	protected bool fired;
 
 	/// <summary>
-	/// qy is the effect duration and is also added to the reload by RecalculateReloadTimeWithLvl.
+	/// effectDuration is the effect duration and is also added to the reload by RecalculateReloadTimeWithLvl.
 	/// </summary>
-	protected float qy = 7;
+	protected float effectDuration = 7;
 
 	public GLSpecialSkill(int level, GLPlayer player)
 	{
@@ -28,12 +28,12 @@ public class GLSpecialSkill
 	}
 
 	/// <summary>
-	/// Subclasses must set timeToReload and qy before calling this. Base 18, level 2 and qy 7 give
+	/// Subclasses must set timeToReload and effectDuration before calling this. Base 18, level 2 and effectDuration 7 give
 	/// 18 - 2.7 + 7 = 22.3 s.
 	/// </summary>
 	protected void RecalculateReloadTimeWithLvl()
 	{
-		timeToReload = timeToReload - 0.075f * (timeToReload * player.SpecialLvl) + qy;
+		timeToReload = timeToReload - 0.075f * (timeToReload * player.SpecialLvl) + effectDuration;
 	}
 	
 	public void Fire()

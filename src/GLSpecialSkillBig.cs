@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Enlarges the player for qy seconds.
+/// Enlarges the player for effectDuration seconds.
 /// </summary>
 public class GLSpecialSkillBig : GLSpecialSkill
 {
@@ -10,7 +10,7 @@ public class GLSpecialSkillBig : GLSpecialSkill
 		this.level = level;
 
 		timeToReload = 18f;
-		qy = 7;
+		effectDuration = 7;
 
 		RecalculateReloadTimeWithLvl();
 	}
@@ -30,8 +30,8 @@ public class GLSpecialSkillBig : GLSpecialSkill
 	public override void Update()
 	{
 		base.Update();
-		// The effect ends qy seconds after firing, while the reload keeps running.
-		if (fired && Time.time > firedTime + qy)
+		// The effect ends effectDuration seconds after firing, while the reload keeps running.
+		if (fired && Time.time > firedTime + effectDuration)
 		{
 			FireImpactEnded();
 		}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Gives the player firearms for qy seconds.
+/// Gives the player firearms for effectDuration seconds.
 /// </summary>
 public class GLSpecialSkillFireArms : GLSpecialSkill
 {
@@ -10,7 +10,7 @@ public class GLSpecialSkillFireArms : GLSpecialSkill
 		this.level = level;
 
 		timeToReload = 22f;
-		qy = 7;
+		effectDuration = 7;
 
 		RecalculateReloadTimeWithLvl();
 	}
@@ -30,8 +30,8 @@ public class GLSpecialSkillFireArms : GLSpecialSkill
 	public override void Update()
 	{
 		base.Update();
-		// Effect window is qy seconds from firing.
-		if (fired && Time.time > firedTime + qy)
+		// Effect window is effectDuration seconds from firing.
+		if (fired && Time.time > firedTime + effectDuration)
 		{
 			FireImpactEnded();
 		}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Hides the player for qy seconds. It sets the player flag and the scene state together.
+/// Hides the player for effectDuration seconds. It sets the player flag and the scene state together.
 /// </summary>
 public class GLSpecialSkillInvisible : GLSpecialSkill
 {
@@ -10,7 +10,7 @@ public class GLSpecialSkillInvisible : GLSpecialSkill
 		this.level = level;
 		
 		timeToReload = 20f;
-		qy = 7;
+		effectDuration = 7;
 		
 		RecalculateReloadTimeWithLvl();
 	}
@@ -33,7 +33,7 @@ public class GLSpecialSkillInvisible : GLSpecialSkill
 	public override void Update()
 	{
 		base.Update();
-		if (fired && Time.time > firedTime + qy)
+		if (fired && Time.time > firedTime + effectDuration)
 		{
 			FireImpactEnded();
 		}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// qy 0 means the reload is only the base time scaled by level, so level 2 gives 16 - 2.4 = 13.6 s.
+/// effectDuration 0 means the reload is only the base time scaled by level, so level 2 gives 16 - 2.4 = 13.6 s.
 /// There is no timed end here.
 /// </summary>
 public class GLSpecialSkillPowerBall : GLSpecialSkill
@@ -14,7 +14,7 @@ public class GLSpecialSkillPowerBall : GLSpecialSkill
 		this.level = level;
 
 		timeToReload = 16f;
-		qy = 0f;
+		effectDuration = 0f;
 
 		RecalculateReloadTimeWithLvl();
 	}

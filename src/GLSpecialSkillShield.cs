@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Makes the player untouchable for qy seconds. The reload scales with level.
+/// Makes the player untouchable for effectDuration seconds. The reload scales with level.
 /// </summary>
 public class GLSpecialSkillShield : GLSpecialSkill
 {
@@ -10,7 +10,7 @@ public class GLSpecialSkillShield : GLSpecialSkill
 		this.level = level;
 		
 		timeToReload = 22f;
-		qy = 7;
+		effectDuration = 7;
 		
 		RecalculateReloadTimeWithLvl();
 	}
@@ -30,7 +30,7 @@ public class GLSpecialSkillShield : GLSpecialSkill
 	public override void Update()
 	{
 		base.Update();
-		if (fired && Time.time > firedTime + qy)
+		if (fired && Time.time > firedTime + effectDuration)
 		{
 			FireImpactEnded();
 		}

@@ -10,7 +10,7 @@ public class GLSpecialSkillSmall : GLSpecialSkill
 		this.level = level;
 
 		timeToReload = 12f;
-		qy = 5;
+		effectDuration = 5;
 
 		RecalculateReloadTimeWithLvl();
 	}
@@ -31,7 +31,7 @@ public class GLSpecialSkillSmall : GLSpecialSkill
 	public override void Update()
 	{
 		base.Update();
-		if (fired && Time.time > firedTime + qy)
+		if (fired && Time.time > firedTime + effectDuration)
 		{
 			FireImpactEnded();
 		}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Untouchable for a fixed 7 s duration. Here qy stays 7 from the base class, so level 0 gives 29
+/// Untouchable for a fixed 7 s duration. Here effectDuration stays 7 from the base class, so level 0 gives 29
 /// s.
 /// </summary>
 public class GLSpecialSkillUntouchable : GLSpecialSkill {
