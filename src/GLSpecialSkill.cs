@@ -16,7 +16,7 @@ public class GLSpecialSkill
 	protected bool fired;
 
 	/// <summary>
-	/// effectDuration is the effect duration and is also added to the reload by RecalculateReloadTimeWithLvl.
+	/// Seconds the effect lasts; also added to the reload by RecalculateReloadTimeWithLvl.
 	/// </summary>
 	protected float effectDuration = 7;
 
