@@ -64,10 +64,10 @@ public class CameraScript : MonoBehaviour {
             delta = 0f;
         }
 
-        // ratio grows from 0 toward about 1 during each interval, and the Lerp overwrites the
+        // progress grows from 0 toward about 1 during each interval, and the Lerp overwrites the
         // position every frame.
-        float ratio = delta / maxDelta;
-        cam.transform.position = Vector3.Lerp(startPos, endPos, ratio);
+        float progress = delta / maxDelta;
+        cam.transform.position = Vector3.Lerp(startPos, endPos, progress);
     }
 
   
@@ -89,10 +89,10 @@ public class CameraScript : MonoBehaviour {
         if (shakeAmt > 0)
         {
             float quakeAmt = Random.value * shakeAmt * 2 - shakeAmt;
-            Vector3 pp = gameObject.transform.position;
-            pp.y += quakeAmt;
+            Vector3 position = gameObject.transform.position;
+            position.y += quakeAmt;
             // z is forced to -10 so the camera stays in front of the 2D scene.
-            gameObject.transform.position = new Vector3(pp.x , pp.y, -10);
+            gameObject.transform.position = new Vector3(position.x , position.y, -10);
         }
     }
     private void StopShaking()

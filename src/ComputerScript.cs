@@ -117,9 +117,7 @@ public class ComputerScript : MonoBehaviour {
         if (!player.ControlEnabled) // not ready
         	return;
 
-        float currentTime = Time.time;
-
-        lastActionTime = currentTime;
+        lastActionTime = Time.time;
 
         Vector2 opponentBodyPosition = new Vector2(opponentBodyRigidBody.position.x, opponentBodyRigidBody.position.y);
         // When the opponent is invisible the target becomes the origin, so the AI heads for the
@@ -132,11 +130,11 @@ public class ComputerScript : MonoBehaviour {
             ) > 2.5) {
             // CHASING //			
 
-            float contolV = controllablePartRigidBody.position.x;
-            float contolH = controllablePartRigidBody.position.y;
+            float controlX = controllablePartRigidBody.position.x;
+            float controlY = controllablePartRigidBody.position.y;
             const float MIN_DIST_TO_BORDER = 1.5f;
             //if its away from border
-            if (Mathf.Abs(contolH) < Mathf.Abs(levelHeight - MIN_DIST_TO_BORDER) && Mathf.Abs(contolV) < Mathf.Abs(levelWidth - MIN_DIST_TO_BORDER)) {
+            if (Mathf.Abs(controlY) < Mathf.Abs(levelHeight - MIN_DIST_TO_BORDER) && Mathf.Abs(controlX) < Mathf.Abs(levelWidth - MIN_DIST_TO_BORDER)) {
                 if (actions.Count == 0) {
                     Vector3 playerDirection = opponentBodyPosition - bodyRigidBody.position;
                     actions.Enqueue(new ComputerPlayerAction(ComputerPlayerAction.ActionType.CHASING, 
@@ -154,16 +152,16 @@ public class ComputerScript : MonoBehaviour {
                     Vector2 dodjeDirection = new Vector2();
                     // Only one border is handled, checked in this order, so in a corner the
                     // vertical push wins.
-                    if (contolH < -levelHeight + MIN_DIST_TO_BORDER) {
+                    if (controlY < -levelHeight + MIN_DIST_TO_BORDER) {
                         dodjeDirection = new Vector2(0, 2);
                     }
-                    else if (contolH > levelHeight - MIN_DIST_TO_BORDER) {
+                    else if (controlY > levelHeight - MIN_DIST_TO_BORDER) {
                         dodjeDirection = new Vector2(0, -2);
                     }
-                    else if (contolV < -levelWidth + MIN_DIST_TO_BORDER) {
+                    else if (controlX < -levelWidth + MIN_DIST_TO_BORDER) {
                          dodjeDirection = new Vector2(2, 0);
                     }
-                    else if (contolV > levelWidth - MIN_DIST_TO_BORDER) {
+                    else if (controlX > levelWidth - MIN_DIST_TO_BORDER) {
                          dodjeDirection = new Vector2(-2, 0);
                     }
 
@@ -259,22 +257,20 @@ public class ComputerScript : MonoBehaviour {
         float computerSpeedX = x / lengthOfX_Y;
         float computerSpeedY = y / lengthOfX_Y;
         
-        float generalSpeedMultiplier2 = generalSpeedMultiplier;
-
-        Vector2 speed = new Vector2(
-            computerSpeedX * additionalHorizontal * generalSpeedMultiplier2,
-            computerSpeedY * additionalVertical  * generalSpeedMultiplier2
+        Vector2 force = new Vector2(
+            computerSpeedX * additionalHorizontal * generalSpeedMultiplier,
+            computerSpeedY * additionalVertical  * generalSpeedMultiplier
         );
 
-        speed = speed * player.SpeedScale;
+        force = force * player.SpeedScale;
 
         // A push is skipped only when both axes are 0; straight horizontal or vertical moves, such
         // as the border dodges, still push.
-        if ((speed.x != 0 || speed.y != 0) &&
-            !float.IsNaN(speed.x) && !float.IsNaN(speed.y)) {
+        if ((force.x != 0 || force.y != 0) &&
+            !float.IsNaN(force.x) && !float.IsNaN(force.y)) {
 
             controllablePart.GetComponent<Rigidbody2D>().AddForce(
-                ( speed * 15) );
+                ( force * 15) );
         }
 
         // Only kicks carry a nonzero angular value, which sets the body's spin directly.

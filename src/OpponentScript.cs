@@ -33,8 +33,8 @@ public class OpponentScript : Photon.MonoBehaviour {
 
 	private bool touchStartInside;
 
-	private Texture2D lifeGreenTexture;
-	private Texture2D lifeYellowTexture;
+	private Texture2D specialIndicatorTexture;
+	private Texture2D kickIndicatorTexture;
 
 	private Vector2 lastSentControl = new Vector2(0f, 0f);
 
@@ -68,8 +68,8 @@ public class OpponentScript : Photon.MonoBehaviour {
 		touchTexture = (Texture2D) Resources.Load ("touch", typeof(Texture2D));
 		touchGuidingLineTexture = (Texture2D) Resources.Load ("guiding_line", typeof(Texture2D));
 
-		lifeGreenTexture = Resources.Load("icons/indicator_special", typeof(Texture2D)) as Texture2D;
-		lifeYellowTexture = Resources.Load("icons/indicator_kick", typeof(Texture2D)) as Texture2D;
+		specialIndicatorTexture = Resources.Load("icons/indicator_special", typeof(Texture2D)) as Texture2D;
+		kickIndicatorTexture = Resources.Load("icons/indicator_kick", typeof(Texture2D)) as Texture2D;
 	}
 
 	void Update () {
@@ -111,14 +111,14 @@ public class OpponentScript : Photon.MonoBehaviour {
 				float x = control.x;
 				float y = control.y;
 			
-				// mB is the distance to the target; dividing by it gives a unit direction so force
+				// Dividing by the distance to the target gives a unit direction, so the force
 				// does not grow with distance.
-				float mB = Mathf.Sqrt(
+				float distance = Mathf.Sqrt(
 					(controllablePart.transform.position.x - x) * (controllablePart.transform.position.x - x) +
 					(controllablePart.transform.position.y - y) * (controllablePart.transform.position.y - y)
 				);
-				float steerX = - (controllablePart.transform.position.x - x) / mB;
-				float steerY = - (controllablePart.transform.position.y - y) / mB;
+				float steerX = - (controllablePart.transform.position.x - x) / distance;
+				float steerY = - (controllablePart.transform.position.y - y) / distance;
 				
 				
 				movement = new Vector2(
@@ -196,9 +196,9 @@ public class OpponentScript : Photon.MonoBehaviour {
 	public void OnGUI() {
 		if(IsPlayerOfClient() && (control.x != 0 || control.y != 0)) {
 			// The touch marker fades after release: alpha 0.75 at touch, 0 after 0.375 seconds.
-			float delta = Mathf.Max(0.75f - touchDeltaTime * 2, 0);
+			float alpha = Mathf.Max(0.75f - touchDeltaTime * 2, 0);
 			
-			GUI.color = new Color(1, 1, 1, delta);
+			GUI.color = new Color(1, 1, 1, alpha);
 			
 			GUI.DrawTexture(new Rect(touch.x - 40 * ratio, Screen.height - touch.y - 40 * ratio, 80 * ratio, 80 * ratio), touchTexture);
 			
@@ -207,12 +207,12 @@ public class OpponentScript : Photon.MonoBehaviour {
 		}
 		if(!GameController.Instance.KicksDisabled && IsPlayerOfClient() && GameController.Instance.Player.isKickCharged()) {
 			GUI.color = new Color(1, 1, 1, Mathf.Abs(Mathf.Sin(Time.realtimeSinceStartup * 5)) * 0.7f + 0.3f);
-			GUI.DrawTexture(new Rect(headPosInPx.x-40 * ratio, headPosInPx.y - 25 * ratio, 24 * ratio, 24 * ratio), lifeYellowTexture);
+			GUI.DrawTexture(new Rect(headPosInPx.x-40 * ratio, headPosInPx.y - 25 * ratio, 24 * ratio, 24 * ratio), kickIndicatorTexture);
 		}
 
 		if(!GameController.Instance.SpecialsDisabled && IsPlayerOfClient() && GameController.Instance.SpecialSkill.Enabled) {
 			GUI.color = new Color(1, 1, 1, Mathf.Abs(Mathf.Sin(Time.realtimeSinceStartup * 5)) * 0.7f + 0.3f);
-			GUI.DrawTexture(new Rect(headPosInPx.x-40 * ratio, headPosInPx.y + 5 * ratio, 24 * ratio, 24 * ratio), lifeGreenTexture);
+			GUI.DrawTexture(new Rect(headPosInPx.x-40 * ratio, headPosInPx.y + 5 * ratio, 24 * ratio, 24 * ratio), specialIndicatorTexture);
 		}
 		GUI.color = new Color(1, 1, 1, 1);
 		if(showingPowerUpInfo) {

@@ -34,8 +34,8 @@ public class PlayerScript : Photon.MonoBehaviour
 	private bool controlling = false;
 	private bool touchStartInside;
 
-    private Texture2D lifeGreenTexture;
-    private Texture2D lifeYellowTexture;
+    private Texture2D specialIndicatorTexture;
+    private Texture2D kickIndicatorTexture;
     private string powerUpInfoText = string.Empty;
 
     private Camera cam;
@@ -57,8 +57,8 @@ public class PlayerScript : Photon.MonoBehaviour
 
         soundScript = GameObject.Find("SoundsGameplay").GetComponent<SoundsScript>();
 
-        GameObject bg = GameObject.Find("Boundaries");
-        BoundaryScript boundaryScript = bg.GetComponent<BoundaryScript>();
+        GameObject boundaries = GameObject.Find("Boundaries");
+        BoundaryScript boundaryScript = boundaries.GetComponent<BoundaryScript>();
 
         levelWidth = boundaryScript.levelSize.x;
         levelHeight = boundaryScript.levelSize.y;
@@ -71,8 +71,8 @@ public class PlayerScript : Photon.MonoBehaviour
         touchTexture = (Texture2D)Resources.Load("touch", typeof(Texture2D));
         touchGuidingLineTexture = (Texture2D)Resources.Load("guiding_line", typeof(Texture2D));
 
-        lifeGreenTexture = Resources.Load("icons/indicator_special", typeof(Texture2D)) as Texture2D;
-        lifeYellowTexture = Resources.Load("icons/indicator_kick", typeof(Texture2D)) as Texture2D;
+        specialIndicatorTexture = Resources.Load("icons/indicator_special", typeof(Texture2D)) as Texture2D;
+        kickIndicatorTexture = Resources.Load("icons/indicator_kick", typeof(Texture2D)) as Texture2D;
     }
 
     void Update ()
@@ -119,17 +119,16 @@ public class PlayerScript : Photon.MonoBehaviour
 
     private Vector2 CalculateMovement(Vector2 control) {
         float x = control.x;
-        float z = control.y;
+        float y = control.y;
 
         // mag is the distance to the target; a touch exactly on the part gives zero and a NaN
         // direction.
-        float mag = Mathf.Sqrt((controllablePart.transform.position.x-x)*(controllablePart.transform.position.x-x)+(controllablePart.transform.position.y-z)*(controllablePart.transform.position.y-z));
+        float mag = Mathf.Sqrt((controllablePart.transform.position.x-x)*(controllablePart.transform.position.x-x)+(controllablePart.transform.position.y-y)*(controllablePart.transform.position.y-y));
         float xdelta = -(controllablePart.transform.position.x-x)/mag;
-        float zdelta = -(controllablePart.transform.position.y-z)/mag;
+        float ydelta = -(controllablePart.transform.position.y-y)/mag;
 
         // Speed times the unit direction, rounded to one decimal, e.g. 50 * 0.6 = 30.0.
-        Vector2 tempmovement = new Vector2( (float)System.Math.Round(speed.x * xdelta, 1), (float)System.Math.Round(speed.y * zdelta, 1));
-        return tempmovement;
+        return new Vector2( (float)System.Math.Round(speed.x * xdelta, 1), (float)System.Math.Round(speed.y * ydelta, 1));
     }
 
     private Vector2 CalculateControl() {
@@ -206,13 +205,13 @@ public class PlayerScript : Photon.MonoBehaviour
 
         if (!GameController.Instance.KicksDisabled && IsPlayerOfClient() && GameController.Instance.Player.isKickCharged()) {
             GUI.color = new Color(1, 1, 1, Mathf.Abs(Mathf.Sin(Time.realtimeSinceStartup*5)) * 0.7f + 0.3f);
-            GUI.DrawTexture(new Rect(headPosInPx.x - 20 * 2 * ratio, headPosInPx.y - 12.5f * ratio - 12.5f * ratio, 24f * ratio, 24f * ratio), lifeYellowTexture);
+            GUI.DrawTexture(new Rect(headPosInPx.x - 20 * 2 * ratio, headPosInPx.y - 12.5f * ratio - 12.5f * ratio, 24f * ratio, 24f * ratio), kickIndicatorTexture);
 
         }
 
         if (!GameController.Instance.SpecialsDisabled && IsPlayerOfClient() && GameController.Instance.SpecialSkill.Enabled) {
             GUI.color = new Color(1, 1, 1, Mathf.Abs(Mathf.Sin(Time.realtimeSinceStartup*5)) * 0.7f + 0.3f);
-            GUI.DrawTexture(new Rect(headPosInPx.x - 20 * 2 * ratio, headPosInPx.y + 5f * ratio, 24f * ratio, 24f * ratio), lifeGreenTexture);
+            GUI.DrawTexture(new Rect(headPosInPx.x - 20 * 2 * ratio, headPosInPx.y + 5f * ratio, 24f * ratio, 24f * ratio), specialIndicatorTexture);
         }
 
         GUI.color = new Color(1, 1, 1, 1);
