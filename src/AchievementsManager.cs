@@ -342,13 +342,12 @@ public class AchievementsManager
 
     public static void CheckLevelUp(LevelUpWindow levelupWindow, UnlockedTournamentWindow unlockedTournamentWindow)
     {
-        LevelUpWindow l = levelupWindow;
         // NEXT LEVEL UP
         if (PreferencesManager.PlayerDefinition.ptsXP >= GLCostCalculator.calculateNextLevelXp(PreferencesManager.PlayerDefinition.lvl))
         {
             PreferencesManager.PlayerDefinition.lvl++;
-            l.level = PreferencesManager.PlayerDefinition.lvl;
-            l.Showing = true;
+            levelupWindow.level = PreferencesManager.PlayerDefinition.lvl;
+            levelupWindow.Showing = true;
             PreferencesManager.SavePlayerDefinition();
             // NEXT X TOURNAMENTS
             foreach (GLTournament t in TournamentsManager.AvailableTournaments())

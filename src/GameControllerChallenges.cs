@@ -140,7 +140,6 @@ public class GameControllerChallenges : GameController {
 	/// </summary>
 	public override void RestartGame() {
         object[] args = new object[1];
-        GLChallenge challenge = this.challenge;
         args[0] = challenge;
         ScreenManager.LoadLevelWithLoadingScreenChallenges("GamePlayLevel" + challenge.tournamentId, args);
     }

@@ -136,7 +136,7 @@ public class GameControllerSingleplayer : GameController {
 		
 		
     	//add object to array
-    	List<GameReport> array = new List<GameReport>();
+    	List<GameReport> reports = new List<GameReport>();
 		//load game reports for current game, only for this level? this time all
     	
     	this.progress = overallProgress;
@@ -146,10 +146,10 @@ public class GameControllerSingleplayer : GameController {
     		// A null history becomes an empty array, so the stored reports start with this one.
     		progress.gamesReports = new GameReport[0];
     	}
-    	array.AddRange(progress.gamesReports);
-    	array.Add(report);
+    	reports.AddRange(progress.gamesReports);
+    	reports.Add(report);
     	//replace the stored reports
-    	progress.gamesReports = array.ToArray();
+    	progress.gamesReports = reports.ToArray();
     	
     	
     	//add number of games

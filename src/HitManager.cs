@@ -60,8 +60,7 @@ public class HitManager : Photon.MonoBehaviour {
 		// table.
 		if (contactPlayer == 0) {
 			//Toxic
-			GLPlayer toxic = GameController.Instance.ToxicPlayer;
-			contact = toxic;
+			contact = GameController.Instance.ToxicPlayer;
 		}
 		if (attackedPlayer == 0) {
 			//Toxic
@@ -153,9 +152,9 @@ public class HitManager : Photon.MonoBehaviour {
 	/// time 0, so the first hit after half a second of play always passes.
 	/// </summary>
 	private bool recentlyHit(int player1, int player2) {
-		Vector2 tmp = new Vector2 (player1, player2);
+		Vector2 pairKey = new Vector2 (player1, player2);
 		float time = 0f;
-		recentHits.TryGetValue (tmp, out time);
+		recentHits.TryGetValue (pairKey, out time);
 		float now = Time.time;
 		if (now - time < 0.5f) {
 			return true;
@@ -167,12 +166,12 @@ public class HitManager : Photon.MonoBehaviour {
 
 	private void updateRecentHits(int player1, int player2) {
 		recentHitTime = Time.time;
-		Vector2 tmp = new Vector2 (player1, player2);
+		Vector2 pairKey = new Vector2 (player1, player2);
 
-		if(recentHits.ContainsKey(tmp)) {
-			recentHits[tmp] = Time.time;
+		if(recentHits.ContainsKey(pairKey)) {
+			recentHits[pairKey] = Time.time;
 		} else {
-			recentHits.Add(tmp, Time.time);
+			recentHits.Add(pairKey, Time.time);
 		}
 	}
 

@@ -53,16 +53,16 @@ public class IncommingHitManager : MonoBehaviour {
 			int otherPlayer = Convert.ToInt32(body2.tag);
 			int player = Convert.ToInt32(body1.tag);
 
-			object[] strength = new object[7];
-			strength [0] = body2;
-			strength [1] = direction;
-			strength [2] = MEDIUM_HIT * multiplier;
-			strength [3] = true;
-			strength [4] = otherPlayer;
-			strength [5] = player;
-			strength [6] = body1;
+			object[] hitArgs = new object[7];
+			hitArgs [0] = body2;
+			hitArgs [1] = direction;
+			hitArgs [2] = MEDIUM_HIT * multiplier;
+			hitArgs [3] = true;
+			hitArgs [4] = otherPlayer;
+			hitArgs [5] = player;
+			hitArgs [6] = body1;
 
-			HitManager.Instance.SendMessage ("Hit", strength);
+			HitManager.Instance.SendMessage ("Hit", hitArgs);
 		} catch {
 
 		} finally {

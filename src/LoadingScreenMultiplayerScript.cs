@@ -204,9 +204,9 @@ public class LoadingScreenMultiplayerScript : Photon.MonoBehaviour {
                 GUI.color = new Color(0.93f, 1f, 0f, 0.5f);
                 GUI.DrawTexture(new Rect(0, 210 * ratio, 260 * ratio, 10 * ratio), rectTexture);
                 // The bar fills over the first 60 seconds; the fraction is capped at 1.
-                float badArea = Mathf.Min(Time.timeSinceLevelLoad / 60f, 1);
+                float filledFraction = Mathf.Min(Time.timeSinceLevelLoad / 60f, 1);
                 GUI.color = new Color(0.93f, 1f, 0f, 1f);
-                GUI.DrawTexture(new Rect(0, 210 * ratio, 260 * ratio*badArea, 10 * ratio), rectTexture);
+                GUI.DrawTexture(new Rect(0, 210 * ratio, 260 * ratio*filledFraction, 10 * ratio), rectTexture);
             } else {
                 GUILayout.Label(lang.GetString("screen_turned_on"), GUILayout.Width(260 * ratio), GUILayout.Height(67 * ratio));
             }

@@ -92,9 +92,9 @@ public class LoadingScreenSingleplayerScript : MonoBehaviour {
         if (difficultyId1 > 0) {
             // Next(4) gives a special skill id from 0 to 3.
             var robotSpecialId = random.Next(4);
-            GLPlayer player1 = null;
+            GLPlayer opponent = null;
             if (difficultyId1 == 1) {
-                player1 = new GLPlayer(
+                opponent = new GLPlayer(
                         2,
                         calculateSkill(difficultyId1),
                         calculateSkill(difficultyId1),
@@ -110,7 +110,7 @@ public class LoadingScreenSingleplayerScript : MonoBehaviour {
                         "Thing"
                 );
             } else if (difficultyId1 == 2) {
-                player1 = new GLPlayer(
+                opponent = new GLPlayer(
                         2,
                         calculateSkill(difficultyId1),
                         calculateSkill(difficultyId1),
@@ -127,7 +127,7 @@ public class LoadingScreenSingleplayerScript : MonoBehaviour {
                 );
 
             } else if (difficultyId1 == 3) {
-                player1 = new GLPlayer(
+                opponent = new GLPlayer(
                         2,
                         calculateSkill(difficultyId1),
                         calculateSkill(difficultyId1),
@@ -143,7 +143,7 @@ public class LoadingScreenSingleplayerScript : MonoBehaviour {
                         "Moloch"
                 );
             } else if (difficultyId1 == 4) {
-                player1 = new GLPlayer(
+                opponent = new GLPlayer(
                         2,
                         calculateSkill(difficultyId1),
                         calculateSkill(difficultyId1),
@@ -159,7 +159,7 @@ public class LoadingScreenSingleplayerScript : MonoBehaviour {
                         "Rythm"
                 );
             } else {
-                player1 = new GLPlayer(
+                opponent = new GLPlayer(
                         2,
                         calculateSkill(difficultyId1),
                         calculateSkill(difficultyId1),
@@ -175,15 +175,15 @@ public class LoadingScreenSingleplayerScript : MonoBehaviour {
                         lang.GetString("opponent")
                 );
             }
-            players.Add(player1.PlayerId, player1);
-            player1.DifficultyLvl = difficultyId1;
+            players.Add(opponent.PlayerId, opponent);
+            opponent.DifficultyLvl = difficultyId1;
         }
 
         // difficultyId2 and difficultyId3 start at 0 and are never set here, so only one computer
         // opponent is built.
         if (difficultyId2 > 0) {
             var robotSpecialId = random.Next(4);
-            GLPlayer player1 = new GLPlayer(
+            GLPlayer opponent = new GLPlayer(
                     3,
                     calculateSkill(difficultyId2),
                     calculateSkill(difficultyId2),
@@ -198,12 +198,12 @@ public class LoadingScreenSingleplayerScript : MonoBehaviour {
                     0,
                     "OPPONENT 2"
             );
-            players.Add(player1.PlayerId, player1);
-            player1.DifficultyLvl = difficultyId1;
+            players.Add(opponent.PlayerId, opponent);
+            opponent.DifficultyLvl = difficultyId1;
         }
         if (difficultyId3 > 0) {
             var robotSpecialId = random.Next(4);
-            GLPlayer player1 = new GLPlayer(
+            GLPlayer opponent = new GLPlayer(
                     4, calculateSkill(difficultyId3),
                     calculateSkill(difficultyId3), calculateSkill(difficultyId2),
                     calculateSkill(difficultyId3),
@@ -217,8 +217,8 @@ public class LoadingScreenSingleplayerScript : MonoBehaviour {
                     "OPPONENT 3"
 
             );
-            players.Add(player1.PlayerId, player1);
-            player1.DifficultyLvl = difficultyId1;
+            players.Add(opponent.PlayerId, opponent);
+            opponent.DifficultyLvl = difficultyId1;
         }
         float scale = 0.8f;
         Skin.label.fontSize = Mathf.RoundToInt(16 * ScreenHelper.GetScreenRatio()*scale);

@@ -25,9 +25,9 @@ public class TeleportScript : MonoBehaviour
         Rigidbody2D rigidbody = c.GetComponent<Rigidbody2D>();
 
         // Rigidbody tags hold numbers; a tag that is not numeric makes Convert.ToInt32 throw.
-        int id2 = System.Convert.ToInt32(rigidbody.tag);
+        int playerId = System.Convert.ToInt32(rigidbody.tag);
 
-        GameController.Instance.UseTeleport(id, id2);
+        GameController.Instance.UseTeleport(id, playerId);
                             
     }
 
@@ -38,9 +38,9 @@ public class TeleportScript : MonoBehaviour
 
         Rigidbody2D rigidbody = c.GetComponent<Rigidbody2D>();
 
-        int id2 = System.Convert.ToInt32(rigidbody.tag);
+        int playerId = System.Convert.ToInt32(rigidbody.tag);
 
-        GameController.Instance.EndTeleport(id, id2);
+        GameController.Instance.EndTeleport(id, playerId);
                    
     }
         
