@@ -72,30 +72,30 @@ public class EquipmentScript : MonoBehaviour {
 			upperLegRendererLeft.sprite = SpriteHelper.LoadSpriteByName("shorts",id.ToString() + "_l");
 			SpriteRenderer upperLegRendererLeftF = GameObject.Find(this.gameObject.name + "/LegUpperLeft/ShortsF").GetComponent<SpriteRenderer>();
 			upperLegRendererLeftF.sprite = SpriteHelper.LoadSpriteByName("shorts",id.ToString() + "_l");
-			SpriteRenderer upperBodyRendererLeft = GameObject.Find(this.gameObject.name + "/Body/ShortsO").GetComponent<SpriteRenderer>();
+			SpriteRenderer bodyRenderer = GameObject.Find(this.gameObject.name + "/Body/ShortsO").GetComponent<SpriteRenderer>();
 			// Only for 3041 and 3045 does the body's ShortsO take the "_l" sprite; ShortsF on the
 			// body always takes "_m".
 			if (id == 3041 || id == 3045) {
-				upperBodyRendererLeft.sprite = SpriteHelper.LoadSpriteByName("shorts",id.ToString() + "_l"); 
+				bodyRenderer.sprite = SpriteHelper.LoadSpriteByName("shorts",id.ToString() + "_l"); 
 			} else {
-				upperBodyRendererLeft.sprite = SpriteHelper.LoadSpriteByName("shorts",id.ToString() + "_m"); 
+				bodyRenderer.sprite = SpriteHelper.LoadSpriteByName("shorts",id.ToString() + "_m"); 
 			}
-			SpriteRenderer upperBodyRendererLeftF = GameObject.Find(this.gameObject.name + "/Body/ShortsF").GetComponent<SpriteRenderer>();
-			upperBodyRendererLeftF.sprite = SpriteHelper.LoadSpriteByName("shorts",id.ToString() + "_m");
+			SpriteRenderer bodyRendererF = GameObject.Find(this.gameObject.name + "/Body/ShortsF").GetComponent<SpriteRenderer>();
+			bodyRendererF.sprite = SpriteHelper.LoadSpriteByName("shorts",id.ToString() + "_m");
 			if (disabled) {
 				upperLegRenderer.color = new Color(upperLegRenderer.color.r, upperLegRenderer.color.g, upperLegRenderer.color.b, .7f);
 				upperLegRendererF.color = new Color(upperLegRendererF.color.r, upperLegRendererF.color.g, upperLegRendererF.color.b, .7f);
 				upperLegRendererLeft.color = new Color(upperLegRendererLeft.color.r, upperLegRendererLeft.color.g, upperLegRendererLeft.color.b, .7f);
 				upperLegRendererLeftF.color = new Color(upperLegRendererLeftF.color.r, upperLegRendererLeftF.color.g, upperLegRendererLeftF.color.b, .7f);
-				upperBodyRendererLeft.color = new Color(upperBodyRendererLeft.color.r, upperBodyRendererLeft.color.g, upperBodyRendererLeft.color.b, .7f);
-				upperBodyRendererLeftF.color = new Color(upperBodyRendererLeftF.color.r, upperBodyRendererLeftF.color.g, upperBodyRendererLeftF.color.b, .7f);
+				bodyRenderer.color = new Color(bodyRenderer.color.r, bodyRenderer.color.g, bodyRenderer.color.b, .7f);
+				bodyRendererF.color = new Color(bodyRendererF.color.r, bodyRendererF.color.g, bodyRendererF.color.b, .7f);
 			} else {
 				upperLegRenderer.color = new Color(upperLegRenderer.color.r, upperLegRenderer.color.g, upperLegRenderer.color.b, 1f);
 				upperLegRendererF.color = new Color(upperLegRendererF.color.r, upperLegRendererF.color.g, upperLegRendererF.color.b, 1f);
 				upperLegRendererLeft.color = new Color(upperLegRendererLeft.color.r, upperLegRendererLeft.color.g, upperLegRendererLeft.color.b, 1f);
 				upperLegRendererLeftF.color = new Color(upperLegRendererLeftF.color.r, upperLegRendererLeftF.color.g, upperLegRendererLeftF.color.b, 1f);
-				upperBodyRendererLeft.color = new Color(upperBodyRendererLeft.color.r, upperBodyRendererLeft.color.g, upperBodyRendererLeft.color.b, 1f);
-				upperBodyRendererLeftF.color = new Color(upperBodyRendererLeftF.color.r, upperBodyRendererLeftF.color.g, upperBodyRendererLeftF.color.b, 1f);
+				bodyRenderer.color = new Color(bodyRenderer.color.r, bodyRenderer.color.g, bodyRenderer.color.b, 1f);
+				bodyRendererF.color = new Color(bodyRendererF.color.r, bodyRendererF.color.g, bodyRendererF.color.b, 1f);
 			}
 		}
 	}

@@ -560,8 +560,8 @@ public class GameController : Photon.MonoBehaviour {
 			
 			lastDefenseHitSoundPlayed = Time.time;
 		
-			int effecti = UnityEngine.Random.Range(0, defenseHitEffects.Count);
-			GameObject effect = CFX_SpawnSystem.GetNextObject(defenseHitEffects[effecti], true); 
+			int effectIndex = UnityEngine.Random.Range(0, defenseHitEffects.Count);
+			GameObject effect = CFX_SpawnSystem.GetNextObject(defenseHitEffects[effectIndex], true); 
 			effect.transform.position = new Vector3(position.x, position.y, 9);
 		}
 	}

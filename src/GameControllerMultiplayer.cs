@@ -96,11 +96,11 @@ public class GameControllerMultiplayer : GameController {
     public override void GameStarted() {
     	base.GameStarted();
 
-		GameObject player;
-		playersGameObjects.TryGetValue(this.player.PlayerId, out player);
-		this.playerGameObject = player;
-		if (player != null) {
-			SpecialSkillScript spScript = player.GetComponent<SpecialSkillScript>();
+		GameObject playerObject;
+		playersGameObjects.TryGetValue(this.player.PlayerId, out playerObject);
+		this.playerGameObject = playerObject;
+		if (playerObject != null) {
+			SpecialSkillScript spScript = playerObject.GetComponent<SpecialSkillScript>();
 			specialSkill = spScript.SpecialSkillActivator;
 		}
 
@@ -123,29 +123,29 @@ public class GameControllerMultiplayer : GameController {
 		PhotonNetwork.Disconnect();
 		if (this.report.won)
 		{
-			object[] args0 = new object[1];
+			object[] menuArgs = new object[1];
 			if (this.progress != null)
 			{
-				args0[0] = 4;
+				menuArgs[0] = 4;
 			}
 			else
 			{
-				args0[0] = 6;
+				menuArgs[0] = 6;
 			}
-			ScreenManager.LoadLevel("Menu", args0);
+			ScreenManager.LoadLevel("Menu", menuArgs);
 		}
 		else
 		{
-			object[] args0 = new object[1];
+			object[] menuArgs = new object[1];
 			if (this.progress != null)
 			{
-				args0[0] = 5;
+				menuArgs[0] = 5;
 			}
 			else
 			{
-				args0[0] = 7;
+				menuArgs[0] = 7;
 			}
-			ScreenManager.LoadLevel("Menu", args0);
+			ScreenManager.LoadLevel("Menu", menuArgs);
 		}
 	}
 	
@@ -220,7 +220,6 @@ public class GameControllerMultiplayer : GameController {
 				
 				PreferencesManager.PlayerDefinition.remainingMatches--;
 				PreferencesManager.PlayerDefinition.remainingMatchesOld = PreferencesManager.PlayerDefinition.remainingMatches;
-				DateTime dateTimeOld = DateTime.Now;
 				PreferencesManager.PlayerDefinition.dateOld = DateTime.Today.Date.ToShortDateString();
 				PreferencesManager.PlayerDefinition.boostRemaining--;
 				if (PreferencesManager.PlayerDefinition.boostRemaining == 0) {
@@ -819,7 +818,7 @@ public override void SetSmall(GLPlayer player, bool others)
 	[PunRPC]
 	public void RPCPowerBallBlown(float x, float y) {
 		soundScript.PlayPowerBallSound();
-		GameObject blownPowerBall = (GameObject) Instantiate(Resources.Load("PowerBall", typeof(GameObject)), new Vector2(x, y), new Quaternion());
+		Instantiate(Resources.Load("PowerBall", typeof(GameObject)), new Vector2(x, y), new Quaternion());
 	}
 	
 	public override void DestroyPowerBall(GameObject powerBall)
@@ -849,7 +848,7 @@ public override void SetSmall(GLPlayer player, bool others)
 		
 		int now = Mathf.RoundToInt(Time.timeSinceLevelLoad * 1000) + firstTimestamp; 
 		
-		int abs2 = Mathf.Abs(now - PhotonNetwork.networkingPeer.TimestampOfLastSocketReceive);
+		int msSinceLastReceive = Mathf.Abs(now - PhotonNetwork.networkingPeer.TimestampOfLastSocketReceive);
 		
 		//send alive info 
 		if (state == GameState.PLAYING || state == GameState.READY || state == GameState.WAITING)
@@ -863,7 +862,7 @@ public override void SetSmall(GLPlayer player, bool others)
 				opp.LastAliveInfoReceivedTime += Time.deltaTime;
 			
 			if (opp.LastAliveInfoReceivedTime > 7) {
-				if (InternetChecker.InternetAllowed() && abs2 < 5000) {
+				if (InternetChecker.InternetAllowed() && msSinceLastReceive < 5000) {
 					alivePlayers.Remove(opp.PlayerId);
 					RPCGameFinished(opp.PlayerId, false);
 				} else {

@@ -27,8 +27,8 @@ public class InvitationWindow : BaseWindow
 		caption = "Invitation to friend match!";
 		GUILayout.Space(20f * ratio);
 		// Falls back to "someone" when the invitation, inviter or display name is null.
-		string text = ((pendingInvitation != null && pendingInvitation.Inviter != null && pendingInvitation.Inviter.DisplayName != null) ? pendingInvitation.Inviter.DisplayName : "someone");
-		GUILayout.Label("You have an invitation to a friend online match from " + text + ".", labelStyle, GUILayout.Width(260f * ratio), GUILayout.Height(124f * ratio));
+		string inviterName = ((pendingInvitation != null && pendingInvitation.Inviter != null && pendingInvitation.Inviter.DisplayName != null) ? pendingInvitation.Inviter.DisplayName : "someone");
+		GUILayout.Label("You have an invitation to a friend online match from " + inviterName + ".", labelStyle, GUILayout.Width(260f * ratio), GUILayout.Height(124f * ratio));
 		GUILayout.Space(10f * ratio);
 		if (GUILayout.Button("Accept", Menu.Instance.yellowButtonStyle, GUILayout.Width(260f * ratio), GUILayout.Height(57f * ratio)))
 		{

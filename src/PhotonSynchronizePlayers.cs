@@ -70,8 +70,8 @@ public class PhotonSynchronizePlayers : Photon.MonoBehaviour {
 				// accDelay collects how far playback lags the sender so backlog can be skipped.
 				accDelay += Time.time - ragdollPosition.Received - ragdollPosition.Delay + ((Time.time - lastUsedPositionTime) - ragdollPosition.Delay);
 
-				float accDelay1 = Time.time - ragdollPosition.Received;
-				float accDelay2 = ragdollPosition.Delay;
+				float timeSinceReceived = Time.time - ragdollPosition.Received;
+				float positionDelay = ragdollPosition.Delay;
 				
 				// When accumulated lag covers the next pose's gap, one pose is skipped to catch
 				// up.
@@ -84,7 +84,7 @@ public class PhotonSynchronizePlayers : Photon.MonoBehaviour {
 				lastUsedPositionTime = Time.time;
 				syncDelay = ragdollPosition.Delay;
 				if(GameController.Instance.Player.PlayerId > 1) {
-					Debug.Log("sync" + ragdollPositions.Count + " " + accDelay + " " + accDelay1 + " " + accDelay2 + " " + (Time.time - lastUsedPositionTime - ragdollPosition.Delay));
+					Debug.Log("sync" + ragdollPositions.Count + " " + accDelay + " " + timeSinceReceived + " " + positionDelay + " " + (Time.time - lastUsedPositionTime - ragdollPosition.Delay));
 				}
 				Debug.Log ("sync good");
 			} 
@@ -143,28 +143,27 @@ public class PhotonSynchronizePlayers : Photon.MonoBehaviour {
 			float delta = (float)stream.ReceiveNext();
 
 			foreach(Rigidbody2D part in partsRigidbodies) { //Receive the positions and rotations
-				Vector2 x = Vector2.zero;
+				Vector2 position = Vector2.zero;
 				float rotation = 0f;
-				x = (Vector2)stream.ReceiveNext();
+				position = (Vector2)stream.ReceiveNext();
 
 				rotation = (float)stream.ReceiveNext();
 
 				// Z is fixed at 9 for every received part.
-				Vector3 p = new Vector3(x.x, x.y, 9);
-				pos[i] = p;
+				pos[i] = new Vector3(position.x, position.y, 9);
 				// A rotation of exactly zero keeps the current rotation instead of snapping to
 				// zero.
 				quaternions[i] = rotation != 0f ? Quaternion.Euler(new Vector3(0, 0, rotation)) : part.transform.rotation;
 
 				i++;
 			}
-			// f counts frames since the last received id; a gap of 3 stretches the delay
+			// The id gap counts frames since the last received id; a gap of 3 stretches the delay
 			// threefold, and stale or repeated ids are dropped.
-			int f = networkId - lastReceivedId;
-			if(f == 1) {
+			int idGap = networkId - lastReceivedId;
+			if(idGap == 1) {
 				ragdollPositions.Enqueue(new TimeQueueRagdollPositionItem(networkId, Time.time, delta, pos, quaternions));
-			} else if(f > 1) {
-				ragdollPositions.Enqueue(new TimeQueueRagdollPositionItem(networkId, Time.time, delta * f, pos, quaternions));
+			} else if(idGap > 1) {
+				ragdollPositions.Enqueue(new TimeQueueRagdollPositionItem(networkId, Time.time, delta * idGap, pos, quaternions));
 			}
 			lastReceivedId = networkId;
 			if(waitingForFirst) {

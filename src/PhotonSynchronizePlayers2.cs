@@ -165,11 +165,11 @@ public class PhotonSynchronizePlayers2 : Photon.MonoBehaviour {
 				ragdollPositions.Enqueue(rdp);
 			}
 
-			int ids = newId - lastReceivedId;
+			int idGap = newId - lastReceivedId;
 			// Accepted only when the id moved forward and the packet came within 1.5 spans per
 			// step; its span grows by the id gap, e.g. gap 2 at 0.1 s gives 0.2 s.
-			if(ids >= 1 && lastReceivedRagdollPos != null && (Time.time - lastReceivedTime) < (lastReceivedRagdollPos.Delay*0.5+lastReceivedRagdollPos.Delay*ids)) {
-				rdp = new TimeQueueRagdollPositionItem(newId, Time.time, delay*ids, positions, quaternions);
+			if(idGap >= 1 && lastReceivedRagdollPos != null && (Time.time - lastReceivedTime) < (lastReceivedRagdollPos.Delay*0.5+lastReceivedRagdollPos.Delay*idGap)) {
+				rdp = new TimeQueueRagdollPositionItem(newId, Time.time, delay*idGap, positions, quaternions);
 				ragdollPositions.Enqueue(rdp);
 			}
 

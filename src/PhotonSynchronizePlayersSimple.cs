@@ -105,7 +105,7 @@ public class PhotonSynchronizePlayersSimple : Photon.MonoBehaviour {
 				syncStartQuaternion[i] = rb.transform.rotation;
 				syncEndQuaternion[i] = rotation != 0 ? Quaternion.Euler(new Vector3(0, 0, rotation)) : rb.transform.rotation;
 				// Kept in radians for the Sin/Cos limb maths below.
-				syncEndRotation[i] = (float)Math.PI / 180 * rotation;
+				syncEndRotation[i] = Mathf.Deg2Rad * rotation;
 				i++;
 			}
 			i = 0;
@@ -122,7 +122,7 @@ public class PhotonSynchronizePlayersSimple : Photon.MonoBehaviour {
 					float x2 = syncEndPosition[4].x+1.05f*Mathf.Sin(syncEndRotation[4])*0.25f;
 					float y2 = syncEndPosition[4].y-1.05f*Mathf.Cos(syncEndRotation[4])*0.25f;
 					position = Vector2.Lerp(new Vector2(x1, y1), new Vector2(x2, y2), 0.5f);
-					rotation = Mathf.Atan2(y2-y1, x2-x1)*180/(float)Math.PI+90;
+					rotation = Mathf.Atan2(y2-y1, x2-x1)*180/Mathf.PI+90;
 				}
 				if(i == 3) {
 					//oikea jalka
@@ -131,7 +131,7 @@ public class PhotonSynchronizePlayersSimple : Photon.MonoBehaviour {
 					float x2 = syncEndPosition[5].x-1.05f*Mathf.Sin(syncEndRotation[5])*0.25f;
 					float y2 = syncEndPosition[5].y+1.05f*Mathf.Cos(syncEndRotation[5])*0.25f;
 					position = Vector2.Lerp(new Vector2(x1, y1), new Vector2(x2, y2), 0.5f);
-					rotation = Mathf.Atan2(y2-y1, x2-x1)*180/(float)Math.PI-90;
+					rotation = Mathf.Atan2(y2-y1, x2-x1)*180/Mathf.PI-90;
 				}
 				if(i == 6) {
 					//vasen käsi
@@ -140,7 +140,7 @@ public class PhotonSynchronizePlayersSimple : Photon.MonoBehaviour {
 					float x2 = syncEndPosition[8].x+1.45f*Mathf.Sin(syncEndRotation[8])*0.25f;
 					float y2 = syncEndPosition[8].y-1.45f*Mathf.Cos(syncEndRotation[8])*0.25f;
 					position = Vector2.Lerp(new Vector2(x1, y1), new Vector2(x2, y2), 0.5f);
-					rotation = Mathf.Atan2(y2-y1, x2-x1)*180/(float)Math.PI-90;
+					rotation = Mathf.Atan2(y2-y1, x2-x1)*180/Mathf.PI-90;
 				}
 				if(i == 7) {
 					//oikea käsi
@@ -149,7 +149,7 @@ public class PhotonSynchronizePlayersSimple : Photon.MonoBehaviour {
 					float x2 = syncEndPosition[9].x-1.45f*Mathf.Sin(syncEndRotation[9])*0.25f;
 					float y2 = syncEndPosition[9].y+1.45f*Mathf.Cos(syncEndRotation[9])*0.25f;
 					position = Vector2.Lerp(new Vector2(x1, y1), new Vector2(x2, y2), 0.5f);
-					rotation = Mathf.Atan2(y2-y1, x2-x1)*180/(float)Math.PI+90;
+					rotation = Mathf.Atan2(y2-y1, x2-x1)*180/Mathf.PI+90;
 				}
 				if(i == 2 || i == 3 || i == 6 || i == 7) {
 					Vector3 pos = new Vector3(position.x, position.y, 9f);

@@ -20,7 +20,7 @@ public class RoomsChecker : MonoBehaviour
 
     private int playerLevel;
     private float ratio;
-    private int lastNum;
+    private int lastRoomCount;
     private SoundsScript soundScript;
     private bool someoneWaiting;
     private bool lastSomeoneWaiting;
@@ -70,13 +70,13 @@ public class RoomsChecker : MonoBehaviour
     private void Update()
     {
         int numRooms = PhotonNetwork.countOfRooms;
-        if ((numRooms >= 1) && (numRooms != lastNum))
+        if ((numRooms >= 1) && (numRooms != lastRoomCount))
         {
-            lastNum = numRooms;
+            lastRoomCount = numRooms;
         }
         if (numRooms == 0)
         {
-            lastNum = 0;
+            lastRoomCount = 0;
         }
 
         RoomInfo[] myRoomList = PhotonNetwork.GetRoomList();
@@ -105,8 +105,8 @@ public class RoomsChecker : MonoBehaviour
             myRoomList[i].customProperties.TryGetValue("tournament", out tournamentRoom);
 
             // A missing or non-int tournament counts as 0 and lists nothing.
-            int tournaments = tournamentRoom is int ? (int) tournamentRoom : 0;
-            if ((tournaments == TOURNAMENT_GLOBAL) && myRoomList[i].open && level == playerLevel)
+            int tournamentId = tournamentRoom is int ? (int) tournamentRoom : 0;
+            if ((tournamentId == TOURNAMENT_GLOBAL) && myRoomList[i].open && level == playerLevel)
             {
                 // Names are joined with commas, one per matching room. Two open global rooms list
                 // the same name twice and count 2.
@@ -117,28 +117,28 @@ public class RoomsChecker : MonoBehaviour
             }
             else
             {
-                if ((tournaments == TOURNAMENT_KNIVES_MADNESS) && myRoomList[i].open && level == playerLevel)
+                if ((tournamentId == TOURNAMENT_KNIVES_MADNESS) && myRoomList[i].open && level == playerLevel)
                 {
                     if (levelsWaitingCount > 0)
                         levelsWaiting += ", ";
                     levelsWaiting += Menu.Instance.Lang.GetString("tournament2");
                     levelsWaitingCount++;
                 }
-                else if ((tournaments == TOURNAMENT_PISTOLS_FROST) && myRoomList[i].open && level == playerLevel)
+                else if ((tournamentId == TOURNAMENT_PISTOLS_FROST) && myRoomList[i].open && level == playerLevel)
                 {
                     if (levelsWaitingCount > 0)
                         levelsWaiting += ", ";
                     levelsWaiting += Menu.Instance.Lang.GetString("tournament3");
                     levelsWaitingCount++;
                 }
-                else if ((tournaments == TOURNAMENT_SMASH) && myRoomList[i].open && level == playerLevel)
+                else if ((tournamentId == TOURNAMENT_SMASH) && myRoomList[i].open && level == playerLevel)
                 {
                     if (levelsWaitingCount > 0)
                         levelsWaiting += ", ";
                     levelsWaiting += Menu.Instance.Lang.GetString("tournament4");
                     levelsWaitingCount++;
                 }
-                else if ((tournaments == TOURNAMENT_BLOODISLAND) && myRoomList[i].open && level == playerLevel)
+                else if ((tournamentId == TOURNAMENT_BLOODISLAND) && myRoomList[i].open && level == playerLevel)
                 {
                     if (levelsWaitingCount > 0)
                         levelsWaiting += ", ";
