@@ -183,9 +183,9 @@ public class GameControllerTutorial : GameController {
 		// 0.2 seconds sends the damage fraction, 1 - Life / LifeFull.
 		if(tutorialId == 4 && opponent.Life != lastLife && Time.timeSinceLevelLoad > 0.2f)
 		{
-			GameObject gameObject = null;
-			playersGameObjects.TryGetValue (opponent.PlayerId, out gameObject);
-			gameObject.SendMessage("LifeChanged", (1 - opponent.Life / opponent.LifeFull));
+			GameObject opponentObject = null;
+			playersGameObjects.TryGetValue (opponent.PlayerId, out opponentObject);
+			opponentObject.SendMessage("LifeChanged", (1 - opponent.Life / opponent.LifeFull));
 			
 			lastLife = opponent.Life;
 		}
@@ -305,9 +305,9 @@ public class GameControllerTutorial : GameController {
 		// Spawns at the firing player's position; that player's object must be in
 		// playersGameObjects.
 		GameObject go = (GameObject)Instantiate(Resources.Load("PowerBall", typeof(GameObject)), player.Position, new Quaternion());
-		GameObject gameObject = null;
-		playersGameObjects.TryGetValue (player.PlayerId, out gameObject);
-		gameObject.SendMessage("PowerBallBlown", go);
+		GameObject playerObject = null;
+		playersGameObjects.TryGetValue (player.PlayerId, out playerObject);
+		playerObject.SendMessage("PowerBallBlown", go);
 		return go;
 	}
 

@@ -93,8 +93,7 @@ public class RagdollColorScript : MonoBehaviour {
 		// Original joint lengths are recorded once so any resize can be computed from them and
 		// restored without drift.
 		foreach (SpringJoint2D joint in partsDistanceJoints) {
-			float dist = joint.distance;
-			distancesDistanceJoints.Add(dist);
+			distancesDistanceJoints.Add(joint.distance);
 		}
 	}
 	
@@ -242,9 +241,9 @@ public class RagdollColorScript : MonoBehaviour {
 		{
 			rb.transform.localScale = new Vector3(0.5f * resizeCoef, 0.5f * resizeCoef, 1);
 			Vector3 partPosition = rb.transform.position;
-			Vector3 bodyPos = bodyRigidBody.transform.position;
-			Vector3 res = partPosition - bodyPos;
-			rb.transform.position = res * resizeCoef + bodyPos;
+			Vector3 bodyPosition = bodyRigidBody.transform.position;
+			Vector3 offset = partPosition - bodyPosition;
+			rb.transform.position = offset * resizeCoef + bodyPosition;
 		}
 		foreach (SpringJoint2D joint in partsDistanceJoints)
 		{
@@ -256,7 +255,7 @@ public class RagdollColorScript : MonoBehaviour {
 		foreach (Rigidbody2D rb in partsRigidbodies)
 		{
 			// Mass stays at 1.4, the same as normal.
-			rb.mass = 1.4f;
+			rb.mass = mass;
 		}
 		soundScript.PlayUpSound ();
 	}
@@ -272,9 +271,9 @@ public class RagdollColorScript : MonoBehaviour {
 		{
 			rb.transform.localScale = new Vector3(0.5f / resizeCoef, 0.5f / resizeCoef, 1);
 			Vector3 partPosition = rb.transform.position;
-			Vector3 bodyPos = bodyRigidBody.transform.position;
-			Vector3 res = partPosition - bodyPos;
-			rb.transform.position = res / resizeCoef + bodyPos;
+			Vector3 bodyPosition = bodyRigidBody.transform.position;
+			Vector3 offset = partPosition - bodyPosition;
+			rb.transform.position = offset / resizeCoef + bodyPosition;
 		}
 		foreach (SpringJoint2D joint in partsDistanceJoints)
 		{
@@ -297,9 +296,9 @@ public class RagdollColorScript : MonoBehaviour {
 		{
 			rb.transform.localScale = new Vector3(0.5f, 0.5f, 1);
 			Vector3 partPosition = rb.transform.position;
-			Vector3 bodyPos = bodyRigidBody.transform.position;
-			Vector3 res = partPosition - bodyPos;
-			rb.transform.position = res * (small ? resizeCoef : 1 / resizeCoef) + bodyPos;
+			Vector3 bodyPosition = bodyRigidBody.transform.position;
+			Vector3 offset = partPosition - bodyPosition;
+			rb.transform.position = offset * (small ? resizeCoef : 1 / resizeCoef) + bodyPosition;
 		}
 		foreach (SpringJoint2D joint in partsDistanceJoints)
 		{

@@ -65,9 +65,7 @@ public class RagdollScript : Photon.MonoBehaviour {
 			// Full heights are stored in renderer order here, before Start cuts the blood sprites
 			// to zero height, so LifeChanged can scale from the uncut size.
 			if (r.tag.Equals ("Blood")) {
-				Sprite spriteToCut = new Sprite ();
-				Rect rectToCut = r.sprite.rect;
-				partsBloodRendererHeights.Add (rectToCut.height);
+				partsBloodRendererHeights.Add (r.sprite.rect.height);
 
 			}
 		}
@@ -186,8 +184,7 @@ public class RagdollScript : Photon.MonoBehaviour {
 		// Original spring distances are kept by index so grow and shrink can scale them and
 		// restore them later.
 		foreach (SpringJoint2D d in partsDistanceJoints) {
-			float distance = d.distance;
-			distancesDistanceJoints.Add (distance);
+			distancesDistanceJoints.Add (d.distance);
 		}
 
 	}
@@ -482,19 +479,19 @@ public class RagdollScript : Photon.MonoBehaviour {
 					max = 1f;
 				}
 				float factor = max - min;
-				float i = (life - min) / factor;
+				float fill = (life - min) / factor;
 
-				i = Mathf.Max (i, 0);
-				i = Mathf.Min (i, 1);
+				fill = Mathf.Max (fill, 0);
+				fill = Mathf.Min (fill, 1);
 				// The iterator walks the blood renderers in the same order in which Awake recorded
 				// their heights.
-				rectToCut.height = (float)partsBloodRendererHeights [bloodPartsIterator++] * i;
+				rectToCut.height = (float)partsBloodRendererHeights [bloodPartsIterator++] * fill;
 
 				float pFactor = 0;
-				if (i > 0) {
+				if (fill > 0) {
 					// The pivot is raised as the fill shrinks so the cut sprite stays in place; at
-					// i 0.5 the pivot y is 1.
-					pFactor = 0.5f / i;
+					// fill 0.5 the pivot y is 1.
+					pFactor = 0.5f / fill;
 				}
 				spriteToCut = Sprite.Create (r.sprite.texture, rectToCut, new Vector2 (0.5f, pFactor), 100f);
 
@@ -514,10 +511,10 @@ public class RagdollScript : Photon.MonoBehaviour {
 			// Scale is set to an absolute 0.5 times 1.5, and each part's offset from the body's
 			// position at that moment grows 1.5 times with it.
 			r.transform.localScale = new Vector3 (natCoef * resizeCoef, natCoef * resizeCoef, 1f);
-			Vector3 v1 = r.transform.position;
-			Vector3 v2 = bodyRigidBody.transform.position;
-			Vector3 dif = v1 - v2;
-			r.transform.position = dif * resizeCoef + v2;
+			Vector3 partPosition = r.transform.position;
+			Vector3 bodyPosition = bodyRigidBody.transform.position;
+			Vector3 offset = partPosition - bodyPosition;
+			r.transform.position = offset * resizeCoef + bodyPosition;
 		}
 		foreach (SpringJoint2D sj in partsDistanceJoints) {
 			// The spring distance becomes the original times 1.5 times bigLvl.
@@ -533,10 +530,10 @@ public class RagdollScript : Photon.MonoBehaviour {
 		int i = 0;
 		foreach (Rigidbody2D r in partsRigidbodies) {
 			r.transform.localScale = new Vector3 (natCoef, natCoef, 1f);
-			Vector3 v1 = r.transform.position;
-			Vector3 v2 = bodyRigidBody.transform.position;
-			Vector3 dif = v1 - v2;
-			r.transform.position = dif / resizeCoef + v2;
+			Vector3 partPosition = r.transform.position;
+			Vector3 bodyPosition = bodyRigidBody.transform.position;
+			Vector3 offset = partPosition - bodyPosition;
+			r.transform.position = offset / resizeCoef + bodyPosition;
 		}
 		foreach (SpringJoint2D sj in partsDistanceJoints) {
 			sj.distance = (float) distancesDistanceJoints [i];
@@ -551,10 +548,10 @@ public class RagdollScript : Photon.MonoBehaviour {
 		int i = 0;
 		foreach (Rigidbody2D r in partsRigidbodies) {
 			r.transform.localScale = new Vector3 (natCoef / resizeCoef, natCoef / resizeCoef, 1f);
-			Vector3 v1 = r.transform.position;
-			Vector3 v2 = bodyRigidBody.transform.position;
-			Vector3 dif = v1 - v2;
-			r.transform.position = dif / resizeCoef + v2;
+			Vector3 partPosition = r.transform.position;
+			Vector3 bodyPosition = bodyRigidBody.transform.position;
+			Vector3 offset = partPosition - bodyPosition;
+			r.transform.position = offset / resizeCoef + bodyPosition;
 		}
 		foreach (SpringJoint2D sj in partsDistanceJoints) {
 			sj.distance = (float) distancesDistanceJoints [i] / resizeCoef / smallLvl;
@@ -575,10 +572,10 @@ public class RagdollScript : Photon.MonoBehaviour {
 		big = false;
 		foreach (Rigidbody2D r in partsRigidbodies) {
 			r.transform.localScale = new Vector3 (natCoef, natCoef, 1f);
-			Vector3 v1 = r.transform.position;
-			Vector3 v2 = bodyRigidBody.transform.position;
-			Vector3 dif = v1 - v2;
-			r.transform.position = dif * resizeCoef + v2;
+			Vector3 partPosition = r.transform.position;
+			Vector3 bodyPosition = bodyRigidBody.transform.position;
+			Vector3 offset = partPosition - bodyPosition;
+			r.transform.position = offset * resizeCoef + bodyPosition;
 		}
 		foreach (SpringJoint2D sj in partsDistanceJoints) {
 			sj.distance = (float) distancesDistanceJoints [i];

@@ -51,7 +51,6 @@ public class ToxicComputerScript : MonoBehaviour {
 
 		soundScript=GameObject.Find("SoundsGameplay").GetComponent<SoundsScript>();
 
-		int colliderIndex = 0;
 		// Turns off collisions between every pair of this ragdoll's own parts so its limbs never
 		// push each other apart.
 		foreach(Collider2D c1 in partsColliders)
@@ -63,7 +62,6 @@ public class ToxicComputerScript : MonoBehaviour {
 					Physics2D.IgnoreCollision(c1, c2, true);
 				}
 			}
-			colliderIndex++;
 		}
 
 		// disable physics for all players but the first one
@@ -148,8 +146,7 @@ public class ToxicComputerScript : MonoBehaviour {
 		foreach(SpringJoint2D j in partsDistanceJoints)
 		{
 			// Keeps each spring's rest distance in joint order.
-			float distance = j.distance;
-			distancesDistanceJoints.Add(distance);
+			distancesDistanceJoints.Add(j.distance);
 		}
 	}
 
