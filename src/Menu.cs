@@ -80,20 +80,20 @@ public class Menu : MonoBehaviour {
 		// lands on the main menu.
 		if (ScreenManager.Args != null && ((int)ScreenManager.Args[0] == 2 || (int)ScreenManager.Args[0] == 3 || (int)ScreenManager.Args[0] == 6 || (int)ScreenManager.Args[0] == 7)) {
 			screen = new MainMenuScreen();
-			TrainingScreen2 screen1 = new TrainingScreen2();
-			screen.NextScreen (screen1, screen);
+			TrainingScreen2 trainingScreen = new TrainingScreen2();
+			screen.NextScreen (trainingScreen, screen);
 		} else if (ScreenManager.Args != null && ((int)ScreenManager.Args[0] == 4 || (int)ScreenManager.Args[0] == 5)) {
 			screen = new MainMenuScreen(); 
-			TournamentSelectionScreen screen1 = new TournamentSelectionScreen(false);
-			screen.NextScreen (screen1, screen);
+			TournamentSelectionScreen selectionScreen = new TournamentSelectionScreen(false);
+			screen.NextScreen (selectionScreen, screen);
 			// The progress screen is chained after the selection screen, so going back from
 			// progress returns to tournament selection and then to the main menu.
-			TournamentProgressScreen screen2 = new TournamentProgressScreen();
-			screen1.NextScreen (screen2, screen1);
+			TournamentProgressScreen progressScreen = new TournamentProgressScreen();
+			selectionScreen.NextScreen (progressScreen, selectionScreen);
 		} else if (ScreenManager.Args != null && ((int)ScreenManager.Args[0] == 10 || (int)ScreenManager.Args[0] == 11)) {
 			screen = new MainMenuScreen(); 
-			ChallengesScreen2 screen1 = new ChallengesScreen2();
-			screen.NextScreen (screen1, screen);
+			ChallengesScreen2 challengesScreen = new ChallengesScreen2();
+			screen.NextScreen (challengesScreen, screen);
 		}  else {
 			screen = new MainMenuScreen();
 		}
@@ -124,10 +124,6 @@ public class Menu : MonoBehaviour {
 			});
 		}
 
-		PlayerDefinition pd = PreferencesManager.PlayerDefinition;
-		
-		PlayerDefinition pd2 = PreferencesManager.PlayerDefinition;
-		
 		PreferencesManager.SavePlayerDefinition();
 
 		Screen.sleepTimeout = SleepTimeout.SystemSetting;

@@ -47,16 +47,11 @@ public class NetworkManager : RealTimeMultiplayerListener {
 
             int msgIx = 0;
 
-            float cache = 0f;
             float xw = 0f;
 
             foreach(Rigidbody2D rigidbody in localRigidBodies) {
                 
                 networkMsg[++msgIx] = (byte) (rigidbody.position.x + 101);
-
-                if(msgIx == 1) {
-                    cache = rigidbody.position.x;
-                }
 
                 xw = rigidbody.position.x + 100;
 
@@ -84,7 +79,7 @@ public class NetworkManager : RealTimeMultiplayerListener {
         if (!success)
             return;
 
-        Participant selfId = PlayGamesPlatform.Instance.RealTime.GetSelf ();
+        Participant self = PlayGamesPlatform.Instance.RealTime.GetSelf ();
 
         List<Participant> participants = PlayGamesPlatform.Instance.RealTime.GetConnectedParticipants();
 
@@ -97,7 +92,7 @@ public class NetworkManager : RealTimeMultiplayerListener {
 
             string prefabName = "Prefabs/";
 
-            if (selfId.ParticipantId == participant.ParticipantId)
+            if (self.ParticipantId == participant.ParticipantId)
                 prefabName += "Ragdoll";
             else
                 prefabName += "RagdollReflection";
@@ -109,7 +104,7 @@ public class NetworkManager : RealTimeMultiplayerListener {
 
             distance++;
                 
-            if (selfId.ParticipantId == participant.ParticipantId) {
+            if (self.ParticipantId == participant.ParticipantId) {
                 localPlayer = player;
                 localRigidBodies = new ArrayList(player.GetComponentsInChildren<Rigidbody2D>());
             }
@@ -172,7 +167,7 @@ public class NetworkManager : RealTimeMultiplayerListener {
                     rigidbody.transform.position = position;
                     
                     Vector3 eulerAngles = rigidbody.transform.rotation.eulerAngles;
-                    eulerAngles.z = 57.29578f * (data[++msgIx] - 100 + data[++msgIx] / 100f);
+                    eulerAngles.z = Mathf.Rad2Deg * (data[++msgIx] - 100 + data[++msgIx] / 100f);
 
                     rigidbody.transform.rotation = Quaternion.Euler(eulerAngles);
 

@@ -24,7 +24,7 @@ public class NetworkUnityManager : MonoBehaviour {
         
         // The host spawns at x 0 and a joining client at x 4, both at z 9, so the two ragdolls do
         // not overlap.
-        GameObject player = (GameObject)Network.Instantiate(Resources.Load(prefabName, typeof(GameObject)),
+        Network.Instantiate(Resources.Load(prefabName, typeof(GameObject)),
                                                        new Vector3(0, 0, 9), Quaternion.identity, 0);
     }
 
@@ -62,7 +62,7 @@ public class NetworkUnityManager : MonoBehaviour {
 
         string prefabName = "Prefabs/RagdollNetwork";
         
-        GameObject player = (GameObject)Network.Instantiate(Resources.Load(prefabName, typeof(GameObject)),
+        Network.Instantiate(Resources.Load(prefabName, typeof(GameObject)),
                                                             new Vector3(4, 0, 9), Quaternion.identity, 0);
 
     }
