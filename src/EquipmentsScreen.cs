@@ -87,8 +87,7 @@ public class EquipmentsScreen : MenuScreen {
         availableEquipments.AddRange(boots);
 
         // Iterate over a copy because removing from the list while enumerating it would throw.
-        GLEquipment[] tmpAvailableEquipments = availableEquipments.ToArray();
-        foreach (GLEquipment e in tmpAvailableEquipments) {
+        foreach (GLEquipment e in availableEquipments.ToArray()) {
             if (playerDef.equimentsIds.Contains(e.id)) {
                 availableEquipments.Remove(e);
             }

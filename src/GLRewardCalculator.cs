@@ -27,9 +27,7 @@ public class GLRewardCalculator {
 
 		rewardMultiplier = 1;
 
-		int reward = (rewardMultiplier * Mathf.RoundToInt((5 * level))) + 5;
-
-		return reward;
+		return (rewardMultiplier * Mathf.RoundToInt((5 * level))) + 5;
 	}
 
 	public static int calculateXpPoints(int level, float time, float lifeRemaining, float lifeDemage, int maxCombo, int kicks)
@@ -64,22 +62,16 @@ public class GLRewardCalculator {
 	/// </summary>
 	public static int calculateRewardCompleted(int tournamentId)
 	{
-		int reward = Mathf.RoundToInt((5 * tournamentId)) + 5;
-		
-		return reward;
+		return Mathf.RoundToInt((5 * tournamentId)) + 5;
 	}
 
 	public static int calculateRewardMedal(int tournamentId)
 	{
-		int xpPoints = Mathf.RoundToInt((5 * tournamentId)) + 5;
-		
-		return xpPoints;
+		return Mathf.RoundToInt((5 * tournamentId)) + 5;
 	}
 
 	public static int calculateRewardBelt(int tournamentId)
 	{
-		int xpPoints = Mathf.RoundToInt((5 * tournamentId)) + 5;
-		
-		return xpPoints;
+		return Mathf.RoundToInt((5 * tournamentId)) + 5;
 	}
 }

@@ -52,8 +52,6 @@ public class LoadingScreenChallengesScript : MonoBehaviour {
 		// The local player takes id 1; opponents are later told apart by any id other than 1.
 		players.Add (player.PlayerId, player);
 
-		System.Random rand = new System.Random ();
-
 		List<GLPlayer> opponents = ChallengesManager.BuildOpponents (challenge.orderId);
 
 		foreach (GLPlayer npc in opponents) {

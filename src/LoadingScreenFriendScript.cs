@@ -84,7 +84,7 @@ public class LoadingScreenFriendScript : Photon.MonoBehaviour{
 		players.Clear ();
 
 		// Keeps the screen awake while waiting for the other player.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		float textRatio = 0.8f;
 		Skin.label.fontSize = Mathf.RoundToInt (16 * ScreenHelper.GetScreenRatio () * textRatio);

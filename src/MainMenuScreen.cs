@@ -33,10 +33,6 @@ public class MainMenuScreen : MenuScreen
 		
 		i_fb = (Texture2D)Resources.Load("Icons/i_fb", typeof(Texture2D));
 
-		// Rounded to whole pixels at the current UI scale; -2 * ratio gives -2 at ratio 1 and -3
-		// at ratio 1.5.
-		int height = Mathf.RoundToInt(-2 * ratio);
-
 		Menu.Instance.Launched = false;
 
 		tutorial1Window = new MenuTutorialWindow(tutorialRect, Menu.Instance.Lang.GetString("menu_tutorial0"), Menu.Instance.Lang.GetString("menu_tutorial0_msg"));

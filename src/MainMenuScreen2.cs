@@ -33,8 +33,6 @@ public class MainMenuScreen2 : MenuScreen
 		
 		i_fb = (Texture2D)Resources.Load("Icons/i_fb", typeof(Texture2D));
 
-		int height = Mathf.RoundToInt(-2 * ratio);
-
 		Menu.Instance.Launched = false;
 
 		tutorial1Window = new MenuTutorialWindow(tutorialRect, Menu.Instance.Lang.GetString("menu_tutorial0"), Menu.Instance.Lang.GetString("menu_tutorial0_msg"));

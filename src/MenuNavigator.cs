@@ -49,6 +49,6 @@ public class MenuNavigator : MonoBehaviour {
     /// </summary>
     private void InstantiateScreen(String screenName)
     {
-        GameObject objectToShow = (GameObject)Instantiate(Resources.Load(screenName, typeof(GameObject)));
+        Instantiate(Resources.Load(screenName, typeof(GameObject)));
     }
 }

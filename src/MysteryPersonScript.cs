@@ -29,8 +29,7 @@ public class MysteryPersonScript : MonoBehaviour {
 		alpha = Mathf.Min(alpha,1);
 		alpha = Mathf.Max(alpha,0);
 
-		SpriteRenderer sp = gameObject.GetComponent<SpriteRenderer>();
-		sp.color = new Color(1f,1f,1f,alpha);
+		gameObject.GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,alpha);
 
 		if(time>toggle_time)
 		{

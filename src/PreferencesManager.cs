@@ -50,10 +50,9 @@ public static class PreferencesManager {
 	}
 
 	public static void SavePlayerDefinition() {
-		PlayerDefinition conf = PlayerDefinition;
 		XmlSerializer xml = new XmlSerializer (typeof(PlayerDefinition));
 		StringWriter sw = new StringWriter ();
-		xml.Serialize (sw, conf);
+		xml.Serialize (sw, PlayerDefinition);
 		PlayerPrefs.SetString ("PlayerDefinition", Encrypt2(sw.ToString ()));
 	}
 	
@@ -70,8 +69,7 @@ public static class PreferencesManager {
 		// Decrypt2 returns its input on failure, so plain XML saved earlier still deserializes.
 		serializedConfiguration = Decrypt2(serializedConfiguration);
 		XmlSerializer xml = new XmlSerializer (typeof(PlayerDefinition));
-		PlayerDefinition conf = xml.Deserialize (new StringReader (serializedConfiguration)) as PlayerDefinition;
-		return conf;
+		return xml.Deserialize (new StringReader (serializedConfiguration)) as PlayerDefinition;
 	}
 
 	public static void ReloadPlayerDefinition() {
@@ -103,8 +101,7 @@ public static class PreferencesManager {
 		}
 		serializedTournament = Decrypt(serializedTournament);
 		XmlSerializer xml = new XmlSerializer(typeof (MultiplayerTournamentProgress));
-		MultiplayerTournamentProgress tournament = xml.Deserialize(new StringReader(serializedTournament)) as MultiplayerTournamentProgress;
-		return tournament;
+		return xml.Deserialize(new StringReader(serializedTournament)) as MultiplayerTournamentProgress;
 	}
 
 	/// <summary>
@@ -120,8 +117,7 @@ public static class PreferencesManager {
 		}
 		serializedTournament = Decrypt(serializedTournament);
 		XmlSerializer xml = new XmlSerializer(typeof (MultiplayerTournamentProgress));
-		MultiplayerTournamentProgress tournament = xml.Deserialize(new StringReader(serializedTournament)) as MultiplayerTournamentProgress;
-		return tournament;
+		return xml.Deserialize(new StringReader(serializedTournament)) as MultiplayerTournamentProgress;
 	}
 
 	/// <summary>
@@ -135,20 +131,18 @@ public static class PreferencesManager {
 		}
 		serializedTournament = Decrypt(serializedTournament);
 		XmlSerializer xml = new XmlSerializer(typeof (MultiplayerTournamentProgress));
-		MultiplayerTournamentProgress tournament = xml.Deserialize(new StringReader(serializedTournament)) as MultiplayerTournamentProgress;
-		return tournament;
+		return xml.Deserialize(new StringReader(serializedTournament)) as MultiplayerTournamentProgress;
 	}
 	
 	public static AchievementState LoadLastAchievementState() {
-		string serializedTournament = PlayerPrefs.GetString ("Achievements", string.Empty);
+		string serializedState = PlayerPrefs.GetString ("Achievements", string.Empty);
 		
-		if(serializedTournament == string.Empty) {
+		if(serializedState == string.Empty) {
 			return new AchievementState();
 		}
-		serializedTournament = Decrypt(serializedTournament);
+		serializedState = Decrypt(serializedState);
 		XmlSerializer xml = new XmlSerializer(typeof (AchievementState));
-		AchievementState tournament = xml.Deserialize(new StringReader(serializedTournament)) as AchievementState;
-		return tournament;
+		return xml.Deserialize(new StringReader(serializedState)) as AchievementState;
 	}
 	
 	public static void SaveLastAchievementState(AchievementState state) {
@@ -189,8 +183,7 @@ public static class PreferencesManager {
 		var decryptedByteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
 		memoryStream.Close();
 		cryptoStream.Close();
-		string s = Encoding.UTF8.GetString(plainTextBytes, 0, decryptedByteCount).TrimEnd("\0".ToCharArray());
-		return s;
+		return Encoding.UTF8.GetString(plainTextBytes, 0, decryptedByteCount).TrimEnd("\0".ToCharArray());
 		} catch {
 			return encryptedText;
 		}
@@ -205,17 +198,13 @@ public static class PreferencesManager {
 		// Reloads first so the cached profile matches storage before being resaved.
 		ReloadPlayerDefinition();
 		SavePlayerDefinition();
-		MultiplayerTournamentProgress t = LoadMultiplayerOverallTournamentProgress();
-		SaveMultiplayerTournamentProgress(t);
+		SaveMultiplayerTournamentProgress(LoadMultiplayerOverallTournamentProgress());
 		var tours = TournamentsManager.AvailableTournaments();
 		foreach (GLTournament tour in tours) {
-			MultiplayerTournamentProgress mt = LoadMultiplayerTournamentProgress(tour.TournamentId);
-			SaveMultiplayerTournamentProgress(mt);
+			SaveMultiplayerTournamentProgress(LoadMultiplayerTournamentProgress(tour.TournamentId));
 		}
-		MultiplayerTournamentProgress sp = LoadSingleplayerOverallProgress();
-		SaveSingleplayerOverallProgress(sp);
-		AchievementState a = LoadLastAchievementState();
-		SaveLastAchievementState(a);
+		SaveSingleplayerOverallProgress(LoadSingleplayerOverallProgress());
+		SaveLastAchievementState(LoadLastAchievementState());
 		// PlayerDefinition stays encrypted by Encrypt2; only its flag records that the other
 		// entries are plain.
 		playerDefinition.decrypted = true;
@@ -287,8 +276,7 @@ public static class PreferencesManager {
 			var decryptedByteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
 			memoryStream.Close();
 			cryptoStream.Close();
-			string s =Encoding.UTF8.GetString(plainTextBytes, 0, decryptedByteCount).TrimEnd("\0".ToCharArray());
-			return s;
+			return Encoding.UTF8.GetString(plainTextBytes, 0, decryptedByteCount).TrimEnd("\0".ToCharArray());
 		} catch {
 			return encryptedText;
 		}

@@ -55,8 +55,7 @@ public class ProfileScreen : MenuScreen {
 
 			// Overwrites any saved multiplayer progress with a fresh object built from 0 each time
 			// Continue is pressed.
-			MultiplayerTournamentProgress multiPLayerTournamentProgress = new MultiplayerTournamentProgress(0);
-			PreferencesManager.SaveMultiplayerTournamentProgress(multiPLayerTournamentProgress);
+			PreferencesManager.SaveMultiplayerTournamentProgress(new MultiplayerTournamentProgress(0));
 
 			// Back from the fighter screen goes to a new main menu, not to this profile screen.
 			NextScreen(new FighterScreen(), new MainMenuScreen());

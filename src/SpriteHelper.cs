@@ -20,8 +20,7 @@ public class SpriteHelper {
         	// catch returns null.
         	spriteIndex = Array.IndexOf(spriteTexture2DNames, name.ToLower());
         	//just using the name
-        	Sprite manuSprite = sourceSprites[spriteIndex];
-        	return manuSprite;
+        	return sourceSprites[spriteIndex];
         } catch (Exception) {
         	return null;
         }

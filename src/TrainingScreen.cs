@@ -122,11 +122,10 @@ public class TrainingScreen : MenuScreen {
 		GUILayout.EndHorizontal();
 		GUILayout.Space(10*ratio);
 
-		GUIStyle context = new GUIStyle();
 		// The icon is looked up by TournamentId, not by list index, and Resources.Load runs on
 		// every repaint.
 		Texture2D img = (Texture2D)Resources.Load("Icons/i_level"+ tournament.TournamentId, typeof(Texture2D));
-		GUILayout.Label(img,context,new GUILayoutOption[]{GUILayout.Width(260*ratio), GUILayout.Height(124*ratio)});			
+		GUILayout.Label(img,new GUIStyle(),new GUILayoutOption[]{GUILayout.Width(260*ratio), GUILayout.Height(124*ratio)});			
 		GUI.enabled = true;
 		GUILayout.Space(10*ratio);	
 	}

@@ -122,7 +122,6 @@ public class TrainingScreen2 : MenuScreen {
 			// under maxAvailableLevel.
 			selectedTournament = Mathf.Min(AVAILABLE_LEVELS-1,selectedTournament);
 			levelThumbnail = (Texture2D)Resources.Load("Icons/i_level"+ (selectedTournament+1), typeof(Texture2D));
-			GLTournament tournament2 = tournaments[selectedTournament];
 			playerDef.lastSelectedTraining = selectedTournament;
 			PreferencesManager.SavePlayerDefinition();
 		}
