@@ -45,7 +45,7 @@ public class FightTests : GameTest {
 		GameObject sounds = GameObject.Find("SoundsGameplay") ?? Engine.SceneObject("SoundsGameplay", typeof(SoundsScript));
 		SoundsScript script = sounds.GetComponent<SoundsScript>();
 		script.audioSource = sounds.AddComponent<AudioSource>();
-		foreach (var clips in typeof(SoundsScript).GetFields().Where(f => f.FieldType == typeof(AudioClip[]))) clips.SetValue(script, new[] { new AudioClip() });
+		foreach (var clipsField in typeof(SoundsScript).GetFields().Where(f => f.FieldType == typeof(AudioClip[]))) clipsField.SetValue(script, new[] { new AudioClip() });
 		ScreenManager.Args = args;
 		T controller = Engine.SceneObject("Scripts", typeof(T), typeof(PhotonView)).GetComponent<T>();
 		Engine.RunSeconds(0.1f);
@@ -56,7 +56,6 @@ public class FightTests : GameTest {
 		return players.ToDictionary(p => p.PlayerId);
 	}
 
-	// Job 1
 	[Theory]
 	[InlineData(1, "Tutorial1")]
 	[InlineData(3, "Tutorial1")]
@@ -76,7 +75,6 @@ public class FightTests : GameTest {
 		Assert.NotNull(GameObject.Find("ScriptsTutorial(Clone)"));
 	}
 
-	// Job 2
 	[Fact]
 	public void ChallengesScreenPlaysTheChosenChallenge() {
 		Player.challengesCompleted = 2;
@@ -110,7 +108,6 @@ public class FightTests : GameTest {
 		Assert.Equal("Menu", Application.loadedLevelName);
 	}
 
-	// Job 3
 	[Fact]
 	public void FriendLoadingJoinsTheSentRoomOrCreatesOneAndLoadsTheFight() {
 		Start("Menu");
@@ -180,7 +177,7 @@ public class FightTests : GameTest {
 	[Fact]
 	public void HitsSkipTheDeadCountAKickOncePerHalfSecondAndBuildCombos() {
 		GLPlayer me = Fighter(1, 3, 3), opp = Fighter(2, 5, 3);
-		Singleplayer c = Controller<Singleplayer>(1, me, Players(me, opp), "GamePlayLevel1", TournamentsManager.AvailableTournaments()[0]);
+		Singleplayer c = Controller<Singleplayer>(Mode.SINGLEPLAYER, me, Players(me, opp), "GamePlayLevel1", TournamentsManager.AvailableTournaments()[0]);
 		HitManager hits = Engine.SceneObject("HitManager", typeof(HitManager)).GetComponent<HitManager>();
 		Rigidbody2D mine = new GameObject("Body").AddComponent<Rigidbody2D>(), arm = new GameObject("Arm").AddComponent<Rigidbody2D>();
 		Action<bool, Rigidbody2D> hit = (kick, part) => hits.SendMessage("Hit", new object[] { mine, new Vector2(0f, 1f), 100f, kick, 1, 2, part });
@@ -223,7 +220,7 @@ public class FightTests : GameTest {
 	public void TrainingEndPaysTheDifficultyAndSavesTheReport(bool won, int code, bool playerListedLast) {
 		GLPlayer me = Fighter(1, 3, 3), opp = Fighter(2, 3, 3);
 		opp.DifficultyLvl = 3;
-		Singleplayer c = Controller<Singleplayer>(1, me, playerListedLast ? Players(opp, me) : Players(me, opp), "GamePlayLevel1", TournamentsManager.AvailableTournaments()[0]);
+		Singleplayer c = Controller<Singleplayer>(Mode.SINGLEPLAYER, me, playerListedLast ? Players(opp, me) : Players(me, opp), "GamePlayLevel1", TournamentsManager.AvailableTournaments()[0]);
 		(won ? opp : me).Life = 0;
 		string log = Logged(() => c.GameFinished(won ? 2 : 1));
 		c.CloseGame();
@@ -246,7 +243,7 @@ public class FightTests : GameTest {
 		GLTournament t = TournamentsManager.AvailableTournaments()[1];
 		GLPlayer me = Fighter(1, 3, 3), opp = Fighter(2, 3, 3);
 		MultiplayerTournamentProgress progress = tournament ? PreferencesManager.LoadMultiplayerTournamentProgress(t.TournamentId) : null;
-		GameControllerMultiplayer c = Controller<GameControllerMultiplayer>(2, t, progress, me, opp, Players(me, opp), "GamePlayLevel2", 23);
+		GameControllerMultiplayer c = Controller<GameControllerMultiplayer>(Mode.MULTIPLAYER, t, progress, me, opp, Players(me, opp), "GamePlayLevel2", 23);
 		Assert.True(Shows("Ready to fight?"));
 		(won ? opp : me).Life = 0;
 		string log = Logged(() => c.RPCGameFinished(won ? 2 : 1, false));
@@ -264,7 +261,7 @@ public class FightTests : GameTest {
 	[Fact]
 	public void OnlinePowerUpsTakeEffectOnTheHostAndSkullsReachEveryPlayer() {
 		GLPlayer me = Fighter(1, 3, 3), opp = Fighter(2, 3, 3);
-		GameControllerMultiplayer c = Controller<GameControllerMultiplayer>(2, TournamentsManager.AvailableTournaments()[1], null, me, opp, Players(me, opp), "GamePlayLevel2", 23);
+		GameControllerMultiplayer c = Controller<GameControllerMultiplayer>(Mode.MULTIPLAYER, TournamentsManager.AvailableTournaments()[1], null, me, opp, Players(me, opp), "GamePlayLevel2", 23);
 		foreach (GLPlayer p in new[] { me, opp }) {
 			c.PlayersGameObjects[p.PlayerId] = new GameObject(p.Name) { tag = p.PlayerId.ToString() };
 			c.PlayersGameObjects[p.PlayerId].AddComponent<Ragdoll>();
@@ -289,7 +286,7 @@ public class FightTests : GameTest {
 		GLChallenge challenge = ChallengesManager.AvailableChallenges()[orderId - 1];
 		GLPlayer me = Fighter(1, 3, 3);
 		Dictionary<int, GLPlayer> players = Players(new[] { me }.Concat(ChallengesManager.BuildOpponents(orderId)).ToArray());
-		Challenges c = Controller<Challenges>(4, me, players, "GamePlayLevel1", null, challenge);
+		Challenges c = Controller<Challenges>(Mode.CHALLENGE, me, players, "GamePlayLevel1", null, challenge);
 		me.Kicks = 5;
 		me.Combo = 3;
 		me.IncommingHits = 1;
@@ -306,7 +303,7 @@ public class FightTests : GameTest {
 		Start("Menu");
 		GLPlayer me = Fighter(1, 3, 3), opp = Fighter(2, 3, 3);
 		GLChallenge challenge = new GLChallenge(5, 1, 2f, 0, 1, 7, 0, GLChallenge.ChallengeType.DEMAGE, 1);
-		Controller<Challenges>(4, me, Players(me, opp), "GamePlayLevel1", null, challenge);
+		Controller<Challenges>(Mode.CHALLENGE, me, Players(me, opp), "GamePlayLevel1", null, challenge);
 		Assert.True(Shows("Win the fight taking no more than 2 hits."));
 	}
 
@@ -316,7 +313,7 @@ public class FightTests : GameTest {
 		me.SpecialSkillId = 3;
 		me.SpecialLvl = 2;
 		me.ControlEnabled = true;
-		Singleplayer c = Controller<Singleplayer>(1, me, Players(me, opp), "GamePlayLevel1", TournamentsManager.AvailableTournaments()[0]);
+		Singleplayer c = Controller<Singleplayer>(Mode.SINGLEPLAYER, me, Players(me, opp), "GamePlayLevel1", TournamentsManager.AvailableTournaments()[0]);
 		GLSpecialSkill skill = c.SpecialSkill;
 
 		c.FireSpecialSkill();

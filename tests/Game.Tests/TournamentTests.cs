@@ -24,8 +24,6 @@ public class TournamentTests : GameTest {
 
 	private static bool ShowsStart(string text) { return GUI.LastPass.Any(c => c.Text.StartsWith(text)); }
 
-	// Jobs, run as a player does.
-
 	[Fact]
 	public void TrainingArenaArrowsGoOverTheLevelsArenasAndSaveTheChoice() {
 		Save(p => p.lvl = 2);
@@ -160,8 +158,6 @@ public class TournamentTests : GameTest {
 		Assert.Equal(1, PreferencesManager.LoadMultiplayerTournamentProgress(0).tournamentMedalTimes);
 		Assert.True(PreferencesManager.LoadLastAchievementState().medalWon);
 	}
-
-	// The rules the jobs rest on.
 
 	[Theory]
 	[InlineData(2, 3)]
