@@ -316,7 +316,7 @@ public class GameControllerSingleplayer : GameController {
 		
     	// This throws if the id is missing from playersGameObjects, because TryGetValue leaves the
     	// object null.
-    	playerGameObject.SendMessage("LifeChanged", 1 - (player.Life / (float) player.LifeFull));
+    	playerGameObject.SendMessage("LifeChanged", 1 - (player.Life / player.LifeFull));
 	    //if is player of of client do sound effects
 	    if (this.IsPlayerOfClient(player)) {
 	        //sound

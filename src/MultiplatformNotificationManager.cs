@@ -22,7 +22,7 @@ public class MultiplatformNotificationManager {
 	private static  Notification PrepareNotification () {
 		var notification = new Notification(_title, _desc);
 		// The pattern is read as alternating durations in milliseconds: 1000 then 1000.
-		notification.SetVibrate(new [] { (long) 1000, (long) 1000});
+		notification.SetVibrate(new long[] { 1000, 1000});
 		notification.SetLights(new Color32(255, 255, 255, 255), 100, 5000);
 		notification.SetSticky(false);
 		return notification;

@@ -11,7 +11,7 @@ public class MultiplatformVibrationManager {
 		}
 
 		// The pattern is a 100 ms value followed by millis.
-		long[] pattern = new [] {(long)100, (long)millis};
+		long[] pattern = new long[] {100, millis};
 
 		if(VibrationManager.HasVibrator()){
 			VibrationManager.Vibrate(pattern, 0, 0);

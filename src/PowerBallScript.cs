@@ -35,8 +35,7 @@ public class PowerBallScript : MonoBehaviour {
 		// between FixedUpdate increments.
 		float t = dt / Time.fixedDeltaTime;
 		if (scale < size && t < 1) {
-			Vector3 v = Vector3.Lerp (oldScaleVector, scaleVector, t);
-			gameObject.transform.localScale = v;
+			gameObject.transform.localScale = Vector3.Lerp (oldScaleVector, scaleVector, t);
 		}
 	}
 

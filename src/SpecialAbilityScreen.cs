@@ -56,7 +56,7 @@ public class SpecialAbilityScreen : MenuScreen
 		GUILayout.Space(10 * this.ratio);
 		
 		// GUIStyle is a reference type, so this changes the shared emptyStyle for every screen
-		// that uses it. Line 353 sets the text colour to black after this label is drawn.
+		// that uses it. The text colour is set to black again after this label is drawn.
 		GUIStyle infoStyle = Menu.Instance.emptyStyle;
 		infoStyle.normal.textColor = new Color(0.62f, 0, 1f);
 		GUILayout.Label(new GUIContent(" If you change your special ability, your special skill level will" + 
